@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using GF_Server_Library;
+
+/// <summary>
+/// Data for one searchable item: its offered quantity ranges, unit price and type.
+/// </summary>
+public class ErrandBoySearchItemModel
+{
+	public List<SearchOffer> searchOffersList;
+
+	public int price;
+	public String type;
+}
+
+
+public class SearchOffer
+{
+	public int minValue;
+	public int maxValue;
+}

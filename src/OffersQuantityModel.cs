@@ -1,0 +1,8 @@
+/// <summary>
+/// Crop and product limits for one level.
+/// </summary>
+public class OffersQuantityModel
+{
+    public int cropQuantity;
+    public int productQuantity;
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Common;
+using ServerRequestsNs;
+
+/// <summary>
+/// Has no behaviour.
+/// </summary>
+public class TreesController : MonoBehaviour{
+
+	void Start () {
+		
+	}
+
+	private void Attach(){
+
+	}
+}
