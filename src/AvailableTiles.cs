@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using SimpleJSON;
 using System;
 /// <summary>
 /// A lazy singleton of tiles that can be offered next, keyed by name. Adding a duplicate key or

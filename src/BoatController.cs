@@ -11,6 +11,7 @@ using System.Collections.Generic;
 public class BoatController : MonoBehaviour, IGlobalRefreshReceiver {
 
 	static public BoatController Instance;
+	public enum BoatState { Locked = 1, Repairing = 2, Unlocked = 3 }
 	private BoatOrdersView boatOrdersView;
 	
 	/// <summary>

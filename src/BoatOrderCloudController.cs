@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using InitCode;
-using SimpleJSON;
-using SCCommon;
 
 /// <summary>
 /// Makes the social and boat gift GET calls and keeps flags and lists for their results. The

@@ -1,6 +1,5 @@
 using UnityEngine;
 using CommonDialogsNs;
-using GFAnalytics;
 
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using CommonDialogsNs;
-using GFAnalytics;
 
 /// <summary>
 /// Handles the yes, no and maybe answers in a visiting customer's offer popup, for whichever
@@ -39,7 +38,7 @@ public class ButtonCustomerConfirm : MonoBehaviour
                 int countInStash = 0;
                 int currentOffer = 0;
                 string itemName = string.Empty;
-                if (GameController.GlobalCustomerData.selectedCustomer == GameController.GlobalCustomerData.Customer.customerA)
+                if (GameController.GlobalCustomerData.selectedCustomer == GameController.GlobalCustomerData.Customer.CustomerA)
                 {
                     currentOffer = GameController.GlobalCustomerData.currentOfferA;
                     quantity = GameController.GlobalCustomerData.quantityCustomerA;
@@ -71,7 +70,7 @@ public class ButtonCustomerConfirm : MonoBehaviour
             case ButtonCustomerConfirm.Action.no:
                 GameController.GridMovement.EnableTouches();
 
-                if (GameController.GlobalCustomerData.selectedCustomer == GameController.GlobalCustomerData.Customer.customerA)
+                if (GameController.GlobalCustomerData.selectedCustomer == GameController.GlobalCustomerData.Customer.CustomerA)
                 {
                     GameController.GlobalCustomerData.isCustmerABonusActive = false;
                     GameController.GlobalCustomerData.offerActiveA = false;
@@ -152,7 +151,7 @@ public class ButtonCustomerConfirm : MonoBehaviour
         }
         GameController.AddData("exp", GameController.GlobalLabels.CustomerPopup.expoffer);
 
-        if (GameController.GlobalCustomerData.selectedCustomer == GameController.GlobalCustomerData.Customer.customerA)
+        if (GameController.GlobalCustomerData.selectedCustomer == GameController.GlobalCustomerData.Customer.CustomerA)
         {
             if (sellItems)
             {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 [AddComponentMenu("Jordan Vale/BuyMachineController")]
 public class BuyMachineController : MonoBehaviour

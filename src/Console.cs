@@ -178,9 +178,9 @@ public class Console : MonoBehaviour
             _SysNs._Sys.IsLocalGameOnly = !_SysNs._Sys.IsLocalGameOnly;
         }
 
-        if (GUILayout.Button(string.Format("Automatic Save/Load  is {0} \n Turn it {1} ", _SysNs._Sys.AutosaveMode == _SysNs._Sys.AutosaveModeId.AUTOMATIC ? " Automatic" : "Manual", _SysNs._Sys.AutosaveMode == _SysNs._Sys.AutosaveModeId.AUTOMATIC ? "to Manual" : " to Automatic"), GUILayout.Height(btnHeight)))
+        if (GUILayout.Button(string.Format("Automatic Save/Load  is {0} \n Turn it {1} ", _SysNs._Sys.AutosaveMode == _SysNs._Sys.AutosaveModeId.Automatic ? " Automatic" : "Manual", _SysNs._Sys.AutosaveMode == _SysNs._Sys.AutosaveModeId.Automatic ? "to Manual" : " to Automatic"), GUILayout.Height(btnHeight)))
         {
-            _SysNs._Sys.AutosaveMode = _SysNs._Sys.AutosaveMode == _SysNs._Sys.AutosaveModeId.AUTOMATIC ? _SysNs._Sys.AutosaveModeId.MANUAL : _SysNs._Sys.AutosaveModeId.AUTOMATIC;
+            _SysNs._Sys.AutosaveMode = _SysNs._Sys.AutosaveMode == _SysNs._Sys.AutosaveModeId.Automatic ? _SysNs._Sys.AutosaveModeId.Manual : _SysNs._Sys.AutosaveModeId.Automatic;
         }
 
         GUILayout.EndVertical();

@@ -24,7 +24,7 @@ public class CustomerAnimation : MonoBehaviour
 
 		sprite.atlas = walkAtlas;
             
-        if (customer == GameController.GlobalCustomerData.Customer.A)
+        if (customer == GameController.GlobalCustomerData.Customer.CustomerA)
         {
 			spriteAnimation.mPrefix = "customer_" + GameController.GlobalCustomerData.spriteImages[GameController.GlobalCustomerData.currentCharA]+ "_mini_";
             // The frame list is reordered only once per customer. GameController's flags guard
@@ -71,7 +71,7 @@ public class CustomerAnimation : MonoBehaviour
 			SetWalkSprites (); 
 		} else 
 		{
-			if (customer == GameController.GlobalCustomerData.Customer.A) {
+			if (customer == GameController.GlobalCustomerData.Customer.CustomerA) {
 				sprite.spriteName = "customer_" + GameController.GlobalCustomerData.spriteImages [GameController.GlobalCustomerData.currentCharA] + "_mini_idle";
 			} else 
 			{

@@ -74,7 +74,7 @@ public class CustomerController : MonoBehaviour
     /// </summary>
     IEnumerator StartWalking(float waitForSeconds)
     {
-        if(customer == GameController.GlobalCustomerData.Customer.A)
+        if(customer == GameController.GlobalCustomerData.Customer.CustomerA)
         { GameController.GlobalCustomerData.customerStateA = GameController.GlobalCustomerData.CustomerState.nonactive; }
         else
         { GameController.GlobalCustomerData.customerStateB = GameController.GlobalCustomerData.CustomerState.nonactive; }
@@ -90,7 +90,7 @@ public class CustomerController : MonoBehaviour
         // customer is moved.
         transform.position = positionFrom.transform.position + new Vector3(0, 0, transform.position.z);
 
-        if(customer == GameController.GlobalCustomerData.Customer.A)
+        if(customer == GameController.GlobalCustomerData.Customer.CustomerA)
         {
             GameController.GlobalCustomerData.offerActiveA = true;
             sprite.spriteName = "customer_"
@@ -146,7 +146,7 @@ public class CustomerController : MonoBehaviour
     }
 
     void NonActive() {
-        if (customer == GameController.GlobalCustomerData.Customer.A)
+        if (customer == GameController.GlobalCustomerData.Customer.CustomerA)
         { GameController.GlobalCustomerData.customerStateA = GameController.GlobalCustomerData.CustomerState.nonactive; }
         else
         { GameController.GlobalCustomerData.customerStateB = GameController.GlobalCustomerData.CustomerState.nonactive; }
@@ -191,7 +191,7 @@ public class CustomerController : MonoBehaviour
     /// </summary>
     void UpdateStateMachine(float deltaTime)
     {
-        if (customer == GameController.GlobalCustomerData.Customer.A)
+        if (customer == GameController.GlobalCustomerData.Customer.CustomerA)
         {
             switch (GameController.GlobalCustomerData.customerStateA)
             {

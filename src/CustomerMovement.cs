@@ -40,7 +40,7 @@ public class CustomerMovement : MonoBehaviour
     {
         BabySitter.SetTargetParent(gameObject);
         
-        if(customer == GameController.GlobalCustomerData.Customer.A)
+        if(customer == GameController.GlobalCustomerData.Customer.CustomerA)
         {
             positionStop = BabySitter.FindChild("Position StopA");
             anim = "CustomerAComing";
@@ -99,7 +99,7 @@ public class CustomerMovement : MonoBehaviour
         // by CustomerWalkDone.
         if (!horizontalWalking && !verticalWalking) {
             WalkAnimatonDone();
-            if (customer == GameController.GlobalCustomerData.Customer.A) {
+            if (customer == GameController.GlobalCustomerData.Customer.CustomerA) {
                 GameController.GlobalCustomerData.customerStateA = GameController.GlobalCustomerData.CustomerState.waiting;
             }
             else {
@@ -127,7 +127,7 @@ public class CustomerMovement : MonoBehaviour
 
     void AddItweenForLeave()
     {
-        if (customer == GameController.GlobalCustomerData.Customer.A) {
+        if (customer == GameController.GlobalCustomerData.Customer.CustomerA) {
             GetComponent<Animation>().Play("CustomerALeaving");
         }
         else {

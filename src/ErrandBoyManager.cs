@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using GF_Server_Library;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GF_Server_Library;
 
 /// <summary>
 /// Data for one searchable item: its offered quantity ranges, unit price and type.

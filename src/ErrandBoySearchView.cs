@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using GF_Server_Library;
 
 /// <summary>
 /// Offer dialog showing three quantities of the found item, each with a coin price.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GF_Server_Library;
 
 /// <summary>
 /// Shown while the helper sleeps; counts down to the unlock time, then closes itself.

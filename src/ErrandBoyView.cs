@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using GF_Server_Library;
 
 /// <summary>
 /// Item picker dialog: lists requestable items and shows the countdown until the helper is

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using ProtocolBuffers;
-using EvdaDex.PB;
-using EvdaDex;
 
 
 /// <summary>

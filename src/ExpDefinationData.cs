@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Xml;
-using Boomlagoon.JSON;
 
 public static class ExpDefinationData {
 	private const string ITEMNODE = "expForLevel";

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GF_Server_Library;
 
 /// <summary>
 /// One requirement row (coins or deeds) in the farm expansion dialog; may be topped up with

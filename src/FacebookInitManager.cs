@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using Prime31;
 using UnityEngine;
 using _SysNs;
-using RemotingServicesNs.GanjaServer.Utils.Protocol;
-using RemotingServicesNs.GanjaServer;
+using static RemotingServicesNs.GanjaServer;
 
 
 public class FacebookInitManager : GlobalNotificationListener
@@ -18,7 +17,7 @@ public class FacebookInitManager : GlobalNotificationListener
 		// level changes.
 		DontDestroyOnLoad(gameObject);
 		FacebookManager.graphRequestCompletedEvent += (result) => {
-            Utils.logObject(result);
+            Prime31.Utils.logObject(result);
         };
 		
 		FacebookCombo.init();

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Facebook;
-using SoundNamespace;
 
 /// <summary>
 /// Keeps the player's Facebook friends, the people they follow and their followers, all loaded from

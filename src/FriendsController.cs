@@ -1,4 +1,5 @@
 using UnityEngine;
+using _SysNs;
 using System.Collections.Generic;
 using System;
 

@@ -21,9 +21,21 @@ public static class GFConstants
 		Machine,
 		Field,
 		Plant,
-		None
-
+		None,
+		Star
 	}
+
+	public enum WheelItemType { Retry }
+
+	/// <summary>
+	/// tree.isPutOnHelp: 1 asked friends for help, 2 a friend helped, 3 thanked.
+	/// </summary>
+	public enum TreePutOnHelpState { State_PutOnHelp = 1, State_HelpReceived, State_FinalStep }
+
+	/// <summary>
+	/// User.stashState values (an int, not an enum, as callers compare it with the int).
+	/// </summary>
+	public static class StashState { public const int NotBuiltYet = 0; }
 
     /// <summary>
     /// Stages are numbered by declaration order, First = 0 through Sixth = 5, so a stage can be
@@ -256,6 +268,7 @@ public static class GFConstants
 
 
     public static string currentMessageForNoInternetPopup = string.Empty;
+    public static string UA_UDID { get { return SystemInfo.deviceUniqueIdentifier; } } // user id used when none is known yet
     #endregion
 
     /// <summary>

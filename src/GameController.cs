@@ -5,11 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 
-using SimpleJSON;
 using LitJson;
 
-using P31RestKit;
-using P31RestKit.FBSDKWrapper;
 using CommonDialogsNs;
 
 public class GameController 

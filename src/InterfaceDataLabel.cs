@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using _SysNs;
 
 [AddComponentMenu("GanjaFarm/Interface/Data Label")]
 public class InterfaceDataLabel : GlobalNotificationListener

@@ -22,6 +22,7 @@ public class LoadGameScene : MonoBehaviour
 		// Waits one second before fetching the game state so the loading text has time to show.
 		yield return new WaitForSeconds(1f);
 		
+		ServerConstants.gameType = GameType.Normal;
 		loadGameState.FetchGameState();
 		
 		if(gameObject != null)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Keeps the three push-notification choices (crop, machine, boat) in PlayerPrefs as 1 for on and 0

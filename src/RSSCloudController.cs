@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using GameResource;
 using LitJson;
 
-using ResponseData;
-using RSS;
 
 public class RSSCloudController
 {

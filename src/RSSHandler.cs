@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using RSS;
 
 public class RSSHandler : Singleton <RSSHandler>
 {

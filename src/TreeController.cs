@@ -1,12 +1,7 @@
 using System;
 using System.Collections;
 using System.Xml;
-using Data;
-using GameDataModel;
 using UnityEngine;
-using Common;
-using GameVariableNs;
-using ServerRequestsNs;
 
 /// <summary>
 /// Drives one placed tree: position and flip, growth timer, sprite per growth step, staged
@@ -208,7 +203,7 @@ public class TreeController : MonoBehaviour
 		LoadDataForStoreTreeFromXML(loadTree.name);
 		//Set view properties
 		spriteTree.depth = GameController.GetMaximumDepth();
-		transform.localPosition = new Vector3(loadTree.positionX, loadTree.positionY, 0);
+		transform.localPosition = new Vector3((float)loadTree.positionX, (float)loadTree.positionY, 0);
 		transform.localScale = Vector3.one;
 
 		if(loadTree.isFlip)

@@ -1,5 +1,4 @@
 using MiniJSON;
-using SCCommon;
 using System.Collections;
 using UnityEngine;
 

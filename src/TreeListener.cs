@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SimpleJSON;
 
 /// <summary>
 /// Follows a tree being dragged for placement and tints it green or red. On release it tries to buy

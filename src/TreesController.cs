@@ -1,6 +1,4 @@
 using UnityEngine;
-using Common;
-using ServerRequestsNs;
 
 /// <summary>
 /// Has no behaviour.

@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using _SysNs;
 
 public class TutorialController : GlobalNotificationListener {
 
@@ -37,6 +38,10 @@ public class TutorialController : GlobalNotificationListener {
 		Harvesting,
 		Seeding,	
 	}
+	// Seeding + 1: the seed-dragging state (see Step3Completed); the arrow hides while a seed is dragged.
+	public enum TutorialStates { GROWIMG = (int)TutorialSteps.Seeding + 1 }
+	// While harvesting, a just-emptied tile must not open the store.
+	public static class TUTORIAL_STEP { public const int COMPLETE_CROP = (int)TutorialSteps.Harvesting; }
 
 	private int currentState = (int)TutorialSteps.Intro;
 	private string HarvestMessage = "Tap a weed field and press the sickle. Then harvest by dragging it accross the weed.";

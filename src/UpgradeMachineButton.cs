@@ -1,7 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
-using InitCode;
-using AsUtils;
 
 [AddComponentMenu("Jordan Vale/UpgradeMachineButton")]
 public class UpgradeMachineButton : MonoBehaviour

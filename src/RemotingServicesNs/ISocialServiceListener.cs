@@ -1,6 +1,5 @@
 using System;
 
-using GooglePlayGames;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.SocialPlatforms.Impl;
 using Prime31;

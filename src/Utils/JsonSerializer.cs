@@ -1,0 +1,70 @@
+using System.Collections;
+using System.Text.Json;
+
+namespace Utils
+{
+	/// <summary>
+	/// Reads JSON text into the shapes the game's maps are built from: objects become Hashtables,
+	/// arrays ArrayLists, whole numbers int (or long when too big for int), other numbers double.
+	/// </summary>
+	public static class JsonSerializer
+	{
+		/// <summary>
+		/// Returns null for null or malformed text, so "Decode(s) as Hashtable" gives null and
+		/// new ELMap(null) an empty map.
+		/// </summary>
+		public static object Decode(string json)
+		{
+			if (json == null)
+				return null;
+			try
+			{
+				using (JsonDocument document = JsonDocument.Parse(json))
+				{
+					return ToObject(document.RootElement);
+				}
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		private static object ToObject(JsonElement element)
+		{
+			switch (element.ValueKind)
+			{
+			case JsonValueKind.Object:
+				Hashtable table = new Hashtable();
+				foreach (JsonProperty property in element.EnumerateObject())
+				{
+					table[property.Name] = ToObject(property.Value);
+				}
+				return table;
+			case JsonValueKind.Array:
+				ArrayList list = new ArrayList();
+				foreach (JsonElement item in element.EnumerateArray())
+				{
+					list.Add(ToObject(item));
+				}
+				return list;
+			case JsonValueKind.String:
+				return element.GetString();
+			case JsonValueKind.Number:
+				int intValue;
+				long longValue;
+				if (element.TryGetInt32(out intValue))
+					return intValue;
+				if (element.TryGetInt64(out longValue))
+					return longValue;
+				return element.GetDouble();
+			case JsonValueKind.True:
+				return true;
+			case JsonValueKind.False:
+				return false;
+			default:
+				return null;
+			}
+		}
+	}
+}

@@ -1,0 +1,168 @@
+// Player stand-in (the Unity editor's scene "GameScreen"): the farm, with the tiles, fields and
+// machines that the data files name, and every controller, singleton and tagged object that
+// DisplayGame.Populate and AfterGamePopulate reach. Unset serialized fields are filled by Kit.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using MainSceneComponents;
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	public static class GameScreen
+	{
+		/// <summary>The field the farm starts with (not in fields.xml, so never locked).</summary>
+		public const string FirstField = "Tiles_1";
+
+		/// <summary>Machine names (MachineIds) of the pre-placed machines, by their key in Machines.xml.</summary>
+		static readonly Dictionary<string, string> machineNames = new Dictionary<string, string>
+		{
+			{ "oven", "Spacecake Oven" }, { "moonshine", "Moonshine Maker" },
+		};
+
+		public static void Register()
+		{
+			Scene("GameScreen", Build);
+		}
+
+		/// <summary>The world position of a field container (screen point = world point).</summary>
+		public static Vector3 FieldPosition(int index) { return new Vector3(60f + 120f * (index % 5), 60f + 100f * (index / 5), 0f); }
+
+		static void Build()
+		{
+			Go("Camera GameField", null, "MainCamera", typeof(Camera), typeof(EyeMovement), typeof(RaycastTestIA));
+			Go("DialogCamera", null, "DialogCamera", typeof(Camera), typeof(UICamera));
+			Go("AudioBox", null, null, typeof(AudioBox));
+			Go("LoadingIndicator", null, "LoadingIndicator", typeof(LoadingIndicator));
+			Hud();
+
+			// The farm: fields of 3x3 tiles under TilesParent; fields.xml names the ones to unlock.
+			GameObject farm = Go("Farm");
+			GameObject tiles = Go("Tiles", farm);
+			GameObject locks = Go("UnlockedFieldLoader", farm, null, typeof(UnlockedFieldLoader));
+			var tutorialTiles = new List<TileController>();
+			XElement fieldsXml = XElement.Parse(Text("fields").text);
+			var fields = new List<XElement> { new XElement(FirstField, new XElement("type", "field")) };
+			fields.AddRange(fieldsXml.Elements());
+			for (int i = 0; i < fields.Count; i++)
+			{
+				string name = fields[i].Name.LocalName;
+				bool grass = (string)fields[i].Element("type") == "grass";
+				GameObject container = Go(name, tiles);
+				container.transform.position = FieldPosition(i);
+				if (!grass)
+					for (int t = 1; t <= 9; t++)
+					{
+						GameObject tile = Solid("TileHolder_" + t, container, 20f * ((t - 1) % 3), 20f * ((t - 1) / 3), typeof(UISprite), typeof(Animation), typeof(TileController));
+						tile.GetComponent<BoxCollider>().size = new Vector3(18f, 18f, 1f);
+						if (name == FirstField) tutorialTiles.Add(tile.GetComponent<TileController>());
+					}
+				if (name == FirstField) continue;
+				GameObject fieldLock = Solid("Lock " + name, locks, 0f, 0f, typeof(UISprite), typeof(FieldUnlockingController));
+				fieldLock.transform.position = container.transform.position + new Vector3(20f, 20f, 0f);
+				fieldLock.GetComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
+				var unlocking = fieldLock.GetComponent<FieldUnlockingController>();
+				unlocking.fieldContainerTarget = container;
+				unlocking.isGrass = grass;
+			}
+			Go("GrassPatch", farm, null, typeof(UISprite));
+
+			// The machines placed from the start (Machines.xml, the plane apart) and the ones bought in the store.
+			GameObject placed = Go("AlreadyPlacedMachines", farm);
+			int m = 0;
+			foreach (XElement machine in XElement.Parse(Text("Machines").text).Elements())
+			{
+				string key = machine.Name.LocalName;
+				if (key == "plane" || key == "upgradingNeeds") continue;
+				GameObject go = Solid("Machine" + key, placed, 100f + 150f * m++, 320f, typeof(UISprite), typeof(ObjectDragController), typeof(MachineController));
+				go.GetComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
+				var controller = go.GetComponent<MachineController>();
+				controller.spriteData = new MachineController.SpriteData { mainSpriteName = key, machineName = machineNames.TryGetValue(key, out string n) ? n : key };
+				Set(controller, "defaultPositionAlreadyPlacedMachines", new Vector2(go.transform.localPosition.x, go.transform.localPosition.y));
+			}
+			Go("Machines", farm, null, typeof(StoreMachineController));
+			Go("Decorations", farm, null, typeof(StoreDecorationController));
+			Go("StoreTrees", farm, null, typeof(StoreTreeController));
+
+			// The farm's buildings and characters.
+			GameObject boat = Solid("Boat", farm, 700f, 100f, typeof(UISprite), typeof(BoatController));
+			GameObject leaderboard = Go("leaderboardImage", boat, null, typeof(UITexture), typeof(BoxCollider));
+			boat.GetComponent<BoatController>().leaderboardImage = leaderboard.GetComponent<UITexture>();
+			Solid("Plane", farm, 700f, 250f, typeof(UISprite), typeof(PlaneControllerNew));
+			GameObject planeAnimation = Go("PlaneAnimation", farm, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(BoxCollider), typeof(PlaneAnimationNew));
+			Set(planeAnimation.GetComponent<PlaneAnimationNew>(), "planeCollider", planeAnimation.GetComponent<BoxCollider>());
+			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
+			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
+			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
+			GameObject errandBoy = Solid("ErrandBoy", farm, 300f, 400f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(ErrandBoyAnimation));
+			Go("ErrandBoyController", farm, "ErrandBoyController", typeof(ErrandBoyController), typeof(ErrandBoyBuyItem));
+			// The two roadside customers and the points they walk between (BabySitter finds them by name).
+			GameObject customers = Go("Customers", farm);
+			// The customer atlas: a walk cycle and an idle frame for each character.
+			GameObject atlas = Go("CustomerAtlas", farm, null, typeof(UIAtlas));
+			foreach (string character in GameController.GlobalCustomerData.spriteImages)
+			{
+				for (int f = 1; f <= 12; f++) atlas.GetComponent<UIAtlas>().spriteNames.Add("customer_" + character + "_mini_" + f.ToString("00"));
+				atlas.GetComponent<UIAtlas>().spriteNames.Add("customer_" + character + "_mini_idle");
+			}
+			foreach (string point in new[] { "Position From", "Position StopA", "Position StopB", "Position To" }) Go(point, customers);
+			CustomerController customerA = Customer(customers, GameController.GlobalCustomerData.Customer.CustomerA, atlas.GetComponent<UIAtlas>());
+			CustomerController customerB = Customer(customers, GameController.GlobalCustomerData.Customer.CustomerB, atlas.GetComponent<UIAtlas>());
+			customerA.secondCustomer = customerB;
+			customerB.secondCustomer = customerA;
+			customerB.gameObject.SetActive(false);
+			var tutorial = Go("TutorialController", farm, "TutorialController", typeof(TutorialController)).GetComponent<TutorialController>();
+			Set(tutorial, "tileController", tutorialTiles.ToArray());
+			Set(tutorial, "tilesCollider", tutorialTiles.Select(t => t.GetComponent<BoxCollider>()).ToArray());
+			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
+			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
+
+			Go("BackButtonListener", null, null, typeof(BackButtonListener));
+			Go("AppLovinController", null, null, typeof(AppLovinController));
+
+			// Last, so that the Start of every controller it calls has run before its own.
+			GameObject loader = Go("GameLoader", null, "GameLoader", typeof(DisplayGame), typeof(FriendStateController), typeof(FriendTransitionController));
+			Set(loader.GetComponent<DisplayGame>(), "TilesParent", tiles.transform);
+			Set(loader.GetComponent<DisplayGame>(), "MachinesParent", placed.transform);
+			Set(loader.GetComponent<FriendTransitionController>(), "TilesParent", tiles.transform);
+			Set(loader.GetComponent<FriendTransitionController>(), "errandBoy", errandBoy.transform);
+			Set(loader.GetComponent<FriendTransitionController>(), "customers", customers.transform);
+		}
+
+		static CustomerController Customer(GameObject parent, GameController.GlobalCustomerData.Customer which, UIAtlas atlas)
+		{
+			string name = which == GameController.GlobalCustomerData.Customer.CustomerA ? "Sprite CustomerA" : "Sprite CustomerB";
+			GameObject go = Solid(name, parent, 0f, 0f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(CustomerController), typeof(CustomerMovement), typeof(CustomerAnimation));
+			go.GetComponent<BoxCollider>().size = new Vector3(40f, 60f, 1f);
+			var controller = go.GetComponent<CustomerController>();
+			controller.customer = which;
+			go.GetComponent<CustomerMovement>().customerController = controller;
+			go.GetComponent<CustomerAnimation>().sprite = go.GetComponent<UISprite>();
+			go.GetComponent<CustomerAnimation>().spriteAnimation = go.GetComponent<UISpriteAnimationWithFinish>();
+			Set(go.GetComponent<CustomerAnimation>(), "walkAtlas", atlas);
+			Set(go.GetComponent<CustomerAnimation>(), "idleAtlas", atlas);
+			return controller;
+		}
+
+		/// <summary>The interface over the farm: coins, diamonds, level, experience, and the on-screen message templates.</summary>
+		static void Hud()
+		{
+			GameObject hud = Go("UI - HUD");
+			Go("Label Cash", hud, null, typeof(UILabel), typeof(CashLabel));
+			Go("Label Diamonds", hud, null, typeof(UILabel), typeof(DiamondsLabel));
+			Go("Label Level", hud, null, typeof(UILabel), typeof(InterfaceDataLabel)).GetComponent<InterfaceDataLabel>().display = StashItemIds.ItemId.level;
+			Go("Label Experience", hud, null, typeof(UILabel), typeof(ExperienceLabel));
+			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
+			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
+			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
+			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite));
+			Go("Label OnScreenIconText", hud, null, typeof(UILabel));
+			Go("Achievement_doneicon", hud, null, typeof(UISprite));
+			Go("Sprite Dragable", hud, null, typeof(UISprite));
+			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));
+			Go("DeductionAnimation", hud, null, typeof(DeductionAnimation));
+		}
+	}
+}

@@ -1,0 +1,33 @@
+// Player stand-in (the Unity editor's scenes): the start-up scenes SplashScreen and IntroMovie,
+// each the plainest object tree that their components look up.
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	public static class StartScenes
+	{
+		public static void Register()
+		{
+			Scene("SplashScreen", SplashScreen);
+			Scene("IntroMovie", IntroMovie);
+		}
+
+		static void SplashScreen()
+		{
+			GameObject ui = Go("UI - SplashScreen", null, null, typeof(_SystemSingletonSetter), typeof(LoadXMLsAtGameStartOnce), typeof(LoadOffersAtGameStart));
+			GameObject splash = Go("SplashScreen", ui, null, typeof(SplashScreenController), typeof(UIPlaySound));
+			splash.GetComponent<SplashScreenController>().background = Go("background", splash, null, typeof(UISprite));
+			// Kept across loads (DontDestroyOnLoad in their own code): the loading screen and the game state loader.
+			Go("LoadingGameStart", null, "LoadingGameStart", typeof(LoadGameScene));
+			Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData));
+		}
+
+		static void IntroMovie()
+		{
+			// CutSceneAnimation's scene containers and sprites are filled in as children named after its fields.
+			GameObject ui = Go("UI - IntroMovie", null, null, typeof(CutSceneAnimation));
+			Go("Eyes_intro", ui, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Eyes_intro));
+		}
+	}
+}
