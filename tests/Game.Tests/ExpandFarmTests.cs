@@ -1,0 +1,63 @@
+// Expand the farm: a locked field unlocked for its price through ClearConfirm, planted, and still
+// unlocked after a restart; a field above the player's level refused.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	[Collection("Game")]
+	public class ExpandFarmTests
+	{
+		static bool Unlocked(string field)
+		{
+			return ServerGameManager.getInstance().getRelevantField("GanjaFarm_FieldUnlocked_" + field)?.Unlocked == 1;
+		}
+
+		[Fact]
+		public void UnlockAField()
+		{
+			TestGame first = TestGame.Start();
+			try
+			{
+				first.User.Level = 3;
+				// Tiles_3 opens at level 7 (fields.xml): only a message, nothing paid.
+				string shown = first.Run("click \"Lock Tiles_3\"", "show \"UI - HUD\"");
+				Assert.Contains("7.", shown);
+				Assert.Equal(1500, first.User.Coins);
+				Assert.False(Unlocked("Tiles_3"));
+
+				// Tiles_2 (level 3, 300 coins): ClearConfirm, then its buy button.
+				shown = first.Run("click \"Lock Tiles_2\"", "show ClearConfirm");
+				Assert.Contains("300", shown);
+				first.Run("click \"ClearConfirm/Button Buy\"", "wait 1");
+				Assert.Equal(1200, first.User.Coins);
+				Assert.True(Unlocked("Tiles_2"));
+
+				// Its tiles take a seed, as a drag from the store's weed button leaves it.
+				GameController.TilePlacing.Current.dragging = true;
+				GameController.TilePlacing.Current.spriteName = "tile_plant_weed";
+				GameController.TilePlacing.Current.cashCost = 10;
+				GameController.TilePlacing.Current.harvestItemName = "weed";
+				GameController.TilePlacing.Current.MinutesToComplete = 1;
+				GameController.TilePlacing.Current.numberOfSprites = 5;
+				GameController.SetDraggableSprite(true);
+				first.Run("drag \"Sprite Dragable\" Tiles_2/TileHolder_1", "wait 16", "quit");
+				Assert.Equal(1190, first.User.Coins);
+				first.Host.Dispose();
+
+				using (TestGame second = TestGame.Restart(first))
+				{
+					Assert.True(Unlocked("Tiles_2"));
+					Assert.True(GameObject.Find("Farm/Tiles/Tiles_2").activeInHierarchy);
+					Assert.Equal("tile_plant_weed", ServerGameManager.getInstance().getRelevantTile("GanjaFarm_TileData_Tiles_2_TileHolder_1_").spriteName);
+					Assert.Empty(TestGame.Exceptions);
+				}
+			}
+			finally
+			{
+				first.Dispose();
+			}
+		}
+	}
+}
