@@ -16,6 +16,9 @@ public class GrassUnlockingController : MonoBehaviour {
         }
         else
         {
+            // The prefab's tick unlocks ClearScreen's target: the patch's own field.
+            foreach (FieldUnlockingController field in UnlockedFieldLoader.Instance.GetComponentsInChildren<FieldUnlockingController>())
+                if (field.fieldContainerTarget.name == field_Name) GameController.ClearScreen.fieldUnlockingController = field;
             GFUtil.ShowFieldUnlockingPrefab(field_Name);
         }
     }

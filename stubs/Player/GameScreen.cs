@@ -67,7 +67,7 @@ namespace Player
 				unlocking.fieldContainerTarget = container;
 				unlocking.isGrass = grass;
 			}
-			Go("GrassPatch", farm, null, typeof(UISprite));
+			Go("GrassPatch", farm, null, typeof(UISprite), typeof(BoxCollider), typeof(GrassUnlockingController));
 
 			// The machines placed from the start (Machines.xml, the plane apart) and the ones bought in the store.
 			GameObject placed = Go("AlreadyPlacedMachines", farm);

@@ -59,5 +59,23 @@ namespace Game.Tests
 				first.Dispose();
 			}
 		}
+
+		[Fact]
+		public void GrassPatchClearedWithADeedBoughtForDiamonds()
+		{
+			using (TestGame game = TestGame.Start())
+			{
+				// Clear_Grass2: level 5, 800 coins and 1 deed (fields.xml); the patch refuses below it.
+				string shown = game.Run("click GrassPatch", "show \"UI - HUD\"");
+				Assert.Contains("level 5!", shown);
+				game.User.Level = 5;
+				game.Run("click GrassPatch", "click \"Deeds/Button Buy\"", "click \"Button Tick\"", "wait 1");
+				Assert.Equal(700, game.User.Coins);
+				Assert.Equal(30 - DiamondsManager.GetDiamondsAgainstDeeds(1), game.User.Diamonds);
+				Assert.Equal(0, StashManager.getInstance().getItemCount("deeds"));
+				Assert.True(Unlocked("Clear_Grass2"));
+				Assert.Empty(TestGame.Exceptions);
+			}
+		}
 	}
 }
