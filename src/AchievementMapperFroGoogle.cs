@@ -79,6 +79,8 @@ public static class AchievementMapperFroGoogle{
 	/// signing in on a new device.
 	/// </summary>
 	public static void CheckForUnlockedAchievements(UserAchievement [] achievementListFromServer){
+		// A user with no achievements on the server has a null list (ServerGameManager.PopulateAchievements).
+		if (achievementListFromServer == null) return;
 		foreach (UserAchievement uAch in achievementListFromServer) {
 			if (uAch != null) {
 				UpdateAlreadyCompletedAchievementsOnGoogle(uAch);

@@ -120,6 +120,7 @@ namespace Player
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
+			Go("ScriptPushNotification", null, null, typeof(ScriptPushNotification));
 			Go("AppLovinController", null, null, typeof(AppLovinController));
 
 			// Last, so that the Start of every controller it calls has run before its own.
@@ -163,6 +164,7 @@ namespace Player
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));
 			Go("DeductionAnimation", hud, null, typeof(DeductionAnimation));
+			Solid("Button Settings", hud, 760f, 440f, typeof(UISprite), typeof(ButtonLoadLevelAdditive)).GetComponent<ButtonLoadLevelAdditive>().sceneName = "Settings";
 		}
 	}
 }

@@ -85,7 +85,10 @@ namespace Player
 		/// <summary>Runs one command line (click, drag, type, key, gui, wait, show, quit); false after quit.</summary>
 		public bool Run(string line)
 		{
-			return Commands.Run(this, line);
+			bool more = Commands.Run(this, line);
+			// Application.Quit: OnApplicationQuit and the end, as Unity's player does.
+			if (more && Engine.QuitRequested) Quit();
+			return more && !Engine.QuitRequested;
 		}
 
 		/// <summary>Sends OnApplicationQuit to every object and runs a frame so that what it posts is sent.</summary>
