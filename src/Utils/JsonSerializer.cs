@@ -19,7 +19,8 @@ namespace Utils
 				return null;
 			try
 			{
-				using (JsonDocument document = JsonDocument.Parse(json))
+				// Trailing commas are accepted: MachineModel writes its slot list with one.
+				using (JsonDocument document = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true }))
 				{
 					return ToObject(document.RootElement);
 				}

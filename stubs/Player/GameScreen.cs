@@ -37,6 +37,7 @@ namespace Player
 			Go("AudioBox", null, null, typeof(AudioBox));
 			Go("LoadingIndicator", null, "LoadingIndicator", typeof(LoadingIndicator));
 			Hud();
+			MachineScenes.DialogsRoot(GameObject.Find("DialogCamera"));
 
 			// The farm: fields of 3x3 tiles under TilesParent; fields.xml names the ones to unlock.
 			GameObject farm = Go("Farm");

@@ -1,0 +1,70 @@
+// Machines: repair the oven, queue a product, wait, collect it into the barn; the slots after a restart.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	[Collection("Game")]
+	public class MachineTests
+	{
+		/// <summary>A level-2 user with the oven repaired and its screen open (the machine tutorial already seen).</summary>
+		static MachineController OpenRepairedOven(TestGame game)
+		{
+			game.User.Level = 2; // as the saved gameUser records it (the level-up popup is not built here)
+			PlayerPrefs.SetInt("GF_Machine_Tutorial", 1);
+			game.Run("click Machineoven", "click \"Button Confirm\"", "wait 61", "click Machineoven", "click Machineoven", "wait 1");
+			return GameObject.Find("Machineoven").GetComponent<MachineController>();
+		}
+
+		[Fact]
+		public void QueueWaitCollect()
+		{
+			using (TestGame game = TestGame.Start())
+			{
+				GameController.AddData("weed", 12);
+				GameController.AddData("grain", 10);
+				MachineController oven = OpenRepairedOven(game);
+				Assert.Equal(3, oven.machine.MachineState);
+				Assert.Equal(1400, game.User.Coins);
+
+				game.Run("click \"Button spacecake\"", "click \"Button spacecake\"");
+				Assert.Equal("spacecake", oven.machine.Slots[0].itemName);
+				Assert.Equal(2, StashManager.getInstance().getItemCount("weed"));
+				Assert.Equal(0, StashManager.getInstance().getItemCount("grain"));
+
+				Assert.Contains("Slot 1/label = \"Done\"", game.Run("wait 61", "show \"UI - Machine\""));
+				game.Run("click \"Slot 1\"", "wait 16");
+				Assert.Equal(1, StashManager.getInstance().getItemCount("spacecake"));
+				Assert.Equal("", oven.machine.Slots[0].itemName);
+				Assert.Equal(1, (int)game.ServerState["inventories"]["spacecake"]);
+				Assert.Empty(TestGame.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void SlotsComeBackAfterRestart()
+		{
+			TestGame first = TestGame.Start();
+			try
+			{
+				GameController.AddData("weed", 10);
+				GameController.AddData("grain", 10);
+				OpenRepairedOven(first);
+				first.Run("click \"Button spacecake\"", "click \"Button spacecake\"", "quit");
+				first.Host.Dispose();
+				using (TestGame second = TestGame.Restart(first))
+				{
+					MachineController oven = GameObject.Find("Machineoven").GetComponent<MachineController>();
+					Assert.Equal(3, oven.machine.MachineState);
+					Assert.Equal("spacecake", oven.machine.Slots[0].itemName);
+					Assert.Equal("icon_spacecake", oven.machineSlots[0].iconName);
+				}
+			}
+			finally
+			{
+				first.Dispose();
+			}
+		}
+	}
+}
