@@ -69,6 +69,7 @@ namespace Player
 				unlocking.isGrass = grass;
 			}
 			Go("GrassPatch", farm, null, typeof(UISprite));
+			BarnScenes.Barn(farm);
 
 			// The machines placed from the start (Machines.xml, the plane apart) and the ones bought in the store.
 			GameObject placed = Go("AlreadyPlacedMachines", farm);

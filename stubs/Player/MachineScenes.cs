@@ -135,6 +135,7 @@ namespace Player
 			{
 				stash.upgradeButton.name = "Button Upgrade Off";
 				stash.upgradeButtonActive = Button("Button Upgrade", root, dialog, "OnUpgradeButtonClicked");
+				stash.upgradeButtonActive.SetActive(false);
 			}
 			return root;
 		}
