@@ -37,6 +37,7 @@ namespace Player
 			Go("AudioBox", null, null, typeof(AudioBox));
 			Go("LoadingIndicator", null, "LoadingIndicator", typeof(LoadingIndicator));
 			Hud();
+			MachineScenes.DialogsRoot(GameObject.Find("DialogCamera"));
 
 			// The farm: fields of 3x3 tiles under TilesParent; fields.xml names the ones to unlock.
 			GameObject farm = Go("Farm");
@@ -68,6 +69,7 @@ namespace Player
 				unlocking.isGrass = grass;
 			}
 			Go("GrassPatch", farm, null, typeof(UISprite), typeof(BoxCollider), typeof(GrassUnlockingController));
+			BarnScenes.Barn(farm);
 
 			// The machines placed from the start (Machines.xml, the plane apart) and the ones bought in the store.
 			GameObject placed = Go("AlreadyPlacedMachines", farm);

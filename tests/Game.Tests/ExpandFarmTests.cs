@@ -28,9 +28,9 @@ namespace Game.Tests
 				Assert.False(Unlocked("Tiles_3"));
 
 				// Tiles_2 (level 3, 300 coins): ClearConfirm, then its buy button.
-				shown = first.Run("click \"Lock Tiles_2\"", "show ClearConfirm");
+				shown = first.Run("click \"Lock Tiles_2\"", "show \"UI - ClearConfirm\"");
 				Assert.Contains("300", shown);
-				first.Run("click \"ClearConfirm/Button Buy\"", "wait 1");
+				first.Run("click \"Button Confirm\"", "wait 1");
 				Assert.Equal(1200, first.User.Coins);
 				Assert.True(Unlocked("Tiles_2"));
 
