@@ -107,7 +107,8 @@ namespace Player
 				for (int f = 1; f <= 12; f++) atlas.GetComponent<UIAtlas>().spriteNames.Add("customer_" + character + "_mini_" + f.ToString("00"));
 				atlas.GetComponent<UIAtlas>().spriteNames.Add("customer_" + character + "_mini_idle");
 			}
-			foreach (string point in new[] { "Position From", "Position StopA", "Position StopB", "Position To" }) Go(point, customers);
+			string[] points = { "Position From", "Position StopA", "Position StopB", "Position To" };
+			for (int i = 0; i < points.Length; i++) Go(points[i], customers).transform.localPosition = new Vector3(new[] { -50f, 160f, 240f, 850f }[i], 460f, 0f);
 			CustomerController customerA = Customer(customers, GameController.GlobalCustomerData.Customer.CustomerA, atlas.GetComponent<UIAtlas>());
 			CustomerController customerB = Customer(customers, GameController.GlobalCustomerData.Customer.CustomerB, atlas.GetComponent<UIAtlas>());
 			customerA.secondCustomer = customerB;
@@ -143,6 +144,7 @@ namespace Player
 			go.GetComponent<CustomerAnimation>().spriteAnimation = go.GetComponent<UISpriteAnimationWithFinish>();
 			Set(go.GetComponent<CustomerAnimation>(), "walkAtlas", atlas);
 			Set(go.GetComponent<CustomerAnimation>(), "idleAtlas", atlas);
+			CustomerScenes.Walks(go, name.Substring(name.Length - 1), parent);
 			return controller;
 		}
 
@@ -157,8 +159,8 @@ namespace Player
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
-			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite));
-			Go("Label OnScreenIconText", hud, null, typeof(UILabel));
+			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
+			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));
 			Go("Achievement_doneicon", hud, null, typeof(UISprite));
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));

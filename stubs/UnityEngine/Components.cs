@@ -383,8 +383,23 @@ namespace UnityEngine
 		public float frameRate = 30f;
 		public WrapMode wrapMode;
 		public bool legacy { get; set; } = true;
-		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { }
-		public void AddEvent(AnimationEvent e) { }
+		readonly List<Action<GameObject>> ends = new List<Action<GameObject>>();
+		/// <summary>Only localPosition curves are kept: their end value is put in place when the clip ends.</summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			int axis = "xyz".IndexOf(propertyName[propertyName.Length - 1]);
+			if (type != typeof(Transform) || !propertyName.StartsWith("localPosition.") || axis < 0) return;
+			ends.Add(go =>
+			{
+				Transform t = relativePath == "" ? go.transform : go.transform.Find(relativePath);
+				Vector3 p = t.localPosition;
+				p[axis] = curve.Evaluate(length);
+				t.localPosition = p;
+			});
+		}
+		public void AddEvent(AnimationEvent e) { ends.Add(go => go.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver)); }
+		/// <summary>The end of the clip: the curves' end values, then the events (all at the end, in the order added).</summary>
+		internal void End(GameObject go) { foreach (var end in ends.ToList()) end(go); }
 	}
 	public class AnimationEvent { public string functionName; public float time; public string stringParameter; public int intParameter; public float floatParameter; }
 	public class AnimationCurve
@@ -421,7 +436,27 @@ namespace UnityEngine
 		public bool isPlaying { get { return playing != null; } }
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
 		public bool Play() { return Play(clip != null ? clip.name : null); }
-		public bool Play(string name) { if (name == null) return false; playing = name; return true; }
+		/// <summary>Plays the named clip: when its length has passed on the clock it ends (curves' end values, events).</summary>
+		public bool Play(string name)
+		{
+			if (name == null) return false;
+			if (playing == name) return true;
+			playing = name;
+			AnimationClip c = GetClip(name);
+			if (c == null || wrapMode == WrapMode.Loop) return true;
+			float end = Time.time + c.length;
+			Action tick = null;
+			tick = () =>
+			{
+				if (this == null || playing != name) { Engine.OnFrame -= tick; return; }
+				if (Time.time < end) return;
+				Engine.OnFrame -= tick;
+				playing = null;
+				c.End(gameObject);
+			};
+			Engine.OnFrame += tick;
+			return true;
+		}
 		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string name, PlayMode mode) { return Play(name); }
 		public void CrossFade(string name) { Play(name); }

@@ -1,0 +1,43 @@
+// Player stand-in (the Unity editor's prefabs LevelUp/LevelUpPrefab, LevelUp/UserStatsPrefab and the
+// reward cell LevelUp/LevelUpItem): the level-up popup with the level's rewards, its name bubble
+// (tag LevelUpDescription) and share button, and the statistics popup with the next level's rewards.
+using UnityEngine;
+using static Player.Kit;
+
+namespace Player
+{
+	public static class LevelUpPrefabs
+	{
+		public static void Register()
+		{
+			Prefab("LevelUp/LevelUpItem", () =>
+			{
+				GameObject root = Go("LevelUpItem", null, null, typeof(BoxCollider), typeof(LevelUpItem));
+				root.GetComponent<LevelUpItem>().itemImage = root.AddComponent<UISprite>();
+				return root;
+			});
+			Prefab(GFUtil.LEVEL_UP_PREFAB, () => Popup("LevelUpPrefab", false));
+			Prefab(GFUtil.USER_STATS_PREFAB, () =>
+			{
+				GameObject root = Popup("UserStatsPrefab", true);
+				var view = root.AddComponent<UserStatsView>();
+				view.levelSprite = Button("Button Level", root, view, "LevelItemOnClick").GetComponent<UISprite>();
+				view.statsSprite = Button("Button Stats", root, view, "UserStatsOnClick").GetComponent<UISprite>();
+				return root;
+			});
+		}
+
+		static GameObject Popup(string name, bool isUserStats)
+		{
+			GameObject root = Dialog(name);
+			var view = root.AddComponent<LevelUpView>();
+			Set(view, "levelUpItemPrefab", Resources.Load("LevelUp/LevelUpItem") as GameObject);
+			Set(view, "levelUpItemParent", Go("Items", root).transform);
+			Set(view, "isUserStats", isUserStats);
+			GameObject description = Go("LevelUpDescription", root, "LevelUpDescription", typeof(LevelUpDescription));
+			description.GetComponent<LevelUpDescription>().descriptionLabel = Go("Label Description", description, null, typeof(UILabel)).GetComponent<UILabel>();
+			if (!isUserStats) Button("Button Share", root, root.AddComponent<FacebookShareLevelUp>(), "ShareButtonClicked");
+			return root;
+		}
+	}
+}

@@ -1,0 +1,38 @@
+// Roadside customers: an offer sold from the barn through the CustomerBuy popup.
+using UnityEngine;
+using Xunit;
+using C = GameController.GlobalCustomerData;
+
+namespace Game.Tests
+{
+	[Collection("Game")]
+	public class CustomerTests
+	{
+		[Fact]
+		public void SellOneOffer()
+		{
+			using (TestGame game = TestGame.Start())
+			{
+				GlobalNotifier.Notify(GlobalNotifier.NotificationId.TutorialComplete);
+				Assert.True(game.Host.RunUntil(() => C.customerStateA == C.CustomerState.waiting, 120f));
+				string item = OffersManager.GetItemName(C.currentOfferA);
+				int quantity = C.quantityCustomerA;
+				GameController.AddData(item, quantity + 2);
+				long coins = game.User.Coins, xp = game.User.Xp;
+
+				string shown = game.Run("click \"Sprite CustomerA\"", "show \"UI - CustomerBuy\"");
+				Assert.Contains("labelOfferWhat = \"" + quantity + " for\"", shown);
+				int price = GameController.GlobalLabels.CustomerPopup.priceoffer;
+				game.Run("click \"Button Sell\"", "wait 3");
+
+				// When the offer's experience passes level 1's goal, level 2 adds its 300 coins.
+				Assert.Equal(coins + price + 300 * (game.User.Level - 1), game.User.Coins);
+				Assert.True(game.User.Xp > xp || game.User.Level == 2);
+				Assert.Equal(2, StashManager.getInstance().getItemCount(item));
+				Assert.Null(GameObject.Find("UI - CustomerBuy"));
+				Assert.Equal(C.CustomerState.leaving, C.customerStateA);
+				Assert.Empty(TestGame.Exceptions);
+			}
+		}
+	}
+}
