@@ -119,6 +119,7 @@ namespace Player
 			Set(tutorial, "tilesCollider", tutorialTiles.Select(t => t.GetComponent<BoxCollider>()).ToArray());
 			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
+			AchievementScenes.Farm(farm, GameObject.Find("UI - HUD"));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
 			Go("AppLovinController", null, null, typeof(AppLovinController));
