@@ -33,7 +33,7 @@ namespace Player
 		static void Build()
 		{
 			Go("Camera GameField", null, "MainCamera", typeof(Camera), typeof(EyeMovement), typeof(RaycastTestIA));
-			Go("DialogCamera", null, "DialogCamera", typeof(Camera), typeof(UICamera));
+			CommonDialogsScene.Build(Go("DialogCamera", null, "DialogCamera", typeof(Camera), typeof(UICamera)));
 			Go("AudioBox", null, null, typeof(AudioBox));
 			Go("LoadingIndicator", null, "LoadingIndicator", typeof(LoadingIndicator));
 			Hud();
