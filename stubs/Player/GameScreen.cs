@@ -107,8 +107,10 @@ namespace Player
 				for (int f = 1; f <= 12; f++) atlas.GetComponent<UIAtlas>().spriteNames.Add("customer_" + character + "_mini_" + f.ToString("00"));
 				atlas.GetComponent<UIAtlas>().spriteNames.Add("customer_" + character + "_mini_idle");
 			}
+			// The road: in from the left, the two stops, out to the right.
 			string[] points = { "Position From", "Position StopA", "Position StopB", "Position To" };
-			for (int i = 0; i < points.Length; i++) Go(points[i], customers).transform.localPosition = new Vector3(new[] { -50f, 160f, 240f, 850f }[i], 460f, 0f);
+			float[] roadX = { -50f, 160f, 240f, 850f };
+			for (int i = 0; i < points.Length; i++) Go(points[i], customers).transform.localPosition = new Vector3(roadX[i], 460f, 0f);
 			CustomerController customerA = Customer(customers, GameController.GlobalCustomerData.Customer.CustomerA, atlas.GetComponent<UIAtlas>());
 			CustomerController customerB = Customer(customers, GameController.GlobalCustomerData.Customer.CustomerB, atlas.GetComponent<UIAtlas>());
 			customerA.secondCustomer = customerB;

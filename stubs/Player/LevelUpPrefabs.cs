@@ -21,6 +21,12 @@ namespace Player
 			{
 				GameObject root = Popup("UserStatsPrefab", true);
 				var view = root.AddComponent<UserStatsView>();
+				// The level tab lists the next level's items; the statistics tab has the counts.
+				view.levelTab = Go("LevelTab", root);
+				root.transform.Find("Items").parent = view.levelTab.transform;
+				view.statsTab = Go("StatsTab", root);
+				foreach (string label in new[] { "planeCount", "visitCount", "rssCount", "followerCount" })
+					Set(view, label, Go(label, view.statsTab, null, typeof(UILabel)).GetComponent<UILabel>());
 				view.levelSprite = Button("Button Level", root, view, "LevelItemOnClick").GetComponent<UISprite>();
 				view.statsSprite = Button("Button Stats", root, view, "UserStatsOnClick").GetComponent<UISprite>();
 				return root;
