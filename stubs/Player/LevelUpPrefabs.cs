@@ -12,7 +12,7 @@ namespace Player
 		{
 			Prefab("LevelUp/LevelUpItem", () =>
 			{
-				GameObject root = Go("LevelUpItem", null, null, typeof(BoxCollider), typeof(LevelUpItem));
+				GameObject root = Go("LevelUpItem", null, null, typeof(BoxCollider), typeof(LevelUpItem), typeof(PressMessage));
 				root.GetComponent<LevelUpItem>().itemImage = root.AddComponent<UISprite>();
 				return root;
 			});
@@ -44,6 +44,15 @@ namespace Player
 			description.GetComponent<LevelUpDescription>().descriptionLabel = Go("Label Description", description, null, typeof(UILabel)).GetComponent<UILabel>();
 			if (!isUserStats) Button("Button Share", root, root.AddComponent<FacebookShareLevelUp>(), "ShareButtonClicked");
 			return root;
+		}
+	}
+
+	/// <summary>Stand-in for NGUI's UIEventTrigger on a level-up item: a press shows its name bubble (MouseDown), the release hides it (MouseUp).</summary>
+	public class PressMessage : MonoBehaviour
+	{
+		void OnPress(bool pressed)
+		{
+			SendMessage(pressed ? "MouseDown" : "MouseUp");
 		}
 	}
 }
