@@ -115,7 +115,11 @@ namespace Player
 			customerB.gameObject.SetActive(false);
 			var tutorial = Go("TutorialController", farm, "TutorialController", typeof(TutorialController)).GetComponent<TutorialController>();
 			Set(tutorial, "tileController", tutorialTiles.ToArray());
-			Set(tutorial, "tilesCollider", tutorialTiles.Select(t => t.GetComponent<BoxCollider>()).ToArray());
+			// Locked during the tutorial: the other fields' tiles (the tutorial's own take the harvest and seed drags).
+			Set(tutorial, "tilesCollider", tiles.GetComponentsInChildren<TileController>(true).Where(t => !tutorialTiles.Contains(t)).Select(t => t.GetComponent<BoxCollider>()).ToArray());
+			GameObject description = Go("tutorialDescription", tutorial.gameObject);
+			Set(tutorial, "tutorialDescription", description);
+			Set(tutorial, "tutorialDescriptionText", Go("Label Description", description, null, typeof(UILabel)).GetComponent<UILabel>());
 			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 
@@ -157,8 +161,8 @@ namespace Player
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
-			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite));
-			Go("Label OnScreenIconText", hud, null, typeof(UILabel));
+			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
+			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));
 			Go("Achievement_doneicon", hud, null, typeof(UISprite));
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));
