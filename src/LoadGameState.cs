@@ -11,6 +11,8 @@ public class LoadGameState : MonoBehaviour
 				// Kept across scene loads so the request coroutine and state survive the switch to
 				// "GameScreen".
 				DontDestroyOnLoad (gameObject);
+				// The handler of the debug buttons' server notifications lives with the singletons.
+				NGUITools.AddMissingComponent<RemotingServicesNs.GanjaServerHandler> (SingletonManager.gameObject);
 		}
 	
 		public void OnInternetConnectionResume ()

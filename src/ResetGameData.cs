@@ -18,7 +18,8 @@ public class ResetGameData : MonoBehaviour {
 		if(Input.GetKey (KeyCode.A)) {
 		}
 		else {
-			Application.LoadLevel("SplashScreen");
+			// Restarts as GFUtil does, so the splash screen's fetch loads GameScreen again.
+			GFUtil.RestartGame();
 		}
 	}
 }

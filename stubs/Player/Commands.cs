@@ -46,7 +46,7 @@ namespace Player
 				h.Frame();
 				break;
 			case "gui":
-				Engine.GuiClicks.Add(Unquote(rest));
+				Engine.GuiClicks.Add(Unquote(rest).Replace("\\n", "\n"));
 				h.Frame();
 				break;
 			case "wait":

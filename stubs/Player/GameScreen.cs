@@ -124,6 +124,7 @@ namespace Player
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
+			DebugTools.GameScreenObjects();
 			Go("AppLovinController", null, null, typeof(AppLovinController));
 
 			// Last, so that the Start of every controller it calls has run before its own.

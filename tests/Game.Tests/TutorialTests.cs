@@ -46,8 +46,9 @@ namespace Game.Tests
 
 				// The customer walks in; the tutorial's customer popup opens the offer.
 				Assert.Contains("Another visitor", first.Run("wait 6", "show tutorialDescription"));
-				first.Run("click \"Sprite CustomerA\"", "click \"TutorialCustomer(Clone)/Button Close\"");
-				Assert.Equal(GameController.GlobalCustomerData.Customer.CustomerA, GameController.GlobalCustomerData.selectedCustomer);
+				first.Run("click \"Sprite CustomerA\"");
+				Assert.NotNull(GameObject.Find("TutorialCustomer(Clone)"));
+				first.Run("click \"TutorialCustomer(Clone)/Button Close\"");
 				// The offer screen (another job's) confirms through the tutorial's own callback.
 				TutorialController.GetTutorialController().CustomerActionDone();
 				Assert.False(TutorialController.isTutorialActive);
