@@ -32,7 +32,7 @@ namespace Player
 		/// <summary>The debug objects of scene GameScreen (its builder calls this).</summary>
 		public static void GameScreenObjects()
 		{
-			GameObject main = Go("MainContollers", null, null, typeof(Console), typeof(ToggleDebugPanel), typeof(_SysNs.GlobalWatchDog));
+			GameObject main = Go("MainContollers", null, null, typeof(Console), typeof(_SysNs._LOG_Window), typeof(ToggleDebugPanel), typeof(_SysNs.GlobalWatchDog));
 			main.GetComponent<_SysNs.GlobalWatchDog>().IsWatchdogEnabled = true;
 			main.GetComponent<ToggleDebugPanel>().DebugPanelPrefab = Resources.Load("Debug/DebugPanel") as GameObject;
 			Solid("Button Console", main, 760f, 440f, typeof(UISprite), typeof(ConsoleToggleNgui));
