@@ -33,11 +33,10 @@ namespace Player
 		static void Build()
 		{
 			Go("Camera GameField", null, "MainCamera", typeof(Camera), typeof(EyeMovement), typeof(RaycastTestIA));
-			CommonDialogsScene.Build(Go("DialogCamera", null, "DialogCamera", typeof(Camera), typeof(UICamera)));
+			MachineScenes.DialogsRoot(Go("DialogCamera", null, "DialogCamera", typeof(Camera), typeof(UICamera)));
 			Go("AudioBox", null, null, typeof(AudioBox));
 			Go("LoadingIndicator", null, "LoadingIndicator", typeof(LoadingIndicator));
 			Hud();
-			MachineScenes.DialogsRoot(GameObject.Find("DialogCamera"));
 
 			// The farm: fields of 3x3 tiles under TilesParent; fields.xml names the ones to unlock.
 			GameObject farm = Go("Farm");
@@ -120,13 +119,18 @@ namespace Player
 			customerB.gameObject.SetActive(false);
 			var tutorial = Go("TutorialController", farm, "TutorialController", typeof(TutorialController)).GetComponent<TutorialController>();
 			Set(tutorial, "tileController", tutorialTiles.ToArray());
-			Set(tutorial, "tilesCollider", tutorialTiles.Select(t => t.GetComponent<BoxCollider>()).ToArray());
+			// Locked during the tutorial: the other fields' tiles (the tutorial's own take the harvest and seed drags).
+			Set(tutorial, "tilesCollider", tiles.GetComponentsInChildren<TileController>(true).Where(t => !tutorialTiles.Contains(t)).Select(t => t.GetComponent<BoxCollider>()).ToArray());
+			GameObject description = Go("tutorialDescription", tutorial.gameObject);
+			Set(tutorial, "tutorialDescription", description);
+			Set(tutorial, "tutorialDescriptionText", Go("Label Description", description, null, typeof(UILabel)).GetComponent<UILabel>());
 			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 			AchievementScenes.Farm(farm, GameObject.Find("UI - HUD"));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
 			Go("ScriptPushNotification", null, null, typeof(ScriptPushNotification));
+			DebugTools.GameScreenObjects();
 			Go("AppLovinController", null, null, typeof(AppLovinController));
 
 			// Last, so that the Start of every controller it calls has run before its own.
