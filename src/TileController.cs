@@ -128,7 +128,8 @@ public class TileController : MonoBehaviour
 	{
 		// The growth time is split evenly across the sprite frames, rounded up. For example, 3600
 		// s with 5 frames gives 720 s per frame; with 1200 s left, ceil(1200/720) = 2, so frame 5
-		// - 2 = 3 is shown. A frame number of zero or less is clamped to 1.
+		// - 2 = 3 is shown. The frame number is kept between 1 and the last frame (a crop sped
+		// up with diamonds has its start time at 0, so far past its end).
 		int spriteChangeTime = Mathf.CeilToInt((float)tileModel.timeToComplete/(float)tileModel.numberOfSprites);
 		if(spriteChangeTime > 0)
 		{
@@ -137,7 +138,7 @@ public class TileController : MonoBehaviour
 			
 			int num = tileModel.numberOfSprites - currentSpriteToSet;
 			
-			sprite.spriteName = tileModel.spriteName + "_" + (num > 0 ? num : 1);
+			sprite.spriteName = tileModel.spriteName + "_" + Mathf.Clamp(num, 1, tileModel.numberOfSprites);
 		}
 		else
 		{

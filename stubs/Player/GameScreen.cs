@@ -68,6 +68,10 @@ namespace Player
 				unlocking.isGrass = grass;
 			}
 			Go("GrassPatch", farm, null, typeof(UISprite));
+			// Where bought decorations, machines and trees may stand, with spots to drop them on.
+			GameObject area = Solid("machinearea", farm, 400f, 600f);
+			area.GetComponent<BoxCollider>().size = new Vector3(600f, 150f, 1f);
+			for (int s = 1; s <= 4; s++) Go("Spot " + s, area).transform.localPosition = new Vector3(-300f + 120f * s, 0f, 0f);
 
 			// The machines placed from the start (Machines.xml, the plane apart) and the ones bought in the store.
 			GameObject placed = Go("AlreadyPlacedMachines", farm);
@@ -157,12 +161,14 @@ namespace Player
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
-			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite));
-			Go("Label OnScreenIconText", hud, null, typeof(UILabel));
+			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
+			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));
 			Go("Achievement_doneicon", hud, null, typeof(UISprite));
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));
 			Go("DeductionAnimation", hud, null, typeof(DeductionAnimation));
+			Solid("SkipContainer", hud, 760f, 500f, typeof(UISprite), typeof(SkipContainerController));
+			Go("Label DoubleTap", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
 		}
 	}
 }
