@@ -11,7 +11,8 @@ namespace Utils
 	{
 		/// <summary>
 		/// Returns null for null or malformed text, so "Decode(s) as Hashtable" gives null and
-		/// new ELMap(null) an empty map.
+		/// new ELMap(null) an empty map. A trailing comma in a list is accepted, as the models
+		/// write their lists with one (MachineModel's slots).
 		/// </summary>
 		public static object Decode(string json)
 		{
@@ -19,7 +20,7 @@ namespace Utils
 				return null;
 			try
 			{
-				using (JsonDocument document = JsonDocument.Parse(json))
+				using (JsonDocument document = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true }))
 				{
 					return ToObject(document.RootElement);
 				}

@@ -120,7 +120,8 @@ namespace Player
 			{
 				Point(target);
 				Vector3 p = target.transform.position;
-				if (src != null) src.SendMessage("OnDrag", new Vector2(p.x - last.x, p.y - last.y), SendMessageOptions.DontRequireReceiver);
+				// Over the pressed object itself the pointer is held still: no OnDrag (a long press).
+				if (src != null && target != src) src.SendMessage("OnDrag", new Vector2(p.x - last.x, p.y - last.y), SendMessageOptions.DontRequireReceiver);
 				last = p;
 				h.Frame();
 			}

@@ -69,9 +69,9 @@ namespace Player
 			}
 			Go("GrassPatch", farm, null, typeof(UISprite));
 			// Where bought decorations, machines and trees may stand, with spots to drop them on.
-			GameObject area = Solid("machinearea", farm, 400f, 600f);
-			area.GetComponent<BoxCollider>().size = new Vector3(600f, 150f, 1f);
-			for (int s = 1; s <= 4; s++) Go("Spot " + s, area).transform.localPosition = new Vector3(-300f + 120f * s, 0f, 0f);
+			GameObject area = Solid("machinearea", farm, 400f, 450f);
+			area.GetComponent<BoxCollider>().size = new Vector3(700f, 50f, 1f);
+			for (int s = 1; s <= 4; s++) Go("Spot " + s, area).transform.localPosition = new Vector3(-360f + 120f * s, 0f, 0f);
 
 			// The machines placed from the start (Machines.xml, the plane apart) and the ones bought in the store.
 			GameObject placed = Go("AlreadyPlacedMachines", farm);
@@ -169,6 +169,9 @@ namespace Player
 			Go("DeductionAnimation", hud, null, typeof(DeductionAnimation));
 			Solid("SkipContainer", hud, 760f, 500f, typeof(UISprite), typeof(SkipContainerController));
 			Go("Label DoubleTap", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
+			// The icons over a long-pressed farm object: flip it, put it back in the store.
+			Go("FlipIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(FlipController));
+			Go("StoreIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(MoveToStore));
 		}
 	}
 }

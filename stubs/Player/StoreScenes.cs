@@ -14,8 +14,14 @@ namespace Player
 		public static void Register()
 		{
 			Scene("ItemStore", ItemStore);
-			foreach (string atlas in new[] { "decorationAtlas", "Machine_Atlas", "TreeAtlas", "AnimatedDecorations" })
+			foreach (string atlas in new[] { "decorationAtlas", "Machine_Atlas", "TreeAtlas", "AnimatedDecorations", "Tiles_Atlas" })
 				Prefab("Atlases/" + atlas, () => Go(atlas, null, null, typeof(UIAtlas)));
+			// What a bought item becomes on the farm: a sprite with a collider, dragged and flipped in place.
+			Prefab("Prefabs/decorationPrefab", () => Placed("decorationPrefab", typeof(DecorationController)));
+			Prefab("Prefabs/machinePrefab", () => Placed("machinePrefab", typeof(MachineController)));
+			Prefab("Prefabs/treePrefab", () => Placed("treePrefab", typeof(TreeController)));
+			// StoreTreeController loads saved trees as "TreePrefab": Unity's Resources paths ignore case.
+			Prefab("Prefabs/TreePrefab", () => Placed("treePrefab", typeof(TreeController)));
 		}
 
 		static void ItemStore()
@@ -61,6 +67,19 @@ namespace Player
 			Go("Button Prev", container, null, typeof(UISprite), typeof(BoxCollider), typeof(ButtonSwitchStorePage)).GetComponent<ButtonSwitchStorePage>().prev = true;
 			Button("Button Close", container, root.GetComponent<StoreController>(), "CloseStoreFromButton");
 			root.SetActive(true);
+		}
+
+		static GameObject Placed(string name, Type controller)
+		{
+			GameObject go = Go(name, null, null, typeof(UISprite), typeof(BoxCollider), typeof(ObjectDragController), controller);
+			go.GetComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
+			if (controller == typeof(DecorationController)) ((DecorationController)go.GetComponent(controller)).sprite = go.GetComponent<UISprite>();
+			if (controller == typeof(MachineController))
+			{
+				((MachineController)go.GetComponent(controller)).IsAlreadyPlaced = false;
+				go.GetComponent<ObjectDragController>().isMachine = true;
+			}
+			return go;
 		}
 
 		/// <summary>A store item template: the buy component, its frame, picture, labels and icons.</summary>
