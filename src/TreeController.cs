@@ -661,7 +661,7 @@ public class TreeController : MonoBehaviour
 	
 	public void RemoveTree() {
 		if (IsShovelsAvailable()) {
-			
+			GameController.AddData("deeds", -SHOVEL_AMOUNT_FOR_REMOVE_TREE);
 			RemoveTreeInternally();
 		} else {
 			Hashtable map = new Hashtable();

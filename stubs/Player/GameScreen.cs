@@ -172,6 +172,7 @@ namespace Player
 			// The icons over a long-pressed farm object: flip it, put it back in the store.
 			Go("FlipIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(FlipController));
 			Go("StoreIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(MoveToStore));
+			TreeMenu.Build(hud);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Game.Tests
 	[Collection("Game")]
 	public class StoreObjectTests
 	{
-		static string Buy(string tab, string item, string spot)
+		internal static string Buy(string tab, string item, string spot)
 		{
 			return "click \"Button Store\"|wait 1|click \"Button " + tab + "\"|wait 1|drag \"Store " + item + "\" \"" + spot + "\"|wait 1";
 		}
@@ -20,7 +20,7 @@ namespace Game.Tests
 			return "drag " + string.Join(" ", Enumerable.Repeat("\"" + name + "\"", 12));
 		}
 
-		static Transform Only(string holder) { return GameObject.Find(holder).transform.GetChild(0); }
+		internal static Transform Only(string holder) { return GameObject.Find(holder).transform.GetChild(0); }
 
 		[Fact]
 		public void BuyAndPlaceOneOfEachKind()
