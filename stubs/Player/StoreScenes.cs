@@ -109,6 +109,7 @@ namespace Player
 	{
 		void Start()
 		{
+			if (!name.EndsWith("(Clone)")) return;
 			foreach (Component c in GetComponents<MonoBehaviour>())
 			{
 				FieldInfo f = c.GetType().GetField("storeName") ?? c.GetType().GetField("Name");
