@@ -65,13 +65,13 @@ namespace Game.Tests
 				Assert.True(Tile(3).readyToHarv);
 				Assert.Contains("TileHolder_3 [tile_plant_grain_5]", game.Run("show Tiles_1"));
 
-				// After the wait the two crops are ripe (weed 1 minute, grain 2); the harvest stays under a level-up.
+				// After the wait the crops are ripe (weed 1 minute, grain 2).
 				game.Run("wait 125");
-				for (int t = 1; t <= 2; t++) game.Run("click Tiles_1/TileHolder_" + t, "drag AxeHarvest Tiles_1/TileHolder_" + t);
+				for (int t = 1; t <= 3; t++) game.Run("click Tiles_1/TileHolder_" + t, "drag AxeHarvest Tiles_1/TileHolder_" + t);
 				Assert.Equal(weed + 10, StashManager.getInstance().getItemCount("weed"));
-				Assert.Equal(10, StashManager.getInstance().getItemCount("grain"));
+				Assert.Equal(20, StashManager.getInstance().getItemCount("grain"));
 				game.Run("wait 16");
-				Assert.Equal("10", game.ServerState["inventories"]["grain"].ToString());
+				Assert.Equal("20", game.ServerState["inventories"]["grain"].ToString());
 				Assert.Empty(TestGame.Exceptions);
 			}
 			finally { Delete(game); }
