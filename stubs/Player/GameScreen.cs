@@ -170,8 +170,11 @@ namespace Player
 			Solid("SkipContainer", hud, 760f, 500f, typeof(UISprite), typeof(SkipContainerController));
 			Go("Label DoubleTap", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
 			// The icons over a long-pressed farm object: flip it, put it back in the store.
-			Go("FlipIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(FlipController));
-			Go("StoreIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(MoveToStore));
+			foreach (GameObject icon in new[] { Go("FlipIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(FlipController)), Go("StoreIcon", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(MoveToStore)) })
+			{
+				icon.GetComponent<UISprite>().enabled = false;
+				icon.GetComponent<BoxCollider>().enabled = false;
+			}
 			TreeMenu.Build(hud);
 		}
 	}
