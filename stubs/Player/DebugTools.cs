@@ -35,7 +35,9 @@ namespace Player
 			GameObject main = Go("MainContollers", null, null, typeof(Console), typeof(_SysNs._LOG_Window), typeof(ToggleDebugPanel), typeof(_SysNs.GlobalWatchDog));
 			main.GetComponent<_SysNs.GlobalWatchDog>().IsWatchdogEnabled = true;
 			main.GetComponent<ToggleDebugPanel>().DebugPanelPrefab = Resources.Load("Debug/DebugPanel") as GameObject;
-			Solid("Button Console", main, 760f, 440f, typeof(UISprite), typeof(ConsoleToggleNgui));
+			var toggle = Solid("Button Console", main, 760f, 440f, typeof(UISprite), typeof(ConsoleToggleNgui)).GetComponent<ConsoleToggleNgui>();
+			// No menu holds the button here: its menu's closer is a bare one, kept off the back key's list (Escape with no dialog open asks to quit).
+			(toggle.closeAndScale = Go("closeAndScale", toggle.gameObject, null, typeof(CloseAndScaleButton)).GetComponent<CloseAndScaleButton>()).canCloseFromEscape = false;
 		}
 	}
 }

@@ -20,6 +20,8 @@ namespace Game.Tests
 			TestGame first = TestGame.Start();
 			try
 			{
+				// A level 3 user is past the tutorial, which locks the other fields' tiles until it ends.
+				GlobalNotifier.Notify(GlobalNotifier.NotificationId.TutorialComplete);
 				first.User.Level = 3;
 				// Tiles_3 opens at level 7 (fields.xml): only a message, nothing paid.
 				string shown = first.Run("click \"Lock Tiles_3\"", "show \"UI - HUD\"");
