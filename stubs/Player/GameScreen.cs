@@ -94,6 +94,7 @@ namespace Player
 			GameObject planeAnimation = Go("PlaneAnimation", farm, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(BoxCollider), typeof(PlaneAnimationNew));
 			Set(planeAnimation.GetComponent<PlaneAnimationNew>(), "planeCollider", planeAnimation.GetComponent<BoxCollider>());
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
+			Solid("Newspaper", farm, 650f, 450f, typeof(UISprite), typeof(NewspaperController));
 			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
 			GameObject errandBoy = Solid("ErrandBoy", farm, 300f, 400f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(ErrandBoyAnimation));
@@ -129,6 +130,10 @@ namespace Player
 			Set(loader.GetComponent<FriendTransitionController>(), "TilesParent", tiles.transform);
 			Set(loader.GetComponent<FriendTransitionController>(), "errandBoy", errandBoy.transform);
 			Set(loader.GetComponent<FriendTransitionController>(), "customers", customers.transform);
+			// Shown on a friend's farm: back home.
+			GameObject home = Button("Button Home", loader, loader.GetComponent<FriendTransitionController>(), "LoadMyFarmButtonClicked");
+			Set(loader.GetComponent<FriendTransitionController>(), "homeButton", home);
+			home.SetActive(false);
 		}
 
 		static CustomerController Customer(GameObject parent, GameController.GlobalCustomerData.Customer which, UIAtlas atlas)

@@ -26,11 +26,11 @@ namespace Game.Tests
 		readonly bool ownFolder;
 		readonly StringWriter output = new StringWriter();
 
-		TestGame(string folder, bool own)
+		TestGame(string folder, bool own, string serverUrl = null)
 		{
 			Folder = folder;
 			ownFolder = own;
-			Host = Host.Start(folder);
+			Host = Host.Start(folder, serverUrl);
 			Host.Out = output;
 			Assert.True(Host.GameReady, "GameScreen was not loaded and populated; errors: " + string.Join("\n", Engine.Errors));
 		}
@@ -46,6 +46,13 @@ namespace Game.Tests
 		public static TestGame Restart(TestGame earlier)
 		{
 			return new TestGame(earlier.Folder, false);
+		}
+
+		/// <summary>Starts the game as another user (a new folder, or an earlier run's) on the server stand-in of a run whose Host is kept.</summary>
+		public static TestGame OnServerOf(TestGame server, TestGame earlier = null)
+		{
+			string folder = earlier?.Folder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			return new TestGame(folder, earlier == null, server.Host.Server.Url);
 		}
 
 		/// <summary>Runs player commands and returns what they printed (show).</summary>
