@@ -119,6 +119,7 @@ namespace Player
 			Set(tutorial, "tilesCollider", tutorialTiles.Select(t => t.GetComponent<BoxCollider>()).ToArray());
 			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
+			Go("FacebookInitManager", null, "FacebookSceneOpen", typeof(FacebookInitManager));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
 			Go("AppLovinController", null, null, typeof(AppLovinController));
@@ -134,6 +135,14 @@ namespace Player
 			GameObject home = Button("Button Home", loader, loader.GetComponent<FriendTransitionController>(), "LoadMyFarmButtonClicked");
 			Set(loader.GetComponent<FriendTransitionController>(), "homeButton", home);
 			home.SetActive(false);
+			// The visited friend's name, level and picture, and the follow button.
+			GameObject friend = Go("FriendDetails", loader);
+			foreach (string f in new[] { "friendname", "friendlevel" }) Set(loader.GetComponent<FriendTransitionController>(), f, Go(f, friend, null, typeof(UILabel)).GetComponent<UILabel>());
+			GameObject follow = Button("Button Follow", friend, loader.GetComponent<FriendTransitionController>(), "FollowFriendButtonClicked");
+			Set(loader.GetComponent<FriendTransitionController>(), "followButton", follow.GetComponent<UISprite>());
+			Set(loader.GetComponent<FriendTransitionController>(), "followLabel", Go("followLabel", follow, null, typeof(UILabel)).GetComponent<UILabel>());
+			Set(loader.GetComponent<FriendTransitionController>(), "friendDetails", friend);
+			friend.SetActive(false);
 		}
 
 		static CustomerController Customer(GameObject parent, GameController.GlobalCustomerData.Customer which, UIAtlas atlas)
@@ -168,6 +177,8 @@ namespace Player
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));
 			Go("DeductionAnimation", hud, null, typeof(DeductionAnimation));
+			Solid("Button Friends", hud, 700f, 40f, typeof(UISprite), typeof(MenuFriendButton));
+			Solid("Button Leaderboard", hud, 640f, 40f, typeof(UISprite), typeof(ShowLeaderboardButton));
 		}
 	}
 }

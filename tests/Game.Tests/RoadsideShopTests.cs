@@ -43,7 +43,7 @@ namespace Game.Tests
 					Assert.Contains("Ad1/friendName = \"Ann Seller\"", shown);
 					// The ad opens the seller's farm and shop; the weed is bought there.
 					shown = buyer.Run("click Ad1", "wait 5", "click Slots/0", "wait 2", "show");
-					Assert.Contains("GameLoader/friendname = \"Ann Seller\"", shown);
+					Assert.Contains("FriendDetails/friendname = \"Ann Seller\"", shown);
 					Assert.Contains("Slots/0/saleView/itemPrice = \"SOLD\"", shown);
 					Assert.Equal(20, StashManager.getInstance().getItemCount("weed"));
 					Assert.Equal("Bob Buyer", OnSale(seller).Single(i => (string)i["item_id"] == "weed")["buyer_name"].ToString());
