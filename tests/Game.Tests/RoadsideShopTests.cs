@@ -54,6 +54,8 @@ namespace Game.Tests
 
 				using (TestGame again = TestGame.OnServerOf(seller, seller))
 				{
+					// The start tells of the sale (notify_rss_item_sold).
+					Assert.True(GFUtil.GetRSSController().rssSold_DoneIcon.enabled);
 					shown = again.Run("click RSS", "wait 1", "click \"Button NotNow\"", "wait 2", "show Slots/0");
 					Assert.Contains("personNameForSold = \"Bob Buyer\"", shown);
 					again.Run("click Slots/0", "wait 2");
