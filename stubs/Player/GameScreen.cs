@@ -90,7 +90,7 @@ namespace Player
 			GameObject boat = Solid("Boat", farm, 700f, 100f, typeof(UISprite), typeof(BoatController));
 			GameObject leaderboard = Go("leaderboardImage", boat, null, typeof(UITexture), typeof(BoxCollider));
 			boat.GetComponent<BoatController>().leaderboardImage = leaderboard.GetComponent<UITexture>();
-			Solid("Plane", farm, 700f, 250f, typeof(UISprite), typeof(PlaneControllerNew));
+			GameObject plane = Solid("Plane", farm, 700f, 250f, typeof(UISprite), typeof(PlaneControllerNew));
 			GameObject planeAnimation = Go("PlaneAnimation", farm, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(BoxCollider), typeof(PlaneAnimationNew));
 			Set(planeAnimation.GetComponent<PlaneAnimationNew>(), "planeCollider", planeAnimation.GetComponent<BoxCollider>());
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
@@ -143,6 +143,11 @@ namespace Player
 			Set(loader.GetComponent<FriendTransitionController>(), "followLabel", Go("followLabel", follow, null, typeof(UILabel)).GetComponent<UILabel>());
 			Set(loader.GetComponent<FriendTransitionController>(), "friendDetails", friend);
 			friend.SetActive(false);
+			// On a friend's farm the friend's plane stands in for one's own.
+			GameObject friendPlane = Solid("FriendPlane", farm, 700f, 250f, typeof(UISprite), typeof(FriendPlaneClick));
+			friendPlane.SetActive(false);
+			Set(loader.GetComponent<FriendTransitionController>(), "friendPlane", friendPlane);
+			Set(loader.GetComponent<FriendTransitionController>(), "myPlane", plane);
 		}
 
 		static CustomerController Customer(GameObject parent, GameController.GlobalCustomerData.Customer which, UIAtlas atlas)
