@@ -1,7 +1,8 @@
 // Player stand-in (the Unity editor's scene "Friends" and the prefabs of the friends and the
 // leaderboard): the friends list (friends and followers tabs, the connect button), a friend's
-// cell, the leaderboard with its cells and visit button, and the tree of a farm (Prefabs/TreePrefab),
-// which a visitor helps. Unset serialized fields are filled by Kit.
+// cell, the leaderboard with its cells and visit button, the account question of a Facebook
+// connect, and the tree of a farm (Prefabs/TreePrefab), which a visitor helps. Unset serialized
+// fields are filled by Kit.
 using UnityEngine;
 using static Player.Kit;
 
@@ -58,6 +59,14 @@ namespace Player
 				Set(root.GetComponent<LBCellView>(), "rowBg", root.GetComponent<UISprite>());
 				root.GetComponent<ButtonMessage>().target = root;
 				root.GetComponent<ButtonMessage>().functionName = "CellOnClick";
+				return root;
+			});
+			// Asked on connecting to an account that already has a farm: load that farm, or move this one there.
+			Prefab("ErrandBoy/ConfirmPrefab(1)", () =>
+			{
+				GameObject root = Go("ConfirmPrefab", null, null, typeof(ConformPrefabView));
+				Button("Button Yes", root, root.GetComponent<ConformPrefabView>(), "OnYesButtonClicked");
+				Button("Button No", root, root.GetComponent<ConformPrefabView>(), "OnNoButtonClicked");
 				return root;
 			});
 			Prefab("Prefabs/TreePrefab", () =>

@@ -38,6 +38,7 @@ namespace Player
 			Engine.Reset();
 			Engine.PersistentDataPath = Folder;
 			ResetStatics(typeof(GameController).Assembly);
+			ResetStatics(typeof(FacebookCombo).Assembly);
 			if (serverUrl == null)
 			{
 				Server = GameServer.Server.Start(Path.Combine(Folder, "server"));

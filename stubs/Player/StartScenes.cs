@@ -19,8 +19,9 @@ namespace Player
 			GameObject splash = Go("SplashScreen", ui, null, typeof(SplashScreenController), typeof(UIPlaySound));
 			splash.GetComponent<SplashScreenController>().background = Go("background", splash, null, typeof(UISprite));
 			// Kept across loads (DontDestroyOnLoad in their own code): the loading screen and the game state loader.
-			Go("LoadingGameStart", null, "LoadingGameStart", typeof(LoadGameScene));
-			Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData));
+			GameObject loading = Go("LoadingGameStart", null, "LoadingGameStart", typeof(LoadGameScene));
+			// This scene's own loader (not one of an earlier start that GFUtil.RestartGame destroys).
+			loading.GetComponent<LoadGameScene>().loadGameState = Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData)).GetComponent<LoadGameState>();
 		}
 
 		static void IntroMovie()

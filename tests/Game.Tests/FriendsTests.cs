@@ -60,5 +60,28 @@ namespace Game.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void FacebookConnectMovesTheFarmThenASecondDeviceLoadsIt()
+		{
+			using (TestGame first = TestGame.Start())
+			{
+				GameController.AddData("cash", 250);
+				// No account of that Facebook id yet: this farm moves to it (transfer_gamestate).
+				first.Run("wait 16", "click \"Button Friends\"", "wait 1", "click \"Button Connect\"", "wait 5", "quit");
+				Assert.Equal("fb-local-user", first.UserId);
+				using (TestGame second = TestGame.OnServerOf(first))
+				{
+					Assert.Equal(1500, second.User.Coins);
+					// The account has a farm: the game asks, then starts again with it.
+					string shown = second.Run("click \"Button Friends\"", "wait 1", "click \"Button Connect\"", "wait 5", "show ConfirmPrefab(Clone)");
+					Assert.Contains("cloudFarmLevel = \"1\"", shown);
+					second.Run("click \"Button Yes\"", "wait 30");
+					Assert.True(second.Host.GameReady);
+					Assert.Equal("fb-local-user", second.UserId);
+					Assert.Equal(1750, second.User.Coins);
+				}
+			}
+		}
 	}
 }
