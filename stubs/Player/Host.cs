@@ -38,7 +38,9 @@ namespace Player
 			Engine.Reset();
 			Engine.PersistentDataPath = Folder;
 			ResetStatics(typeof(GameController).Assembly);
-			ResetStatics(typeof(FacebookCombo).Assembly);
+			// The sign-in stand-in's session and event handlers start anew too (its settings stay).
+			FacebookCombo.logout();
+			foreach (FieldInfo f in typeof(FacebookManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
 			if (serverUrl == null)
 			{
 				Server = GameServer.Server.Start(Path.Combine(Folder, "server"));
