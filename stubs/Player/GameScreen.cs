@@ -95,10 +95,11 @@ namespace Player
 			GameObject boat = Solid("Boat", farm, 700f, 100f, typeof(UISprite), typeof(BoatController));
 			GameObject leaderboard = Go("leaderboardImage", boat, null, typeof(UITexture), typeof(BoxCollider));
 			boat.GetComponent<BoatController>().leaderboardImage = leaderboard.GetComponent<UITexture>();
-			Solid("Plane", farm, 700f, 250f, typeof(UISprite), typeof(PlaneControllerNew));
+			GameObject plane = Solid("Plane", farm, 700f, 250f, typeof(UISprite), typeof(PlaneControllerNew));
 			GameObject planeAnimation = Go("PlaneAnimation", farm, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(BoxCollider), typeof(PlaneAnimationNew));
 			Set(planeAnimation.GetComponent<PlaneAnimationNew>(), "planeCollider", planeAnimation.GetComponent<BoxCollider>());
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
+			Solid("Newspaper", farm, 650f, 450f, typeof(UISprite), typeof(NewspaperController));
 			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
 			GameObject errandBoy = Solid("ErrandBoy", farm, 300f, 400f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(ErrandBoyAnimation));
@@ -131,6 +132,7 @@ namespace Player
 			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 			AchievementScenes.Farm(farm, GameObject.Find("UI - HUD"));
+			Go("FacebookInitManager", null, "FacebookSceneOpen", typeof(FacebookInitManager));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
 			Go("ScriptPushNotification", null, null, typeof(ScriptPushNotification));
@@ -144,6 +146,23 @@ namespace Player
 			Set(loader.GetComponent<FriendTransitionController>(), "TilesParent", tiles.transform);
 			Set(loader.GetComponent<FriendTransitionController>(), "errandBoy", errandBoy.transform);
 			Set(loader.GetComponent<FriendTransitionController>(), "customers", customers.transform);
+			// Shown on a friend's farm: back home.
+			GameObject home = Button("Button Home", loader, loader.GetComponent<FriendTransitionController>(), "LoadMyFarmButtonClicked");
+			Set(loader.GetComponent<FriendTransitionController>(), "homeButton", home);
+			home.SetActive(false);
+			// The visited friend's name, level and picture, and the follow button.
+			GameObject friend = Go("FriendDetails", loader);
+			foreach (string f in new[] { "friendname", "friendlevel" }) Set(loader.GetComponent<FriendTransitionController>(), f, Go(f, friend, null, typeof(UILabel)).GetComponent<UILabel>());
+			GameObject follow = Button("Button Follow", friend, loader.GetComponent<FriendTransitionController>(), "FollowFriendButtonClicked");
+			Set(loader.GetComponent<FriendTransitionController>(), "followButton", follow.GetComponent<UISprite>());
+			Set(loader.GetComponent<FriendTransitionController>(), "followLabel", Go("followLabel", follow, null, typeof(UILabel)).GetComponent<UILabel>());
+			Set(loader.GetComponent<FriendTransitionController>(), "friendDetails", friend);
+			friend.SetActive(false);
+			// On a friend's farm the friend's plane stands in for one's own.
+			GameObject friendPlane = Solid("FriendPlane", farm, 700f, 250f, typeof(UISprite), typeof(FriendPlaneClick));
+			friendPlane.SetActive(false);
+			Set(loader.GetComponent<FriendTransitionController>(), "friendPlane", friendPlane);
+			Set(loader.GetComponent<FriendTransitionController>(), "myPlane", plane);
 		}
 
 		static CustomerController Customer(GameObject parent, GameController.GlobalCustomerData.Customer which, UIAtlas atlas)
@@ -189,6 +208,8 @@ namespace Player
 				icon.GetComponent<BoxCollider>().enabled = false;
 			}
 			TreeMenu.Build(hud);
+			Solid("Button Friends", hud, 700f, 40f, typeof(UISprite), typeof(MenuFriendButton));
+			Solid("Button Leaderboard", hud, 640f, 40f, typeof(UISprite), typeof(ShowLeaderboardButton));
 		}
 	}
 }

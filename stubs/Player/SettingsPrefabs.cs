@@ -1,5 +1,5 @@
-// Player stand-in (the Unity editor's prefabs under Resources/Prefabs): the quit dialog, the
-// confirmation dialog and the farm name popup that GFUtil opens.
+// Player stand-in (the Unity editor's prefabs under Resources/Prefabs): the quit dialog and the
+// confirmation dialog that GFUtil opens (the farm name popup is in RSSPrefabs).
 using UnityEngine;
 using static Player.Kit;
 
@@ -32,16 +32,6 @@ namespace Player
 				view.message = Go("Label Message", root, null, typeof(UILabel)).GetComponent<UILabel>();
 				Button("Button Yes", root, view, "OnYesButtonClicked");
 				Button("Button No", root, view, "OnNoButtonClicked");
-				return root;
-			});
-			Prefab(GFUtil.FARM_NAME_PREFAB, () =>
-			{
-				GameObject root = Dialog("FarmNamePrefab");
-				GameObject input = Go("Input Name", root, null, typeof(UIInput));
-				var view = Go("Button Ok", root, null, typeof(UISprite), typeof(BoxCollider), typeof(NamePrefabView)).GetComponent<NamePrefabView>();
-				view.input = input.GetComponent<UIInput>();
-				view.label = view.input.label = Go("Label", input, null, typeof(UILabel)).GetComponent<UILabel>();
-				view.closeAndScaleButton = root.GetComponentInChildren<CloseAndScaleButton>();
 				return root;
 			});
 		}
