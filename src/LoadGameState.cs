@@ -295,10 +295,9 @@ public class LoadGameState : MonoBehaviour
 						LoadTrees (trees);
 				}
 		
+				// A state without a boat model gets the default one (LoadBoatModel takes null).
 				ELMap boat = jsonMap_.GetProperty ("boatModel") as ELMap;
-				if (boat != null) {
-						LoadBoatModel (boat);
-				}
+				LoadBoatModel (boat);
 		
 				IList decorationsArrayData = jsonMap_.GetIList ("decorations");
 				if (decorationsArrayData != null) {

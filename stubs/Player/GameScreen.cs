@@ -93,6 +93,7 @@ namespace Player
 			Solid("Plane", farm, 700f, 250f, typeof(UISprite), typeof(PlaneControllerNew));
 			GameObject planeAnimation = Go("PlaneAnimation", farm, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(BoxCollider), typeof(PlaneAnimationNew));
 			Set(planeAnimation.GetComponent<PlaneAnimationNew>(), "planeCollider", planeAnimation.GetComponent<BoxCollider>());
+			BoatPrefabs.Dress(boat, planeAnimation);
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
 			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
