@@ -158,8 +158,8 @@ namespace Player
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
-			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite));
-			Go("Label OnScreenIconText", hud, null, typeof(UILabel));
+			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
+			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));
 			Go("Achievement_doneicon", hud, null, typeof(UISprite));
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));
