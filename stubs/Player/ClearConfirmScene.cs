@@ -12,7 +12,7 @@ namespace Player
 			Scene("ClearConfirm", () =>
 			{
 				GameObject root = Dialog("ClearConfirm");
-				var clear = Go("Button Confirm", root, null, typeof(UISprite), typeof(BoxCollider), typeof(ClearAreaController)).GetComponent<ClearAreaController>();
+				var clear = Go("Button Buy", root, null, typeof(UISprite), typeof(BoxCollider), typeof(ClearAreaController)).GetComponent<ClearAreaController>();
 				clear.closeAndScale = root.GetComponentInChildren<CloseAndScaleButton>();
 			});
 		}

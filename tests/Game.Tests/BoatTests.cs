@@ -22,15 +22,13 @@ namespace Game.Tests
 				first.Run("wait 16", "quit");
 				first.Host.Dispose();
 				using TestGame game = TestGame.Restart(first);
-
-				game.Run("click Boat", "click \"Button Confirm\"");
+				game.Run("click Boat", "click \"Button Buy\"");
 				Assert.Equal(2, PlayerPrefs.GetInt(BoatController.BOAT_UNLOCKING_STATE));
 				Assert.Equal(21500 - 14000, game.User.Coins);
 				// The 31 hours' repair skipped as the skip container's speed-up does it (another job's screen).
 				BoatController.Instance.SetRepairingTime(GFUtil.GetServerTime(), true);
 				game.Run("wait 6");
 				Assert.Equal(BoatManager.BoatState.Arrived, BoatManager.getInstance().GetBoatState());
-
 				var orders = BoatOrderManager.getInstance().GetBoatOrderList().Cast<BoatOrderModel>().ToList();
 				foreach (BoatOrderModel o in orders) GameController.AddData(o.itemName, o.quantityRequired);
 				long coins = game.User.Coins;
