@@ -17,7 +17,7 @@ namespace Player
 				var view = root.AddComponent<NextBoatOrdersView>();
 				for (int i = 1; i <= 3; i++)
 				{
-					GameObject item = Button("item" + i, root, view, "OnItemPress");
+					GameObject item = Sender("item" + i, root, view, "OnItemPress");
 					Set(view, "itemSprite" + i, item.GetComponent<UISprite>());
 				}
 				GameObject details = Go("itemDetails", root);
@@ -61,7 +61,7 @@ namespace Player
 			var slots = new BoatOrdersView.BoatOrderView[12];
 			for (int i = 0; i < 12; i++)
 			{
-				GameObject crate = Button(i.ToString(), crates, view, "OnClickItemSelection");
+				GameObject crate = Sender(i.ToString(), crates, view, "OnClickItemSelection");
 				GameObject unlock = Go("unlockLevelObj", crate);
 				unlock.SetActive(false);
 				slots[i] = new BoatOrdersView.BoatOrderView
@@ -95,6 +95,16 @@ namespace Player
 
 		static UISprite Sprite(string name, GameObject parent) { return Go(name, parent, null, typeof(UISprite)).GetComponent<UISprite>(); }
 
+		/// <summary>A button that sends method to target with the button itself as argument, as NGUI's UIButtonMessage does.</summary>
+		public static GameObject Sender(string name, GameObject parent, Component target, string method)
+		{
+			GameObject go = Go(name, parent, null, typeof(UISprite), typeof(BoxCollider), typeof(SenderMessage));
+			var message = go.GetComponent<SenderMessage>();
+			message.target = target.gameObject;
+			message.functionName = method;
+			return go;
+		}
+
 		/// <summary>GameScreen's boat and plane: the boat's sailing sprite, the plane's flight path and its reward to collect.</summary>
 		public static void Dress(GameObject boat, GameObject planeAnimation)
 		{
@@ -116,9 +126,21 @@ namespace Player
 			for (int i = 0; i < 2; i++) down[i] = Go("flyDown" + i, planeAnimation.transform.parent.gameObject).transform;
 			Set(plane, "flyUpPositions", up);
 			Set(plane, "flyDownPositions", down);
-			GameObject reward = Button("PlaneReward", planeAnimation, plane, "RewardAnimationOnClick");
+			GameObject reward = Sender("PlaneReward", planeAnimation, plane, "RewardAnimationOnClick");
 			reward.SetActive(false);
 			Set(plane, "rewardAnimation", reward);
+		}
+	}
+
+	/// <summary>Stand-in for NGUI's UIButtonMessage where the target's method takes the clicked button.</summary>
+	public class SenderMessage : MonoBehaviour
+	{
+		public GameObject target;
+		public string functionName;
+
+		void OnClick()
+		{
+			if (target != null) target.SendMessage(functionName, gameObject);
 		}
 	}
 }
