@@ -22,7 +22,7 @@ namespace Game.Tests
 				first.Run("wait 16", "quit");
 				first.Host.Dispose();
 				using TestGame game = TestGame.Restart(first);
-				game.Run("click Boat", "click \"Button Buy\"");
+				game.Run("click Boat", "click \"Button Confirm\"");
 				Assert.Equal(2, PlayerPrefs.GetInt(BoatController.BOAT_UNLOCKING_STATE));
 				Assert.Equal(21500 - 14000, game.User.Coins);
 				// The 31 hours' repair skipped as the skip container's speed-up does it (another job's screen).

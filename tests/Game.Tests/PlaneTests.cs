@@ -19,7 +19,7 @@ namespace Game.Tests
 				first.Host.Dispose();
 				using TestGame game = TestGame.Restart(first);
 
-				game.Run("click Plane", "click \"Button Buy\"");
+				game.Run("click Plane", "click \"Button Confirm\"");
 				Assert.Equal(1500 - 1000, game.User.Coins);
 				// The repair's 5 minutes pass; the next click finds it done and makes the orders.
 				game.Run("wait 301", "click Plane");
