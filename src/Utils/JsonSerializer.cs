@@ -20,7 +20,6 @@ namespace Utils
 				return null;
 			try
 			{
-				// Trailing commas are accepted: MachineModel writes its slot list with one.
 				using (JsonDocument document = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true }))
 				{
 					return ToObject(document.RootElement);
