@@ -94,10 +94,11 @@ namespace Player
 			GameObject planeAnimation = Go("PlaneAnimation", farm, null, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(BoxCollider), typeof(PlaneAnimationNew));
 			Set(planeAnimation.GetComponent<PlaneAnimationNew>(), "planeCollider", planeAnimation.GetComponent<BoxCollider>());
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
-			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
+			GameObject eventBoard = Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager));
+			eventBoard.tag = "EventManager";
+			Set(eventBoard.GetComponent<EventManager>(), "eventBoard", eventBoard.GetComponent<UISprite>());
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
-			GameObject errandBoy = Solid("ErrandBoy", farm, 300f, 400f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(ErrandBoyAnimation));
-			Go("ErrandBoyController", farm, "ErrandBoyController", typeof(ErrandBoyController), typeof(ErrandBoyBuyItem));
+			GameObject errandBoy = ErrandBoyPrefabs.Farm(farm);
 			// The two roadside customers and the points they walk between (BabySitter finds them by name).
 			GameObject customers = Go("Customers", farm);
 			// The customer atlas: a walk cycle and an idle frame for each character.
@@ -157,8 +158,8 @@ namespace Player
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
-			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite));
-			Go("Label OnScreenIconText", hud, null, typeof(UILabel));
+			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
+			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));
 			Go("Achievement_doneicon", hud, null, typeof(UISprite));
 			Go("Sprite Dragable", hud, null, typeof(UISprite));
 			Go("AxeHarvest", hud, null, typeof(UISprite), typeof(BoxCollider), typeof(HarvestButtonHandler));

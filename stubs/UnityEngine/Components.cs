@@ -384,7 +384,9 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public bool legacy { get; set; } = true;
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { }
-		public void AddEvent(AnimationEvent e) { }
+		readonly List<AnimationEvent> clipEvents = new List<AnimationEvent>();
+		public AnimationEvent[] events { get { return clipEvents.ToArray(); } }
+		public void AddEvent(AnimationEvent e) { clipEvents.Add(e); }
 	}
 	public class AnimationEvent { public string functionName; public float time; public string stringParameter; public int intParameter; public float floatParameter; }
 	public class AnimationCurve
@@ -421,7 +423,18 @@ namespace UnityEngine
 		public bool isPlaying { get { return playing != null; } }
 		public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
 		public bool Play() { return Play(clip != null ? clip.name : null); }
-		public bool Play(string name) { if (name == null) return false; playing = name; return true; }
+		public bool Play(string name)
+		{
+			if (name == null) return false;
+			playing = name;
+			// The clip's events reach the object's scripts at their time, as Unity sends them.
+			AnimationClip c = this[name]?.clip;
+			if (c != null)
+				foreach (AnimationEvent e in c.events)
+					foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+						if (Engine.Methods(mb.GetType(), e.functionName).Length > 0) Engine.AddInvoke(mb, e.functionName, e.time, -1f);
+			return true;
+		}
 		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string name, PlayMode mode) { return Play(name); }
 		public void CrossFade(string name) { Play(name); }
