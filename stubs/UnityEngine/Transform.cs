@@ -51,8 +51,9 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentT == null ? localPosition : parentT.position + localPosition; }
-			set { localPosition = parentT == null ? value : value - parentT.position; }
+			// A parent's rotation turns its children's offsets (scale is left out).
+			get { return parentT == null ? localPosition : parentT.position + parentT.rotation * localPosition; }
+			set { localPosition = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * (value - parentT.position); }
 		}
 		public Quaternion rotation
 		{
