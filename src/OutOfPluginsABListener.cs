@@ -66,6 +66,7 @@ public class OutOfPluginsABListener : MonoBehaviour
         this.guiDebugText += "5,";	
 		
 		updateSpendingBehaviour();
+		checkIfSpecialOffer();
 		
 
 		GameController.PopupMessage( Localization.Get("Purchasement successful!"),

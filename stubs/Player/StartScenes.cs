@@ -20,7 +20,7 @@ namespace Player
 			splash.GetComponent<SplashScreenController>().background = Go("background", splash, null, typeof(UISprite));
 			// Kept across loads (DontDestroyOnLoad in their own code): the loading screen and the game state loader.
 			Go("LoadingGameStart", null, "LoadingGameStart", typeof(LoadGameScene));
-			Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData));
+			Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData), typeof(OutOfPluginsABListener));
 		}
 
 		static void IntroMovie()
