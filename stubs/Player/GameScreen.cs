@@ -98,6 +98,7 @@ namespace Player
 			eventBoard.tag = "EventManager";
 			Set(eventBoard.GetComponent<EventManager>(), "eventBoard", eventBoard.GetComponent<UISprite>());
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
+			GiftPrefabs.Farm(farm);
 			Solid("Button Wheel", farm, 200f, 400f, typeof(UISprite), typeof(ButtonOpenWheel));
 			GameObject errandBoy = ErrandBoyPrefabs.Farm(farm);
 			// The two roadside customers and the points they walk between (BabySitter finds them by name).
