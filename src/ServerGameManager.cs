@@ -38,7 +38,7 @@ public class ServerGameManager {
 	}
 
 	ELMap tilesMap = new ELMap();
-	ELMap specialOfferMap = new ELMap();
+	ELMap specialOfferMap = null;
 	ELMap machinesMap = new ELMap();
 	ELMap storeMachinesMap = new ELMap();
 	ELMap fieldsMap = new ELMap();
@@ -112,7 +112,7 @@ public class ServerGameManager {
 		planeOrdersList = null;
 
 		tilesMap = new ELMap();
-		specialOfferMap = new ELMap();
+		specialOfferMap = null;
 		machinesMap = new ELMap();
 		storeMachinesMap = new ELMap();
 		userStatsMap = new ELMap();

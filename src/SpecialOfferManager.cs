@@ -130,6 +130,7 @@ public class SpecialOfferManager
 			if (isFirstTime) {
 				createOffer ();
 				isFirstTime = false;
+				SaveSpecialOfferData ();
 			} else if (specialOfferModel.SessionsCount >= offerForUser.SessionsCount) {
 				if (specialOfferModel.IsIntervalOn) {
 					bool isPopShown = disableIntervalIfRequired ();
@@ -144,6 +145,7 @@ public class SpecialOfferManager
 				}
 			} else {
 				specialOfferModel.SessionsCount++;
+				SaveSpecialOfferData ();
 			}
 
 		}

@@ -160,6 +160,7 @@ namespace Player
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
 			Solid("Button BuyDiamonds", hud, 700f, 40f, typeof(UISprite), typeof(OpenPurchasementScreenButton));
+			PurchaseScenes.Banner(hud);
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
 			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
 			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));

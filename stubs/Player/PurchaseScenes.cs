@@ -18,6 +18,28 @@ namespace Player
 					pack.GetComponent<ButtonBuyDiamonds>().productId = "diamond00" + i;
 				}
 			});
+			Scene("SpecialOfferPopup", () =>
+			{
+				// CrossClick destroys the controller's great-grandparent: the popup's root.
+				GameObject root = Go("SpecialOfferPopup");
+				GameObject panel = Go("Panel", Go("Anchor", root));
+				GameObject popup = Go("SpecialOffer", panel, null, typeof(SpecialOfferPopupController));
+				var controller = popup.GetComponent<SpecialOfferPopupController>();
+				Button("Button Buy", popup, controller, "Purchaseitem");
+				Button("Button Cross", popup, controller, "CrossClick");
+			});
+		}
+
+		/// <summary>The special offer's banner on the farm, hidden until an offer shows; GameScreen calls it.</summary>
+		public static void Banner(GameObject hud)
+		{
+			GameObject banner = Go("SpecialOfferBanner", hud, null, typeof(SpecialOfferBanner));
+			GameObject container = Go("container", banner);
+			Set(banner.GetComponent<SpecialOfferBanner>(), "container", container);
+			Set(banner.GetComponent<SpecialOfferBanner>(), "discount", Go("discount", container, null, typeof(UILabel)).GetComponent<UILabel>());
+			Set(banner.GetComponent<SpecialOfferBanner>(), "timer", Go("timer", container, null, typeof(UILabel)).GetComponent<UILabel>());
+			Button("Button SpecialOffer", container, banner.GetComponent<SpecialOfferBanner>(), "openPopup");
+			container.SetActive(false);
 		}
 	}
 }
