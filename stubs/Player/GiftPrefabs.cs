@@ -1,5 +1,5 @@
-// Player stand-in (the Unity editor's gift objects): the farm's support-us gift box (GameScreen)
-// and scene SupportUs, whose reward button gives the one-time diamonds.
+// Player stand-in (the Unity editor's gift objects): the farm's support-us gift box and free
+// experience ticket (GameScreen), and scene SupportUs, whose reward button gives the one-time diamonds.
 using UnityEngine;
 using static Player.Kit;
 
@@ -27,6 +27,11 @@ namespace Player
 			box.SetActive(false);
 			Set(gift.GetComponent<OnGridBox>(), "box", box);
 			Set(gift.GetComponent<OnGridBox>(), "anim", gift.GetComponent<Animation>());
+			// The ticket shows when its time is up; a click on it gives the experience (xp as set in the scene).
+			var tickets = Go("TicketController", farm, null, typeof(TicketController)).GetComponent<TicketController>();
+			tickets.xp = 10;
+			tickets.ticket = Solid("Ticket", tickets.gameObject, 150f, 450f, typeof(UISprite), typeof(Animation), typeof(ScriptTicketTest));
+			Set(tickets.ticket.GetComponent<ScriptTicketTest>(), "anim", tickets.ticket.GetComponent<Animation>());
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// The timed gifts: the support-us box gives its diamonds once.
+// The timed gifts: the support-us box gives its diamonds once; the free ticket its experience.
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +8,7 @@ namespace Game.Tests
 	public class GiftTests
 	{
 		[Fact]
-		public void SupportUsGiftLandsOnce()
+		public void SupportUsAndTicketGiftsLandOnce()
 		{
 			using (TestGame game = TestGame.Start())
 			{
@@ -21,6 +21,11 @@ namespace Game.Tests
 				Assert.Null(GameObject.Find("Button Reward"));
 				Object.FindObjectOfType<SupportUsView>().AssignReward();
 				Assert.Equal(40, game.User.Diamonds);
+				// The ticket gives its experience (the rewarded video after it finds no ad) and hides for hours.
+				int xp = game.User.Xp;
+				game.Run("click Ticket", "wait 3");
+				Assert.Equal(xp + 10, game.User.Xp);
+				Assert.Null(GameObject.Find("Ticket"));
 				Assert.Empty(TestGame.Exceptions);
 			}
 		}
