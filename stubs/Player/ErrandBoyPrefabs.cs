@@ -87,7 +87,7 @@ namespace Player
 			ballon.GetComponent<ErrandBoyBallon>().itemSprite = Go("Sprite Item", ballon, null, typeof(UISprite)).GetComponent<UISprite>();
 			ballon.GetComponent<ErrandBoyBallon>().ballonSprite = ballon.AddComponent<UISprite>();
 			ballon.SetActive(false);
-			GameObject discount = Go("DiscountBallon", boy, null, typeof(UISprite), typeof(BoxCollider), typeof(TweenRotation));
+			GameObject discount = Go("DiscountBallon", boy, null, typeof(UISprite), typeof(BoxCollider), typeof(TweenRotation), typeof(DiscountBallonView));
 			discount.SetActive(false);
 			Set(animation, "errandBoyBallon", ballon.GetComponent<ErrandBoyBallon>());
 			Set(animation, "discountBallon", discount);

@@ -97,6 +97,8 @@ namespace Player
 			GameObject eventBoard = Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager));
 			eventBoard.tag = "EventManager";
 			Set(eventBoard.GetComponent<EventManager>(), "eventBoard", eventBoard.GetComponent<UISprite>());
+			Set(eventBoard.AddComponent<ButtonMessage>(), "target", eventBoard);
+			eventBoard.GetComponent<ButtonMessage>().functionName = "EventBoardClicked";
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
 			GiftPrefabs.Farm(farm);
 			Solid("Button Wheel", farm, 200f, 400f, typeof(UISprite), typeof(ButtonOpenWheel));

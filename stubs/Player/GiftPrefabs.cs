@@ -1,5 +1,6 @@
 // Player stand-in (the Unity editor's gift objects): the farm's support-us gift box and free
-// experience ticket (GameScreen), and scene SupportUs, whose reward button gives the one-time diamonds.
+// experience ticket (GameScreen), scene SupportUs, whose reward button gives the one-time diamonds,
+// and the event board's popup of the double-coins events (LevelUp/EventBoardPrefab).
 using UnityEngine;
 using static Player.Kit;
 
@@ -9,6 +10,12 @@ namespace Player
 	{
 		public static void Register()
 		{
+			Prefab("LevelUp/EventBoardPrefab", () =>
+			{
+				GameObject root = Dialog("EventBoardPrefab");
+				root.AddComponent<EventBoardPrefabView>();
+				return root;
+			});
 			Scene("SupportUs", () =>
 			{
 				GameObject root = Dialog("SupportUs");
