@@ -1,6 +1,7 @@
 // Player stand-in (the Unity editor's gift objects): the farm's support-us gift box and free
 // experience ticket (GameScreen), scene SupportUs, whose reward button gives the one-time diamonds,
-// and the event board's popup of the double-coins events (LevelUp/EventBoardPrefab).
+// the event board's popup of the double-coins events (LevelUp/EventBoardPrefab), and the mystery
+// box's locked popup and reward animation (Prefabs/MysteryBoxPopup, Prefabs/RewardAnim).
 using UnityEngine;
 using static Player.Kit;
 
@@ -10,6 +11,8 @@ namespace Player
 	{
 		public static void Register()
 		{
+			Prefab("Prefabs/MysteryBoxPopup", () => Dialog("MysteryBoxPopup"));
+			Prefab("Prefabs/RewardAnim", () => Go("RewardAnim", null, null, typeof(UISprite), typeof(Animation)));
 			Prefab("LevelUp/EventBoardPrefab", () =>
 			{
 				GameObject root = Dialog("EventBoardPrefab");
