@@ -1,5 +1,5 @@
-// Player stand-in (the Unity editor's gift objects): the farm's support-us gift box and free
-// experience ticket (GameScreen), scene SupportUs, whose reward button gives the one-time diamonds,
+// Player stand-in (the Unity editor's gift objects): the farm's support-us gift box, free
+// experience ticket and invite button (GameScreen), scene SupportUs, whose reward button gives the one-time diamonds,
 // the event board's popup of the double-coins events (LevelUp/EventBoardPrefab), and the mystery
 // box's locked popup and reward animation (Prefabs/MysteryBoxPopup, Prefabs/RewardAnim).
 using UnityEngine;
@@ -42,6 +42,10 @@ namespace Player
 			tickets.xp = 10;
 			tickets.ticket = Solid("Ticket", tickets.gameObject, 150f, 450f, typeof(UISprite), typeof(Animation), typeof(ScriptTicketTest));
 			Set(tickets.ticket.GetComponent<ScriptTicketTest>(), "anim", tickets.ticket.GetComponent<Animation>());
+			var invite = Solid("Button Invite", farm, 150f, 500f, typeof(UISprite), typeof(InviteSocial)).GetComponent<InviteSocial>();
+			invite.texture = new Texture2D(1, 1);
+			Set(invite.gameObject.AddComponent<ButtonMessage>(), "target", invite.gameObject);
+			invite.GetComponent<ButtonMessage>().functionName = "ApplyClickAction";
 		}
 	}
 }
