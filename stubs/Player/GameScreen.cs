@@ -101,10 +101,15 @@ namespace Player
 			BoatPrefabs.Dress(boat, planeAnimation);
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
 			Solid("Newspaper", farm, 650f, 450f, typeof(UISprite), typeof(NewspaperController));
-			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
+			GameObject eventBoard = Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager));
+			eventBoard.tag = "EventManager";
+			Set(eventBoard.GetComponent<EventManager>(), "eventBoard", eventBoard.GetComponent<UISprite>());
+			Set(eventBoard.AddComponent<ButtonMessage>(), "target", eventBoard);
+			eventBoard.GetComponent<ButtonMessage>().functionName = "EventBoardClicked";
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
-			GameObject errandBoy = Solid("ErrandBoy", farm, 300f, 400f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(ErrandBoyAnimation));
-			Go("ErrandBoyController", farm, "ErrandBoyController", typeof(ErrandBoyController), typeof(ErrandBoyBuyItem));
+			GiftPrefabs.Farm(farm);
+			Solid("Button Wheel", farm, 200f, 400f, typeof(UISprite), typeof(ButtonOpenWheel));
+			GameObject errandBoy = ErrandBoyPrefabs.Farm(farm);
 			// The two roadside customers and the points they walk between (BabySitter finds them by name).
 			GameObject customers = Go("Customers", farm);
 			// The customer atlas: a walk cycle and an idle frame for each character.
@@ -192,6 +197,8 @@ namespace Player
 			Go("Label Experience", hud, null, typeof(UILabel), typeof(ExperienceLabel));
 			Go("Progress Bar", hud, null, typeof(UISlider), typeof(InterfaceProgBar));
 			Solid("Button Store", hud, 760f, 40f, typeof(UISprite), typeof(ButtonOpenStore), typeof(StoreNotificationController));
+			Solid("Button BuyDiamonds", hud, 700f, 40f, typeof(UISprite), typeof(OpenPurchasementScreenButton));
+			PurchaseScenes.Banner(hud);
 			Go("Label OnScreenMessage", hud, null, typeof(UILabel), typeof(OnScreenMessageController));
 			Go("Sprite OnScreenIcon", hud, null, typeof(UISprite), typeof(OnScreenIconController));
 			Go("Label OnScreenIconText", hud, null, typeof(UILabel), typeof(OnScreenIconController));

@@ -21,7 +21,7 @@ namespace Player
 			// Kept across loads (DontDestroyOnLoad in their own code): the loading screen and the game state loader.
 			GameObject loading = Go("LoadingGameStart", null, "LoadingGameStart", typeof(LoadGameScene));
 			// This scene's own loader (not one of an earlier start that GFUtil.RestartGame destroys).
-			loading.GetComponent<LoadGameScene>().loadGameState = Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData)).GetComponent<LoadGameState>();
+			loading.GetComponent<LoadGameScene>().loadGameState = Go("GAMESTATE", null, "GAMESTATE", typeof(LoadGameState), typeof(GanjaFarmerIAB), typeof(LoadInappProductData), typeof(OutOfPluginsABListener)).GetComponent<LoadGameState>();
 		}
 
 		static void IntroMovie()
