@@ -1,5 +1,6 @@
 // Friends: the leaderboard lists both users; one visits the other's farm from it, follows, helps a
 // tree there and comes back home to an unchanged farm; the friends list then shows the one followed.
+// A crate of a boat put on help is filled by a visitor, and the owner's next save brings it.
 using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -57,6 +58,51 @@ namespace Game.Tests
 
 					shown = me.Run("click \"Button Friends\"", "wait 2", "show friendgrid");
 					Assert.Contains("friendName = \"Ann Friend\"", shown);
+				}
+			}
+		}
+
+		[Fact]
+		public void HelpABoatCrate()
+		{
+			using (TestGame first = TestGame.Start())
+			{
+				// A user at level 22 repairs the boat (as in BoatTests) and asks friends for help on a crate.
+				first.User.Level = 22;
+				first.User.GoalXp = LevelForExpManager.GetExp(22);
+				GameController.AddData("cash", 20000);
+				first.Run("wait 16", "quit");
+				first.Host.Dispose();
+				using TestGame owner = TestGame.Restart(first);
+				owner.Run("click Boat", "click \"Button Confirm\"");
+				BoatController.Instance.SetRepairingTime(GFUtil.GetServerTime(), true);
+				owner.Run("wait 6", "click Boat", "click Crates/0", "click \"Button Help\"");
+				LBHandler.Instance.postUserScore(30, owner.UserId, owner.User.UserName, owner.User.Level);
+				owner.Run("quit");
+				string ownerId = owner.UserId, helperId;
+
+				using (TestGame me = TestGame.OnServerOf(owner))
+				{
+					LBHandler.Instance.postUserScore(10, me.UserId, me.User.UserName, me.User.Level);
+					me.User.GoalXp = 1000;
+					me.Run("wait 1", "click \"Button Friends\"", "wait 1", "click \"UI Facebook Friends/Button Close\"", "wait 1", "click \"Button Leaderboard\"",
+						"wait 2", "click \"Button World\"", "wait 2", "click globalGrid/LBCell(Clone)", "click \"Button VisitFarm\"", "wait 5");
+					var order = (BoatOrderModel)BoatOrderManager.getInstance().GetBoatOrderList()[0];
+					Assert.Equal(1, order.isPutOnHelp);
+					// The visitor holds the items and has them unlocked (the level-ups are another job's).
+					GameController.AddData(order.itemName, order.quantityRequired);
+					LevelUpManager.getInstance().hashtableForUnlockedItems[order.itemName] = 1;
+					me.Run("click Boat", "click Crates/0", "click \"Button Fill\"", "wait 3", "click \"Button Home\"", "wait 5", "quit");
+					Assert.Equal(me.UserId, Shared(owner)["helped"][ownerId]["boats"][0]["friendId"].ToString());
+					helperId = me.UserId;
+				}
+				using (TestGame again = TestGame.OnServerOf(owner, owner))
+				{
+					again.Run("wait 16", "quit");
+					JsonNode crate = again.ServerState["boatOrders"][0];
+					Assert.Equal(1, (int)crate["isCompleted"]);
+					Assert.Equal(2, (int)crate["isPutOnHelp"]);
+					Assert.Equal(helperId, crate["friendId"].ToString());
 				}
 			}
 		}

@@ -1,5 +1,6 @@
 // Settings: a toggle kept across a restart; the farm name saved (the quit dialog saves first);
-// Google connect and disconnect through the sign-in stand-in and the confirmation dialog.
+// Google connect and disconnect through the sign-in stand-in and the confirmation dialog; Facebook
+// connect from the settings through the friends screen, and disconnect.
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,25 @@ namespace Game.Tests
 				Assert.False(Prime31.PlayGameServices.isSignedIn());
 				Assert.Equal(device, game.UserId);
 				Assert.Equal(0, PlayerPrefs.GetInt("gf_googleConnect_key"));
+				Assert.Empty(TestGame.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void FacebookConnectAndDisconnect()
+		{
+			using (TestGame game = TestGame.Start())
+			{
+				string device = game.UserId;
+				// The button hands on to the friends screen, whose connect signs in and moves the farm.
+				game.Run("click \"Button Settings\"", "click \"Button Facebook\"", "wait 1", "click \"Button Connect\"", "wait 5");
+				Assert.True(FacebookCombo.isSessionValid());
+				Assert.Equal("fb-local-user", game.UserId);
+				string shown = game.Run("click \"Button Settings\"", "click \"Button Facebook\"", "show ConfirmationDialogPrefab(Clone)");
+				Assert.Contains("If you disconnect facebook", shown);
+				game.Run("click \"Button Yes\"", "wait 2");
+				Assert.False(FacebookCombo.isSessionValid());
+				Assert.Equal(device, game.UserId);
 				Assert.Empty(TestGame.Exceptions);
 			}
 		}
