@@ -5,7 +5,6 @@ using UnityEngine;
 /// (LoadInappProductData), and buys it through the billing plug-in; OutOfPluginsABListener grants
 /// the diamonds once the store reports it paid.
 /// </summary>
-[AddComponentMenu("GanjaFarm/Buttons/Buy Diamonds")]
 public class ButtonBuyDiamonds : MonoBehaviour
 {
 	public string productId;

@@ -19,14 +19,14 @@ namespace Game.Tests
 			slot.SetProperty<string>("itemName", "pie \"hot\"");
 			slot.SetProperty<long>("timeToComplete", 5000000000L);
 			ELMap machine = new ELMap();
-			machine.SetProperty<string>("mId", "GanjaFarm_MachineData_Pie Oven_");
+			machine.SetProperty<string>("mId", "machine_Pie Oven_");
 			machine.SetProperty<IList>("slots", new ArrayList { new ELMap(), slot });
 			ELMap sent = GFUtil.GetELMap(new ArrayList { machine }, "alreadyPlacedMachines");
 
 			ELMap received = new ELMap(Utils.JsonSerializer.Decode(sent.ToString()) as Hashtable);
 			ServerGameManager.getInstance().ClearAllGameState();
 			ServerGameManager.getInstance().PopulateAlreadyPlacedMachines(received);
-			MachineModel model = ServerGameManager.getInstance().getRelevantMachine("GanjaFarm_MachineData_Pie Oven_");
+			MachineModel model = ServerGameManager.getInstance().getRelevantMachine("machine_Pie Oven_");
 			Assert.Equal("pie \"hot\"", model.Slots[1].itemName);
 			Assert.Equal(5000000000.0, model.Slots[1].timeTocomplete);
 			Assert.Equal(string.Empty, model.Slots[0].itemName);
