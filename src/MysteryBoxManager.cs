@@ -41,6 +41,11 @@ public class MysteryBoxManager
 		}
 	}
 
+	/// <summary>
+	/// Seconds from one box to the next: an hour, as the farm's gift box (OnGridBox) waits.
+	/// </summary>
+	private const long SECONDS_TO_NEXT_BOX = 3600;
+
 	private static MysteryBoxManager sharedInstance;
 
 	private MysteryBoxUserModel userModel = new MysteryBoxUserModel();
@@ -92,23 +97,52 @@ public class MysteryBoxManager
 
 	/// <summary>
 	/// Places the box now when its time has come, or schedules its placement on OnGridMysteryBox.
+	/// With no box, the next one is scheduled first (scheduleNextBox).
 	/// </summary>
 	public void checkAndRunScheduleForMysteryBox()
 	{
-		if (!userModel.HasBox || OnGridMysteryBox.Instance == null)
+		if (OnGridMysteryBox.Instance == null)
 		{
 			return;
+		}
+		if (!userModel.HasBox)
+		{
+			scheduleNextBox();
 		}
 		long secondsToWait = userModel.AppearAt - GFUtil.getServerTimeInSeconds();
 		OnGridMysteryBox.Instance.Invoke("placeMysteryBox", secondsToWait > 0 ? secondsToWait : 0);
 	}
 
 	/// <summary>
-	/// The owner may open a box that has opened for him (OpenOwn); a closed one shows the popup.
+	/// The next box: one the owner may open, where the scene puts OnGridMysteryBox, SECONDS_TO_NEXT_BOX
+	/// from now; saved through the delta.
+	/// </summary>
+	private void scheduleNextBox()
+	{
+		userModel = new MysteryBoxUserModel();
+		userModel.BoxType = (int)MysteryBoxType.OpenOwn;
+		userModel.BoxLocation = OnGridMysteryBox.Instance.transform.localPosition;
+		userModel.AppearAt = GFUtil.getServerTimeInSeconds() + SECONDS_TO_NEXT_BOX;
+		DeltaManager.sharedDeltaManager().UpdateObject(userModel.getAsJson(), objectType.mysteryBox);
+	}
+
+	/// <summary>
+	/// Called by OnGridMysteryBox once the owner has opened the box: it is used up, and the next one is
+	/// scheduled.
+	/// </summary>
+	public void openedOnOwnFarm()
+	{
+		userModel = new MysteryBoxUserModel();
+		checkAndRunScheduleForMysteryBox();
+	}
+
+	/// <summary>
+	/// The owner may open a box that has opened for him (OpenOwn) once it has appeared; a closed one
+	/// shows the popup.
 	/// </summary>
 	public bool canOpenOnOwnFarm()
 	{
-		return userModel.HasBox && userModel.BoxType == (int)MysteryBoxType.OpenOwn;
+		return userModel.HasBox && userModel.BoxType == (int)MysteryBoxType.OpenOwn && userModel.AppearAt <= GFUtil.getServerTimeInSeconds();
 	}
 
 	/// <summary>

@@ -83,6 +83,8 @@ public class OnGridMysteryBox : MonoBehaviour
 		if (MysteryBoxManager.getInstance().canOpenOnOwnFarm())
 		{
 			openBox();
+			// Recorded after openBox, whose CancelInvoke would drop the next box's placement.
+			MysteryBoxManager.getInstance().openedOnOwnFarm();
 		}
 		else
 		{
