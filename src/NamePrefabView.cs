@@ -45,6 +45,7 @@ public class NamePrefabView : MonoBehaviour
 	private void OnClick()
 	{
 		GameStateManager.Instance().User.UserName = label.text;
+		DeltaManager.sharedDeltaManager().UserChanged();
 		PlayerPrefs.SetString("name", GameStateManager.Instance().User.UserName);
 		if (label.text == "qatest1234")
 		{

@@ -42,7 +42,7 @@ namespace Player
 			tickets.xp = 10;
 			tickets.ticket = Solid("Ticket", tickets.gameObject, 150f, 450f, typeof(UISprite), typeof(Animation), typeof(ScriptTicketTest));
 			Set(tickets.ticket.GetComponent<ScriptTicketTest>(), "anim", tickets.ticket.GetComponent<Animation>());
-			var invite = Solid("Button Invite", farm, 150f, 500f, typeof(UISprite), typeof(InviteSocial)).GetComponent<InviteSocial>();
+			var invite = Solid("InviteSocial", farm, 150f, 500f, typeof(UISprite), typeof(InviteSocial)).GetComponent<InviteSocial>();
 			invite.texture = new Texture2D(1, 1);
 			Set(invite.gameObject.AddComponent<ButtonMessage>(), "target", invite.gameObject);
 			invite.GetComponent<ButtonMessage>().functionName = "ApplyClickAction";
