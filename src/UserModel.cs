@@ -50,9 +50,8 @@ public class UserModel
         }
         set
         {
-            // The notification goes out before the assignment, so listeners see the old XP value.
-            GlobalNotifier.Notify<int>(GlobalNotifier.DataChangedNotificationId.ExperienceChanged, this.currentExp);
             this.currentExp = value;
+            GlobalNotifier.Notify<int>(GlobalNotifier.DataChangedNotificationId.ExperienceChanged, this.currentExp);
         }
     }
 

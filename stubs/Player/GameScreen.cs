@@ -101,7 +101,9 @@ namespace Player
 			BoatPrefabs.Dress(boat, planeAnimation);
 			Solid("RSS", farm, 600f, 400f, typeof(UISprite), typeof(RSSController)).tag = "RSSController";
 			Solid("Newspaper", farm, 650f, 450f, typeof(UISprite), typeof(NewspaperController));
-			Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager)).tag = "EventManager";
+			GameObject eventBoard = Solid("EventBoard", farm, 500f, 400f, typeof(UISprite), typeof(UIButton), typeof(EventManager));
+			eventBoard.tag = "EventManager";
+			Set(eventBoard.GetComponent<EventManager>(), "eventBoard", eventBoard.GetComponent<UISprite>());
 			Solid("OnGridMysteryBox", farm, 400f, 400f, typeof(OnGridMysteryBox));
 			GameObject errandBoy = Solid("ErrandBoy", farm, 300f, 400f, typeof(UISprite), typeof(UISpriteAnimationWithFinish), typeof(Animation), typeof(ErrandBoyAnimation));
 			Go("ErrandBoyController", farm, "ErrandBoyController", typeof(ErrandBoyController), typeof(ErrandBoyBuyItem));

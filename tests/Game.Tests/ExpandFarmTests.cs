@@ -36,15 +36,8 @@ namespace Game.Tests
 				Assert.Equal(1200, first.User.Coins);
 				Assert.True(Unlocked("Tiles_2"));
 
-				// Its tiles take a seed, as a drag from the store's weed button leaves it.
-				GameController.TilePlacing.Current.dragging = true;
-				GameController.TilePlacing.Current.spriteName = "tile_plant_weed";
-				GameController.TilePlacing.Current.cashCost = 10;
-				GameController.TilePlacing.Current.harvestItemName = "weed";
-				GameController.TilePlacing.Current.MinutesToComplete = 1;
-				GameController.TilePlacing.Current.numberOfSprites = 5;
-				GameController.SetDraggableSprite(true);
-				first.Run("drag \"Sprite Dragable\" Tiles_2/TileHolder_1", "wait 16", "quit");
+				// Its tiles take a seed from the store.
+				first.Run("click Tiles_2/TileHolder_1", "wait 1", "drag \"Store Weed\" Tiles_2/TileHolder_1", "wait 16", "quit");
 				Assert.Equal(1190, first.User.Coins);
 				first.Host.Dispose();
 

@@ -51,10 +51,8 @@ namespace Game.Tests
 				game.Run(Buy("Decorations", "Wooden Fence", "Spot 1").Split('|'));
 				Assert.Equal(1, GameObject.Find("Decorations").transform.childCount);
 				Assert.Equal(DiamondsManager.GetDiamondsAgainstCoins(15), GameController.CompleteForDiamonds.cost);
-				// The diamonds dialog (MachineMissingItemsDialog, another job's screen) pays and calls back.
-				GameController.AddData("diamonds", -GameController.CompleteForDiamonds.cost);
-				game.User.Coins = 0;
-				CommonDialogsNs.CommonDialogs.onDiamondsButtonClicked();
+				game.Run("click \"MachineMissingItemsDialog(Clone)/Button Diamonds\"", "wait 1");
+				Assert.Equal(0, game.User.Coins);
 				Assert.Equal(diamonds - 1, game.User.Diamonds);
 				Assert.Equal(2, GameObject.Find("Decorations").transform.childCount);
 				Assert.Equal(errors, TestGame.Exceptions.Count);

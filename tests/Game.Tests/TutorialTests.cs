@@ -18,8 +18,6 @@ namespace Game.Tests
 			TestGame first = TestGame.Start();
 			try
 			{
-				// The level-up popup (another job's screen) stands in as a bare dialog when absent.
-				Engine.Prefabs.TryAdd(GFUtil.LEVEL_UP_PREFAB, () => new GameObject("LevelUpPrefab"));
 				Assert.True(TutorialController.isTutorialActive);
 				Assert.Equal(1, State);
 				first.Run("click \"TutorialStep1(Clone)/Button Close\"", "wait 15", "click \"HarvestingTutorial/Button Close\"");
@@ -30,27 +28,20 @@ namespace Game.Tests
 
 				first.Run("wait 15", "click \"SeedingTutorial/Button Close\"");
 				Assert.Equal(4, State);
-				// The store (another job's screen) hands over the weed seed as its button's drag does.
-				GameController.TilePlacing.Current.spriteName = "tile_plant_weed";
-				GameController.TilePlacing.Current.harvestItemName = "weed";
-				GameController.TilePlacing.Current.harvestItemVal = 10;
-				GameController.TilePlacing.Current.cashCost = 10;
-				GameController.TilePlacing.Current.numberOfSprites = 5;
-				GameController.TilePlacing.Current.MinutesToComplete = 1;
-				GameController.TilePlacing.Current.dragging = true;
-				GameController.SetDraggableSprite(true);
+				// The harvest crossed level 2: its popup is closed; an empty tile opens the store, whose weed is dragged over the field.
 				long coins = first.User.Coins;
-				first.Run("drag " + Field);
+				first.Run("click \"LevelUpPrefab(Clone)/Button Close\"", "click Tiles_1/TileHolder_1", "wait 1", "drag \"Store Weed\" " + Field);
 				Assert.Equal(coins - 90, first.User.Coins);
 				Assert.Equal(5, State);
 
 				// The customer walks in; the tutorial's customer popup opens the offer.
 				Assert.Contains("Another visitor", first.Run("wait 6", "show tutorialDescription"));
+				// The customers' own timer (5 to 35 s) puts up the offer that the tutorial's walking customer sells to.
+				Assert.True(first.Host.RunUntil(() => GameController.GlobalCustomerData.offerActiveA, 60f));
 				first.Run("click \"Sprite CustomerA\"");
 				Assert.NotNull(GameObject.Find("TutorialCustomer(Clone)"));
 				first.Run("click \"TutorialCustomer(Clone)/Button Close\"");
-				// The offer screen (another job's) confirms through the tutorial's own callback.
-				TutorialController.GetTutorialController().CustomerActionDone();
+				first.Run("wait 1", "click \"Button Sell\"", "wait 3");
 				Assert.False(TutorialController.isTutorialActive);
 				first.Run("wait 16", "quit");
 				Assert.Equal(5, (int)first.ServerState["gameUser"]["tutorialState"]);
