@@ -28,7 +28,6 @@ namespace Game.Tests
 			TestGame game = CropTests.PastTutorial(6);
 			try
 			{
-				int errors = TestGame.Exceptions.Count;
 				long coins = game.User.Coins, xp = game.User.Xp;
 				string buy = Buy("Decorations", "Wooden Fence", "Spot 1") + "|" + Buy("Machines", "Pie Oven", "Spot 2") + "|" + Buy("Trees", "Apple Tree", "Spot 3");
 				game.Run(buy.Split('|'));
@@ -55,7 +54,7 @@ namespace Game.Tests
 				Assert.Equal(0, game.User.Coins);
 				Assert.Equal(diamonds - 1, game.User.Diamonds);
 				Assert.Equal(2, GameObject.Find("Decorations").transform.childCount);
-				Assert.Equal(errors, TestGame.Exceptions.Count);
+				Assert.Empty(TestGame.Exceptions);
 				game.Run("wait 16", "quit");
 				game.Host.Dispose();
 				Assert.Equal(2, game.ServerState["decorations"].AsArray().Count);

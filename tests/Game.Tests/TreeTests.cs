@@ -16,7 +16,6 @@ namespace Game.Tests
 			TestGame game = CropTests.PastTutorial(2);
 			try
 			{
-				int errors = TestGame.Exceptions.Count;
 				game.Run(StoreObjectTests.Buy("Trees", "Apple Tree", "Spot 3").Split('|'));
 				string tree = Tree().name;
 				// An apple tree ripens every 3 minutes and gives 3, 3 and 3 apples; then it dies.
@@ -28,7 +27,7 @@ namespace Game.Tests
 				Assert.Contains("[tree_apple_dead]", game.Run("show StoreTrees"));
 				game.Run("click " + tree, "wait 1", "click \"Button TreeHelp\"", "wait 16", "quit");
 				game.Host.Dispose();
-				Assert.Equal(errors, TestGame.Exceptions.Count);
+				Assert.Empty(TestGame.Exceptions);
 
 				using (TestGame again = TestGame.Restart(game))
 				{
