@@ -28,7 +28,6 @@ namespace Game.Tests
 			TestGame game = CropTests.PastTutorial(6);
 			try
 			{
-				int errors = TestGame.Exceptions.Count;
 				long coins = game.User.Coins, xp = game.User.Xp;
 				string buy = Buy("Decorations", "Wooden Fence", "Spot 1") + "|" + Buy("Machines", "Pie Oven", "Spot 2") + "|" + Buy("Trees", "Apple Tree", "Spot 3");
 				game.Run(buy.Split('|'));
@@ -51,13 +50,11 @@ namespace Game.Tests
 				game.Run(Buy("Decorations", "Wooden Fence", "Spot 1").Split('|'));
 				Assert.Equal(1, GameObject.Find("Decorations").transform.childCount);
 				Assert.Equal(DiamondsManager.GetDiamondsAgainstCoins(15), GameController.CompleteForDiamonds.cost);
-				// The diamonds dialog (MachineMissingItemsDialog, another job's screen) pays and calls back.
-				GameController.AddData("diamonds", -GameController.CompleteForDiamonds.cost);
-				game.User.Coins = 0;
-				CommonDialogsNs.CommonDialogs.onDiamondsButtonClicked();
+				game.Run("click \"MachineMissingItemsDialog(Clone)/Button Diamonds\"", "wait 1");
+				Assert.Equal(0, game.User.Coins);
 				Assert.Equal(diamonds - 1, game.User.Diamonds);
 				Assert.Equal(2, GameObject.Find("Decorations").transform.childCount);
-				Assert.Equal(errors, TestGame.Exceptions.Count);
+				Assert.Empty(TestGame.Exceptions);
 				game.Run("wait 16", "quit");
 				game.Host.Dispose();
 				Assert.Equal(2, game.ServerState["decorations"].AsArray().Count);
