@@ -13,15 +13,9 @@ namespace Game.Tests
 		[Fact]
 		public void FillACrateAndShip()
 		{
-			using (TestGame first = TestGame.Start())
+			// A user saved at level 22 with the coins for the repair (the level-up popup is another job's screen).
+			using (TestGame game = TestGame.SavedAt(22, 20000))
 			{
-				// A user saved at level 22 with the coins for the repair (the level-up popup is another job's screen).
-				first.User.Level = 22;
-				first.User.GoalXp = LevelForExpManager.GetExp(22);
-				GameController.AddData("cash", 20000);
-				first.Run("wait 16", "quit");
-				first.Host.Dispose();
-				using TestGame game = TestGame.Restart(first);
 				game.Run("click Boat", "click \"Button Confirm\"");
 				Assert.Equal(2, PlayerPrefs.GetInt(BoatController.BOAT_UNLOCKING_STATE));
 				Assert.Equal(21500 - 14000, game.User.Coins);

@@ -1,7 +1,5 @@
 // Issue 8: plant two crops from the store, wait, harvest them into the barn; a seed refused for
 // too few coins; a growing crop finished with diamonds.
-using System.IO;
-using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -9,35 +7,12 @@ namespace Game.Tests
 	[Collection("Game")]
 	public class CropTests
 	{
-		/// <summary>
-		/// A user past the tutorial (a new user's first start records the tutorial as done, the second
-		/// start has it so), at the level given to the user's state on the server between the starts.
-		/// </summary>
-		internal static TestGame PastTutorial(int level = 1)
-		{
-			TestGame first = TestGame.Start();
-			first.Run("quit");
-			first.Host.Dispose();
-			JsonObject state = first.ServerState;
-			state["gameUser"]["level"] = level;
-			state["gameUser"]["goalExp"] = 1000;
-			File.WriteAllText(Path.Combine(first.Folder, "server", "users", first.UserId + ".json"), state.ToJsonString());
-			return TestGame.Restart(first);
-		}
-
-		internal static void Delete(TestGame game)
-		{
-			game.Dispose();
-			Directory.Delete(game.Folder, true);
-		}
-
 		static TileController Tile(int n) { return UnityEngine.GameObject.Find("Tiles_1/TileHolder_" + n).GetComponent<TileController>(); }
 
 		[Fact]
 		public void PlantTwoCropsWaitAndHarvestIntoTheBarn()
 		{
-			TestGame game = PastTutorial();
-			try
+			using (TestGame game = TestGame.SavedAt(1))
 			{
 				// The tutorial's ripe crops are cleared first: an empty field opens the store.
 				for (int t = 1; t <= 3; t++) game.Run("click Tiles_1/TileHolder_" + t, "drag AxeHarvest Tiles_1/TileHolder_" + t);
@@ -74,7 +49,6 @@ namespace Game.Tests
 				Assert.Equal("20", game.ServerState["inventories"]["grain"].ToString());
 				Assert.Empty(TestGame.Exceptions);
 			}
-			finally { Delete(game); }
 		}
 	}
 }

@@ -11,38 +11,27 @@ namespace Game.Tests
 		[Fact]
 		public void SearchChooseAndCollectIntoTheBarn()
 		{
-			TestGame first = TestGame.Start();
-			try
+			// He works from level 11 (ErrandBoyController.OnClick): a farm saved at that level.
+			using (TestGame game = TestGame.SavedAt(11))
 			{
-				// He works from level 11 (ErrandBoyController.OnClick): a farm saved at that level.
-				first.User.Level = 11;
-				first.Run("wait 16", "quit");
-				first.Host.Dispose();
-				using (TestGame game = TestGame.Restart(first))
-				{
-					game.Run("click ErrandBoy", "click \"Button GiveMeTry\"", "wait 2", "click \"Items/ErrandBoyItem(Clone)\"", "click \"Button Search\"");
-					Assert.Equal(ErrandBoyManager.ErrandBoyState.searchItem, ErrandBoyManager.getInstance().GetErrandBoyState());
-					// He leaves, comes back with three offers; the first is bought for its price in coins.
-					game.Run("wait 30", "click ErrandBoy", "wait 2");
-					int price = int.Parse(GameObject.Find("itemPrice1").GetComponent<UILabel>().text);
-					long coins = game.User.Coins;
-					game.Run("click \"Button Item1\"");
-					Assert.Equal(coins - price, game.User.Coins);
-					var board = GameObject.Find("ErrandBoyBuyItem").GetComponent<ErrandBoyBuyItem>();
-					string item = board.selectedItemName;
-					int had = StashManager.getInstance().getItemCount(item);
-					// After his trip the item waits on the board until it is collected into the barn.
-					game.Run("wait 30", "click ErrandBoyBuyItem");
-					Assert.Equal(had + board.selectedItemQuantity, StashManager.getInstance().getItemCount(item));
-					Assert.Equal(ErrandBoyManager.ErrandBoyState.sleeping, ErrandBoyManager.getInstance().GetErrandBoyState());
-					// He rests two hours: a click shows him sleeping, with the time left.
-					Assert.Contains("remainingTime = \"", game.Run("click ErrandBoy", "show \"ErrandBoySleepingPrefab(Clone)\""));
-					Assert.Empty(TestGame.Exceptions);
-				}
-			}
-			finally
-			{
-				first.Dispose();
+				game.Run("click ErrandBoy", "click \"Button GiveMeTry\"", "wait 2", "click \"Items/ErrandBoyItem(Clone)\"", "click \"Button Search\"");
+				Assert.Equal(ErrandBoyManager.ErrandBoyState.searchItem, ErrandBoyManager.getInstance().GetErrandBoyState());
+				// He leaves, comes back with three offers; the first is bought for its price in coins.
+				game.Run("wait 30", "click ErrandBoy", "wait 2");
+				int price = int.Parse(GameObject.Find("itemPrice1").GetComponent<UILabel>().text);
+				long coins = game.User.Coins;
+				game.Run("click \"Button Item1\"");
+				Assert.Equal(coins - price, game.User.Coins);
+				var board = GameObject.Find("ErrandBoyBuyItem").GetComponent<ErrandBoyBuyItem>();
+				string item = board.selectedItemName;
+				int had = StashManager.getInstance().getItemCount(item);
+				// After his trip the item waits on the board until it is collected into the barn.
+				game.Run("wait 30", "click ErrandBoyBuyItem");
+				Assert.Equal(had + board.selectedItemQuantity, StashManager.getInstance().getItemCount(item));
+				Assert.Equal(ErrandBoyManager.ErrandBoyState.sleeping, ErrandBoyManager.getInstance().GetErrandBoyState());
+				// He rests two hours: a click shows him sleeping, with the time left.
+				Assert.Contains("remainingTime = \"", game.Run("click ErrandBoy", "show \"ErrandBoySleepingPrefab(Clone)\""));
+				Assert.Empty(TestGame.Exceptions);
 			}
 		}
 	}

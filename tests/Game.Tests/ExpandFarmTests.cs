@@ -17,12 +17,9 @@ namespace Game.Tests
 		[Fact]
 		public void UnlockAField()
 		{
-			TestGame first = TestGame.Start();
-			try
+			// A level 3 user past the tutorial, which locks the other fields' tiles until it ends.
+			using (TestGame first = TestGame.SavedAt(3))
 			{
-				// A level 3 user is past the tutorial, which locks the other fields' tiles until it ends.
-				GlobalNotifier.Notify(GlobalNotifier.NotificationId.TutorialComplete);
-				first.User.Level = 3;
 				// Tiles_3 opens at level 7 (fields.xml): only a message, nothing paid.
 				string shown = first.Run("click \"Lock Tiles_3\"", "show \"UI - HUD\"");
 				Assert.Contains("7.", shown);
@@ -48,10 +45,6 @@ namespace Game.Tests
 					Assert.Equal("tile_plant_weed", ServerGameManager.getInstance().getRelevantTile("GanjaFarm_TileData_Tiles_2_TileHolder_1_").spriteName);
 					Assert.Empty(TestGame.Exceptions);
 				}
-			}
-			finally
-			{
-				first.Dispose();
 			}
 		}
 

@@ -65,15 +65,9 @@ namespace Game.Tests
 		[Fact]
 		public void HelpABoatCrate()
 		{
-			using (TestGame first = TestGame.Start())
+			// A user at level 22 repairs the boat (as in BoatTests) and asks friends for help on a crate.
+			using (TestGame owner = TestGame.SavedAt(22, 20000))
 			{
-				// A user at level 22 repairs the boat (as in BoatTests) and asks friends for help on a crate.
-				first.User.Level = 22;
-				first.User.GoalXp = LevelForExpManager.GetExp(22);
-				GameController.AddData("cash", 20000);
-				first.Run("wait 16", "quit");
-				first.Host.Dispose();
-				using TestGame owner = TestGame.Restart(first);
 				owner.Run("click Boat", "click \"Button Confirm\"");
 				BoatController.Instance.SetRepairingTime(GFUtil.GetServerTime(), true);
 				owner.Run("wait 6", "click Boat", "click Crates/0", "click \"Button Help\"");

@@ -8,10 +8,9 @@ namespace Game.Tests
 	[Collection("Game")]
 	public class MachineTests
 	{
-		/// <summary>A level-2 user with the oven repaired and its screen open (the machine tutorial already seen).</summary>
+		/// <summary>The oven of a level-2 user (TestGame.SavedAt(2)) repaired and its screen open (the machine tutorial already seen).</summary>
 		static MachineController OpenRepairedOven(TestGame game)
 		{
-			game.User.Level = 2; // as the saved gameUser records it (the level-up popup is not built here)
 			PlayerPrefs.SetInt("GF_Machine_Tutorial", 1);
 			game.Run("click Machineoven", "click \"Button Confirm\"", "wait 61", "click Machineoven", "click Machineoven", "wait 1");
 			return GameObject.Find("Machineoven").GetComponent<MachineController>();
@@ -20,7 +19,7 @@ namespace Game.Tests
 		[Fact]
 		public void QueueWaitCollect()
 		{
-			using (TestGame game = TestGame.Start())
+			using (TestGame game = TestGame.SavedAt(2))
 			{
 				GameController.AddData("weed", 12);
 				GameController.AddData("grain", 10);
@@ -45,7 +44,7 @@ namespace Game.Tests
 		[Fact]
 		public void SlotsComeBackAfterRestart()
 		{
-			TestGame first = TestGame.Start();
+			TestGame first = TestGame.SavedAt(2);
 			try
 			{
 				GameController.AddData("weed", 10);

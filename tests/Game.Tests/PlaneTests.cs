@@ -10,15 +10,9 @@ namespace Game.Tests
 		[Fact]
 		public void DeliverAnOrderAndCollectItsReward()
 		{
-			using (TestGame first = TestGame.Start())
+			// A user saved at level 5 (the level-up popup is another job's screen).
+			using (TestGame game = TestGame.SavedAt(5))
 			{
-				// A user saved at level 5 (the level-up popup is another job's screen).
-				first.User.Level = 5;
-				first.User.GoalXp = LevelForExpManager.GetExp(5);
-				first.Run("wait 16", "quit");
-				first.Host.Dispose();
-				using TestGame game = TestGame.Restart(first);
-
 				game.Run("click Plane", "click \"Button Confirm\"");
 				Assert.Equal(1500 - 1000, game.User.Coins);
 				// The repair's 5 minutes pass; the next click finds it done and makes the orders.

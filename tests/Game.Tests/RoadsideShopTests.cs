@@ -18,9 +18,8 @@ namespace Game.Tests
 		[Fact]
 		public void PutOnSaleBoughtByAnotherUserCollected()
 		{
-			using (TestGame seller = TestGame.Start())
+			using (TestGame seller = TestGame.SavedAt(7))
 			{
-				seller.User.Level = 7;
 				GameController.AddData("weed", 20);
 				GameController.AddData("spacecake", 4);
 				seller.Run("click RSS", "wait 1", "click \"Button NotNow\"", "wait 2", "type \"Input Name\" Ann Seller", "click \"Button SaveName\"");

@@ -25,8 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void BuyAndPlaceOneOfEachKind()
 		{
-			TestGame game = CropTests.PastTutorial(6);
-			try
+			using (TestGame game = TestGame.SavedAt(6))
 			{
 				long coins = game.User.Coins, xp = game.User.Xp;
 				string buy = Buy("Decorations", "Wooden Fence", "Spot 1") + "|" + Buy("Machines", "Pie Oven", "Spot 2") + "|" + Buy("Trees", "Apple Tree", "Spot 3");
@@ -70,7 +69,6 @@ namespace Game.Tests
 					Assert.Equal(400f, Only("StoreTrees").localPosition.x);
 				}
 			}
-			finally { CropTests.Delete(game); }
 		}
 	}
 }

@@ -42,6 +42,21 @@ namespace Game.Tests
 			return new TestGame(folder, true);
 		}
 
+		/// <summary>
+		/// A user saved at a level (with the experience goal of ExpForLevel.xml) and extra coins through the game's
+		/// own autosave and quit, then started again: past the tutorial by then. The folder is deleted on Dispose.
+		/// </summary>
+		public static TestGame SavedAt(int level, int extraCash = 0)
+		{
+			TestGame first = Start();
+			first.User.Level = level;
+			first.User.GoalXp = LevelForExpManager.GetExp(level);
+			if (extraCash != 0) GameController.AddData("cash", extraCash);
+			first.Run("wait 16", "quit");
+			first.Host.Dispose();
+			return new TestGame(first.Folder, true);
+		}
+
 		/// <summary>Starts the game again in the folder of an earlier run (which keeps the folder).</summary>
 		public static TestGame Restart(TestGame earlier)
 		{

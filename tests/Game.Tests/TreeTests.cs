@@ -13,8 +13,7 @@ namespace Game.Tests
 		[Fact]
 		public void HarvestATree()
 		{
-			TestGame game = CropTests.PastTutorial(2);
-			try
+			using (TestGame game = TestGame.SavedAt(2))
 			{
 				game.Run(StoreObjectTests.Buy("Trees", "Apple Tree", "Spot 3").Split('|'));
 				string tree = Tree().name;
@@ -49,7 +48,6 @@ namespace Game.Tests
 					Assert.Empty(TestGame.Exceptions);
 				}
 			}
-			finally { CropTests.Delete(game); }
 		}
 	}
 }
