@@ -95,16 +95,6 @@ namespace Player
 
 		static UISprite Sprite(string name, GameObject parent) { return Go(name, parent, null, typeof(UISprite)).GetComponent<UISprite>(); }
 
-		/// <summary>A button that sends method to target with the button itself as argument, as NGUI's UIButtonMessage does.</summary>
-		public static GameObject Sender(string name, GameObject parent, Component target, string method)
-		{
-			GameObject go = Go(name, parent, null, typeof(UISprite), typeof(BoxCollider), typeof(SenderMessage));
-			var message = go.GetComponent<SenderMessage>();
-			message.target = target.gameObject;
-			message.functionName = method;
-			return go;
-		}
-
 		/// <summary>GameScreen's boat and plane: the boat's sailing sprite, the plane's flight path and its reward to collect.</summary>
 		public static void Dress(GameObject boat, GameObject planeAnimation)
 		{
@@ -129,18 +119,6 @@ namespace Player
 			GameObject reward = Sender("PlaneReward", planeAnimation, plane, "RewardAnimationOnClick");
 			reward.SetActive(false);
 			Set(plane, "rewardAnimation", reward);
-		}
-	}
-
-	/// <summary>Stand-in for NGUI's UIButtonMessage where the target's method takes the clicked button.</summary>
-	public class SenderMessage : MonoBehaviour
-	{
-		public GameObject target;
-		public string functionName;
-
-		void OnClick()
-		{
-			if (target != null) target.SendMessage(functionName, gameObject);
 		}
 	}
 }

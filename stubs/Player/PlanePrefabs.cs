@@ -23,7 +23,7 @@ namespace Player
 				var noteViews = new PlaneOrderView.NoteView[6];
 				for (int i = 0; i < 6; i++)
 				{
-					GameObject note = BoatPrefabs.Sender(i.ToString(), notes, view, "OnNoteSelection");
+					GameObject note = Sender(i.ToString(), notes, view, "OnNoteSelection");
 					GameObject content = Go("Content", note);
 					noteViews[i] = new PlaneOrderView.NoteView
 					{
@@ -39,7 +39,7 @@ namespace Player
 				var itemViews = new PlaneOrderView.ItemView[6];
 				for (int i = 0; i < 6; i++)
 				{
-					GameObject item = BoatPrefabs.Sender(i.ToString(), items, view, "OnItemPress");
+					GameObject item = Sender(i.ToString(), items, view, "OnItemPress");
 					itemViews[i] = new PlaneOrderView.ItemView { item = item, quantity = Label("quantity", item), itemImage = item.GetComponent<UISprite>(), tickMark = Sprite("tickMark", item) };
 				}
 				Set(view, "itemsView", itemViews);
