@@ -65,7 +65,9 @@ namespace Player
 				fieldLock.GetComponent<BoxCollider>().size = new Vector3(60f, 60f, 1f);
 				var unlocking = fieldLock.GetComponent<FieldUnlockingController>();
 				unlocking.fieldContainerTarget = container;
-				unlocking.isGrass = grass;
+				// isGrass marks the lock under the grass patch (the field GrassUnlockingController names); the other grass field is isGrassField.
+				unlocking.isGrass = name == "Clear_Grass2";
+				unlocking.isGrassField = grass && !unlocking.isGrass;
 			}
 			Go("GrassPatch", farm, null, typeof(UISprite), typeof(BoxCollider), typeof(GrassUnlockingController));
 			BarnScenes.Barn(farm);

@@ -53,15 +53,20 @@ namespace Game.Tests
 		{
 			using (TestGame game = TestGame.Start())
 			{
+				// Clear_Grass1 (level 1, 50 coins) opens without the patch, which covers Clear_Grass2.
+				game.Run("click \"Lock Clear_Grass1\"", "click \"ExpandFarmPrefab(Clone)/Button Tick\"", "wait 1");
+				Assert.True(Unlocked("Clear_Grass1"));
+				Assert.NotNull(GameObject.Find("GrassPatch"));
 				// Clear_Grass2: level 5, 800 coins and 1 deed (fields.xml); the patch refuses below it.
 				string shown = game.Run("click GrassPatch", "show \"UI - HUD\"");
 				Assert.Contains("level 5!", shown);
 				game.User.Level = 5;
 				game.Run("click GrassPatch", "click \"Deeds/Button Buy\"", "click \"Button Tick\"", "wait 1");
-				Assert.Equal(700, game.User.Coins);
+				Assert.Equal(650, game.User.Coins);
 				Assert.Equal(30 - DiamondsManager.GetDiamondsAgainstDeeds(1), game.User.Diamonds);
 				Assert.Equal(0, StashManager.getInstance().getItemCount("deeds"));
 				Assert.True(Unlocked("Clear_Grass2"));
+				Assert.Null(GameObject.Find("GrassPatch"));
 				Assert.Empty(TestGame.Exceptions);
 			}
 		}
