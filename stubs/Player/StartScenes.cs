@@ -18,6 +18,8 @@ namespace Player
 			GameObject ui = Go("UI - SplashScreen", null, null, typeof(_SystemSingletonSetter), typeof(LoadXMLsAtGameStartOnce), typeof(LoadOffersAtGameStart));
 			GameObject splash = Go("SplashScreen", ui, null, typeof(SplashScreenController), typeof(UIPlaySound));
 			splash.GetComponent<SplashScreenController>().background = Go("background", splash, null, typeof(UISprite));
+			// The camera that the game's dialogs (the retry popup among them) are parented under.
+			Go("DialogCamera", null, "DialogCamera", typeof(Camera), typeof(UICamera));
 			// Kept across loads (DontDestroyOnLoad in their own code): the loading screen and the game state loader.
 			GameObject loading = Go("LoadingGameStart", null, "LoadingGameStart", typeof(LoadGameScene));
 			// This scene's own loader (not one of an earlier start that GFUtil.RestartGame destroys).

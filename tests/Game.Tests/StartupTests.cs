@@ -1,5 +1,8 @@
 // The start: splash, intro or loading screen, GameScreen for a new user; the autosave; a second start.
+using System;
+using System.IO;
 using System.Text.Json.Nodes;
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -68,6 +71,31 @@ namespace Game.Tests
 			{
 				first.Dispose();
 			}
+		}
+
+		[Fact]
+		public void NoServerShowsTheRetryPopupAndTryAgainLoadsTheFarm()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			GameServer.Server server = GameServer.Server.Start(Path.Combine(folder, "server"));
+			string url = server.Url;
+			server.Dispose();
+			using (Host host = Host.Start(folder, url, false))
+			{
+				host.RunUntil(() => GameObject.Find("InternetConnectionPrefab(Clone)") != null, 180f);
+				Assert.NotNull(GameObject.Find("DialogCamera/InternetConnectionPrefab(Clone)"));
+				Assert.Empty(TestGame.Exceptions);
+
+				// The server is up again (here at another address): Try Again fetches the farm.
+				using (server = GameServer.Server.Start(Path.Combine(folder, "server")))
+				{
+					ServerConstants.GAME_SERVER_URL = server.Url;
+					host.Run("click \"Button TryAgain\"");
+					Assert.True(host.RunUntil(() => host.GameReady, 60f));
+					Assert.Empty(TestGame.Exceptions);
+				}
+			}
+			Directory.Delete(folder, true);
 		}
 	}
 }
