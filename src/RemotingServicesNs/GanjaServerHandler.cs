@@ -43,7 +43,8 @@ namespace RemotingServicesNs
         }
 
         /// <summary>
-        /// Fetches the own farm's state (appstart); LoadGameState refreshes the farm with it.
+        /// Fetches the own farm's state (appstart); LoadGameState refreshes the farm with it. The
+        /// changes not yet saved are dropped with the farm they belonged to, as GFUtil.RestartGame does.
         /// </summary>
         private void LoadGameFromServer()
         {
@@ -51,6 +52,7 @@ namespace RemotingServicesNs
             if (gameState != null)
             {
                 _LOG.Info("Loading the game state from the server");
+                DeltaManager.sharedDeltaManager().resetDelta();
                 gameState.GetComponent<LoadGameState>().FetchGameState();
             }
         }

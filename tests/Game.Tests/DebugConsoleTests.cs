@@ -10,7 +10,7 @@ namespace Game.Tests
 		[Fact]
 		public void SaveAndLoadButtonsSaveToAndLoadFromTheServer()
 		{
-			using (TestGame game = TestGame.Start())
+			using (TestGame game = TestGame.SavedAt(1))
 			{
 				// Manual autosave, chosen in the console, shows the debug panel with the server buttons.
 				game.Run("key BackQuote", "gui \"select mode\"", "gui VisitFarm", "gui \"Automatic Save/Load  is  Automatic \\n Turn it to Manual \"");
@@ -18,10 +18,15 @@ namespace Game.Tests
 				game.Run("click \"Button Save\"", "wait 1");
 				Assert.Equal(1750, (long)game.ServerState["gameUser"]["cash"]);
 
+				// Load replaces the farm with the server's: an unsaved harvest is dropped, also by the next autosave.
+				string weed = game.ServerState["inventories"]?["weed"]?.ToString();
 				game.User.Coins = 5;
-				game.Run("click \"Button Load\"", "wait 1");
+				game.Run("click Tiles_1/TileHolder_1", "drag AxeHarvest Tiles_1/TileHolder_1", "click \"Button Load\"", "wait 1");
 				Assert.Equal(1750, game.User.Coins);
 				Assert.Contains("Label Cash = \"1,750\"", game.Run("show \"UI - HUD\""));
+				game.Run("wait 16");
+				Assert.Equal(weed, game.ServerState["inventories"]?["weed"]?.ToString());
+				Assert.True(GameObject.Find("Tiles_1/TileHolder_1").GetComponent<TileController>().readyToHarv);
 				Assert.Empty(TestGame.Exceptions);
 			}
 		}
