@@ -3,6 +3,8 @@
 // state is a JSON object in <data folder>/users/<udid>.json; what the social, rss and leaderboard
 // requests send is kept in <data folder>/shared.json. Replies use the envelope the callers parse:
 // {"Required":{"status":1,"time":<unix s>},"Response":{"data":{...}}}.
+// Started with a clock (the player's simulated one), its time is that clock's seconds added to real
+// time at the start plus the lead over real time that the last run left in <data folder>/clock.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -26,22 +28,29 @@ namespace GameServer
 		readonly HttpListener listener;
 		readonly string folder;
 		readonly JsonObject shared;
+		readonly string clockFile;
 
 		/// <summary>The base URL to put in ServerConstants.GAME_SERVER_URL: "http://127.0.0.1:PORT/api/".</summary>
 		public string Url { get; }
 
-		/// <summary>The server's clock in Unix seconds (real time unless a test sets it).</summary>
+		/// <summary>The server's clock in Unix seconds (real time unless a clock is given or a test sets it).</summary>
 		public Func<long> Now = () => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
-		public static Server Start(string dataFolder)
+		/// <summary>Starts the server; with clock (seconds from 0 now) its time goes on from where the last run of dataFolder left it.</summary>
+		public static Server Start(string dataFolder, Func<double> clock = null)
 		{
-			return new Server(dataFolder);
+			return new Server(dataFolder, clock);
 		}
 
-		Server(string dataFolder)
+		Server(string dataFolder, Func<double> clock)
 		{
 			folder = dataFolder;
 			Directory.CreateDirectory(Path.Combine(folder, "users"));
+			if (clock != null) {
+				clockFile = Path.Combine(folder, "clock");
+				long start = Now() + (File.Exists(clockFile) ? long.Parse(File.ReadAllText(clockFile)) : 0);
+				Now = () => start + (long)clock();
+			}
 			string sharedFile = Path.Combine(folder, "shared.json");
 			shared = File.Exists(sharedFile) ? JsonNode.Parse(File.ReadAllText(sharedFile)).AsObject() : new JsonObject();
 			for (int tries = 0; ; tries++) {
@@ -65,6 +74,8 @@ namespace GameServer
 
 		public void Dispose()
 		{
+			// The lead over real time, never below 0, for the next run (once: a second Dispose finds the listener closed).
+			if (clockFile != null && listener.IsListening) File.WriteAllText(clockFile, Math.Max(0, Now() - DateTimeOffset.UtcNow.ToUnixTimeSeconds()).ToString());
 			listener.Close();
 		}
 

@@ -22,9 +22,9 @@ namespace Player
 		public TextWriter Err = System.Console.Error;
 
 		/// <summary>
-		/// Starts the game with its data in folder: the server stand-in (data in folder/server) unless
-		/// serverUrl is given, then scene SplashScreen. With boot set it runs frames until GameScreen
-		/// is populated (at most bootSeconds of game time).
+		/// Starts the game with its data in folder: the server stand-in (data in folder/server, on the
+		/// simulated clock) unless serverUrl is given, then scene SplashScreen. With boot set it runs
+		/// frames until GameScreen is populated (at most bootSeconds of game time).
 		/// </summary>
 		public static Host Start(string folder, string serverUrl = null, bool boot = true, float bootSeconds = 180f)
 		{
@@ -43,7 +43,7 @@ namespace Player
 			foreach (FieldInfo f in typeof(FacebookManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
 			if (serverUrl == null)
 			{
-				Server = GameServer.Server.Start(Path.Combine(Folder, "server"));
+				Server = GameServer.Server.Start(Path.Combine(Folder, "server"), () => Time.realtimeSinceStartup);
 				serverUrl = Server.Url;
 			}
 			ServerConstants.GAME_SERVER_URL = serverUrl;

@@ -1,5 +1,5 @@
 // Issue 8: plant two crops from the store, wait, harvest them into the barn; a seed refused for
-// too few coins; a growing crop finished with diamonds.
+// too few coins; a growing crop finished with diamonds. Issue 30: a crop waited for is ripe after a restart.
 using Xunit;
 
 namespace Game.Tests
@@ -48,6 +48,29 @@ namespace Game.Tests
 				game.Run("wait 16");
 				Assert.Equal("20", game.ServerState["inventories"]["grain"].ToString());
 				Assert.Empty(TestGame.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void GrainWaitedForIsRipeAfterARestart()
+		{
+			TestGame first = TestGame.SavedAt(1);
+			try
+			{
+				first.Run("click Tiles_1/TileHolder_1", "drag AxeHarvest Tiles_1/TileHolder_1", "click Tiles_1/TileHolder_1", "wait 1");
+				first.Run("drag \"Store Grain\" Tiles_1/TileHolder_1", "wait 125", "quit");
+				first.Host.Dispose();
+				using (TestGame second = TestGame.Restart(first))
+				{
+					Assert.Contains("TileHolder_1 [tile_plant_grain_5]", second.Run("show Tiles_1"));
+					second.Run("click Tiles_1/TileHolder_1", "drag AxeHarvest Tiles_1/TileHolder_1");
+					Assert.Equal(10, StashManager.getInstance().getItemCount("grain"));
+					Assert.Empty(TestGame.Exceptions);
+				}
+			}
+			finally
+			{
+				first.Dispose();
 			}
 		}
 	}
