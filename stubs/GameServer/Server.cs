@@ -132,8 +132,8 @@ namespace GameServer
 				if (string.IsNullOrEmpty(uid)) return ParamsMissing;
 				JsonObject state = Load(uid);
 				if (state == null) {
-					// A new user: an empty gameUser, which UserModel.populateModelFromServer fills with its defaults.
-					state = new JsonObject { ["gameUser"] = new JsonObject() };
+					// A new user with the values of UserModel.createNewUser: those that differ from the defaults of populateModelFromServer.
+					state = new JsonObject { ["gameUser"] = new JsonObject { ["stashState"] = 1, ["user_next_cid"] = 1 } };
 					Save(uid, state);
 				}
 				JsonObject data = View(uid, state);

@@ -1,4 +1,5 @@
-// The barn: its inventory, and a storage upgrade paid with the parts in the barn.
+// The barn: its inventory, and a storage upgrade paid with the parts in the barn; a harvest past its limit is refused.
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -12,9 +13,7 @@ namespace Game.Tests
 			TestGame first = TestGame.Start();
 			try
 			{
-				// A built stash (level 1 of Storage.xml), as a saved gameUser records it; a new user's is not built yet (0).
-				first.User.stashState = 1;
-				BarnData.PopulateBarnData();
+				// A new farm's stash is built: level 1 of Storage.xml.
 				foreach (string part in new[] { "bolt", "plank", "tape" }) GameController.AddData(part, 2);
 				GameController.AddData("weed", 20);
 
@@ -38,6 +37,21 @@ namespace Game.Tests
 			finally
 			{
 				first.Dispose();
+			}
+		}
+
+		[Fact]
+		public void HarvestPastTheLimitShowsTheStoragePopup()
+		{
+			using (TestGame game = TestGame.Start())
+			{
+				GameController.AddData("weed", 245);
+				game.Run("click \"TutorialStep1(Clone)/Button Close\"", "wait 15", "click \"HarvestingTutorial/Button Close\"");
+				string shown = game.Run("click Tiles_1/TileHolder_1", "drag AxeHarvest Tiles_1/TileHolder_1", "wait 1", "show \"UI - HUD\"");
+				Assert.Contains("Label OnScreenMessage = \"Your stash is full!\"", shown);
+				Assert.NotNull(GameObject.Find("UI - StorageUpgrade"));
+				Assert.Equal(245, StashManager.getInstance().getItemCount("weed"));
+				Assert.Empty(TestGame.Exceptions);
 			}
 		}
 	}

@@ -38,6 +38,14 @@ namespace Game.Tests
 			BarnUpgradeLevelData storage = new BarnUpgradeLevelData();
 			storage.RefillFromFile(2);
 			Assert.Equal(400, storage.limit);
+			// Each level that an upgrade reaches (up to 30) has a larger limit than the one before.
+			for (int level = 3; level <= 30; level++)
+			{
+				BarnUpgradeLevelData next = new BarnUpgradeLevelData();
+				next.RefillFromFile(level);
+				Assert.True(next.limit > storage.limit, "level " + level);
+				storage = next;
+			}
 			AchievementsManager.getInstance().populateAchivementsMeta();
 			Assert.Equal("GreenThumbs", AchievementsManager.getInstance().getAchievementById(3).Name);
 			Assert.NotNull(AchievementsManager.getInstance().getAchievementById(11));
