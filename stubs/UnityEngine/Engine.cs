@@ -45,7 +45,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> assetCache = new Dictionary<string, Object>();
 		static readonly HashSet<string> reportedMissing = new HashSet<string>();
 		static int prefabDepth, buildDepth;
-		static bool inFrame;
 
 		internal static double time, realtime, levelLoadTime;
 		internal static float deltaTime, smoothDeltaTime;
@@ -69,54 +68,49 @@ namespace UnityEngine
 
 		public static void Step(float dt)
 		{
-			inFrame = true;
-			try
+			frameCount++;
+			deltaTime = dt;
+			smoothDeltaTime = dt;
+			time += dt;
+			realtime += dt;
+			keysThisFrame = new HashSet<KeyCode>(KeysDown);
+			KeysDown.Clear();
+			pointerDown = PointerHeld && !pointerWasHeld;
+			pointerUp = !PointerHeld && pointerWasHeld;
+			pointerWasHeld = PointerHeld;
+
+			foreach (MonoBehaviour mb in behaviours.ToArray())
 			{
-				frameCount++;
-				deltaTime = dt;
-				smoothDeltaTime = dt;
-				time += dt;
-				realtime += dt;
-				keysThisFrame = new HashSet<KeyCode>(KeysDown);
-				KeysDown.Clear();
-				pointerDown = PointerHeld && !pointerWasHeld;
-				pointerUp = !PointerHeld && pointerWasHeld;
-				pointerWasHeld = PointerHeld;
-
-				foreach (MonoBehaviour mb in behaviours.ToArray())
-				{
-					if (mb.destroyed || mb.started || !mb.isActiveAndEnabled) continue;
-					mb.started = true;
-					object r = Call(mb, Messages.Of(mb).Start, null);
-					if (r is IEnumerator e) StartCoroutine(mb, e, null);
-				}
-				RunMessage(m => m.FixedUpdate);
-				RunMessage(m => m.Update);
-				RunInvokes();
-				ResumeCoroutines(false);
-				try { OnFrame?.Invoke(); } catch (Exception e) { ReportException(e); }
-				RunMessage(m => m.LateUpdate);
-				RunMessage(m => m.OnGUI);
-				ResumeCoroutines(true);
-
-				foreach (var d in pendingDestroys.ToArray())
-				{
-					if (d.Value > time) continue;
-					pendingDestroys.Remove(d);
-					if (!d.Key.destroyed) DestroyNow(d.Key);
-				}
-				foreach (var l in pendingLoads.ToArray())
-				{
-					pendingLoads.Remove(l);
-					DoLoad(l.Item1, l.Item2, l.Item3);
-				}
-				WaitForWww();
-				sceneObjects.RemoveAll(g => g.destroyed);
-				behaviours.RemoveAll(b => b.destroyed);
-				coroutines.RemoveAll(c => c.done);
-				invokes.RemoveAll(i => i.cancelled);
+				if (mb.destroyed || mb.started || !mb.isActiveAndEnabled) continue;
+				mb.started = true;
+				object r = Call(mb, Messages.Of(mb).Start, null);
+				if (r is IEnumerator e) StartCoroutine(mb, e, null);
 			}
-			finally { inFrame = false; }
+			RunMessage(m => m.FixedUpdate);
+			RunMessage(m => m.Update);
+			RunInvokes();
+			ResumeCoroutines(false);
+			try { OnFrame?.Invoke(); } catch (Exception e) { ReportException(e); }
+			RunMessage(m => m.LateUpdate);
+			RunMessage(m => m.OnGUI);
+			ResumeCoroutines(true);
+
+			foreach (var d in pendingDestroys.ToArray())
+			{
+				if (d.Value > time) continue;
+				pendingDestroys.Remove(d);
+				if (!d.Key.destroyed) DestroyNow(d.Key);
+			}
+			foreach (var l in pendingLoads.ToArray())
+			{
+				pendingLoads.Remove(l);
+				DoLoad(l.Item1, l.Item2, l.Item3);
+			}
+			WaitForWww();
+			sceneObjects.RemoveAll(g => g.destroyed);
+			behaviours.RemoveAll(b => b.destroyed);
+			coroutines.RemoveAll(c => c.done);
+			invokes.RemoveAll(i => i.cancelled);
 		}
 
 		static void RunMessage(Func<Messages, MethodInfo> pick)
@@ -646,8 +640,7 @@ namespace UnityEngine
 		internal static AsyncOperation LoadLevel(string name, bool additive)
 		{
 			var op = new AsyncOperation();
-			if (inFrame) pendingLoads.Add(Tuple.Create(name, additive, op));
-			else DoLoad(name, additive, op);
+			pendingLoads.Add(Tuple.Create(name, additive, op));
 			return op;
 		}
 

@@ -21,7 +21,7 @@ namespace Game.Tests
 				GameController.AddData(item, quantity + 2);
 				long coins = game.User.Coins, xp = game.User.Xp;
 
-				string shown = game.Run("click \"Sprite CustomerA\"", "show \"UI - CustomerBuy\"");
+				string shown = game.Run("click \"Sprite CustomerA\"", "wait 0.1", "show \"UI - CustomerBuy\"");
 				Assert.Contains("labelOfferWhat = \"" + quantity + " for\"", shown);
 				int price = GameController.GlobalLabels.CustomerPopup.priceoffer;
 				game.Run("click \"Button Sell\"", "wait 3");

@@ -27,7 +27,7 @@ namespace Game.Tests
 				Assert.False(Unlocked("Tiles_3"));
 
 				// Tiles_2 (level 3, 300 coins): ClearConfirm, then its buy button.
-				shown = first.Run("click \"Lock Tiles_2\"", "show \"UI - ClearConfirm\"");
+				shown = first.Run("click \"Lock Tiles_2\"", "wait 0.1", "show \"UI - ClearConfirm\"");
 				Assert.Contains("300", shown);
 				first.Run("click \"Button Confirm\"", "wait 1");
 				Assert.Equal(1200, first.User.Coins);

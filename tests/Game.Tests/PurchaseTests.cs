@@ -13,7 +13,7 @@ namespace Game.Tests
 		{
 			using (TestGame game = TestGame.Start())
 			{
-				game.Run("click \"Button BuyDiamonds\"");
+				game.Run("click \"Button BuyDiamonds\"", "wait 0.1");
 				Assert.Contains("Button diamond001/quantity = \"50\"", game.Run("show Purchasements"));
 				game.Run("click \"Button diamond001\"", "wait 1");
 				Assert.Contains("diamond001", IAP.Purchases);

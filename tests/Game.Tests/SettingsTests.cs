@@ -15,14 +15,14 @@ namespace Game.Tests
 			TestGame first = TestGame.Start();
 			try
 			{
-				string shown = first.Run("click \"Button Settings\"", "click \"Button Music\"", "click \"Toggle Crop\"", "show \"UI - Settings\"");
+				string shown = first.Run("click \"Button Settings\"", "wait 0.1", "click \"Button Music\"", "click \"Toggle Crop\"", "show \"UI - Settings\"");
 				Assert.Contains("Button Music/Field = \"Music Off\"", shown);
 				first.Run("quit");
 				first.Host.Dispose();
 
 				using (TestGame second = TestGame.Restart(first))
 				{
-					shown = second.Run("click \"Button Settings\"", "show \"UI - Settings\"");
+					shown = second.Run("click \"Button Settings\"", "wait 0.1", "show \"UI - Settings\"");
 					Assert.Contains("Button Music/Field = \"Music Off\"", shown);
 					Assert.Contains("Button Sound/Field = \"Sound On\"", shown);
 					Assert.True(GameObject.Find("Toggle Crop").GetComponent<UIToggle>().value);
@@ -42,7 +42,7 @@ namespace Game.Tests
 			TestGame first = TestGame.Start();
 			try
 			{
-				first.Run("click \"Button Settings\"", "type \"Input FarmName\" Greenacre", "click \"Button SaveName\"", "wait 1");
+				first.Run("click \"Button Settings\"", "wait 0.1", "type \"Input FarmName\" Greenacre", "click \"Button SaveName\"", "wait 1");
 				// Escape with no dialog open asks to quit; yes saves before quitting.
 				first.Run("key Escape", "click \"Button Yes\"", "wait 1");
 				Assert.Equal("Greenacre", first.ServerState["gameUser"]["name"].ToString());
@@ -50,7 +50,7 @@ namespace Game.Tests
 
 				using (TestGame second = TestGame.Restart(first))
 				{
-					Assert.Contains("Input FarmName/Label = \"Greenacre\"", second.Run("click \"Button Settings\"", "show \"UI - Settings\""));
+					Assert.Contains("Input FarmName/Label = \"Greenacre\"", second.Run("click \"Button Settings\"", "wait 0.1", "show \"UI - Settings\""));
 					Assert.Empty(TestGame.Exceptions);
 				}
 			}
