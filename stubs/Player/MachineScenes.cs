@@ -10,7 +10,7 @@ namespace Player
 {
 	public static class MachineScenes
 	{
-		/// <summary>The products each machine's screen offers, by the machine's key (spriteData.mainSpriteName).</summary>
+		/// <summary>The products on the machine screen, by the machine's key (spriteData.mainSpriteName) that their ItemChoiceController reads from its name.</summary>
 		static readonly Dictionary<string, GameController.Inventory.ItemList[]> products = new Dictionary<string, GameController.Inventory.ItemList[]>
 		{
 			{ "oven", new[] { GameController.Inventory.ItemList.spacecake, GameController.Inventory.ItemList.brownie } },
@@ -63,17 +63,19 @@ namespace Player
 			Closer(root, true);
 			var screen = root.AddComponent<MachineScreenController>();
 			Go("panel_machine", root);
-			MachineController machine = GameController.Machine.Current.targetMachineController;
-			string key = machine != null ? machine.spriteData.mainSpriteName : "";
-			GameController.Inventory.ItemList[] items = products.TryGetValue(key, out var list) ? list : new GameController.Inventory.ItemList[0];
-			for (int i = 0; i < items.Length; i++)
+			// Every machine's products, each set under an ItemChoiceController that hides it unless its machine is the target.
+			foreach (var machine in products)
 			{
-				GameObject button = Solid("Button " + items[i], root, 100f + 60f * i, 300f, typeof(UISprite), typeof(ButtonBuyMachineItem));
-				button.GetComponent<ButtonBuyMachineItem>().itemToMake = items[i];
-				Go("PlaceLabel", button, null, typeof(UILabel));
-				Go("PlaceButton", button, null, typeof(UISprite));
-				Go("Sprite", button, null, typeof(UISprite));
-				Go("ItemChoice", button, null, typeof(UISprite));
+				GameObject choice = Go("MachineItems" + machine.Key, root, null, typeof(ItemChoiceController));
+				for (int i = 0; i < machine.Value.Length; i++)
+				{
+					GameObject button = Solid("Button " + machine.Value[i], choice, 100f + 60f * i, 300f, typeof(UISprite), typeof(ButtonBuyMachineItem));
+					button.GetComponent<ButtonBuyMachineItem>().itemToMake = machine.Value[i];
+					Go("PlaceLabel", button, null, typeof(UILabel));
+					Go("PlaceButton", button, null, typeof(UISprite));
+					Go("Sprite", button, null, typeof(UISprite)).GetComponent<UISprite>().spriteName = "icon_" + machine.Value[i];
+					Go("ItemChoice", button, null, typeof(UISprite));
+				}
 			}
 			for (int s = 0; s < 6; s++)
 			{

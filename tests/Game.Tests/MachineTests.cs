@@ -1,4 +1,4 @@
-// Machines: repair the oven, queue a product, wait, collect it into the barn; the slots after a restart.
+// Machines: repair the oven, queue a product, wait, collect it into the barn; the slots after a restart; the screen after the machine tutorial.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -37,6 +37,20 @@ namespace Game.Tests
 				Assert.Equal(1, StashManager.getInstance().getItemCount("spacecake"));
 				Assert.Equal("", oven.machine.Slots[0].itemName);
 				Assert.Equal(1, (int)game.ServerState["inventories"]["spacecake"]);
+				Assert.Empty(TestGame.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void TutorialOpensTheMachinesOwnProducts()
+		{
+			using (TestGame game = TestGame.SavedAt(2))
+			{
+				string shown = game.Run("click Machineoven", "click \"Button Confirm\"", "wait 61", "click Machineoven", "click Machineoven",
+					"wait 6", "click \"MachineTutorial/Button Close\"", "wait 1", "show \"UI - Machine\"");
+				Assert.Contains("Button spacecake/Sprite [icon_spacecake]", shown);
+				Assert.Contains("Button brownie/Sprite [icon_brownie]", shown);
+				Assert.DoesNotContain("Button beer", shown);
 				Assert.Empty(TestGame.Exceptions);
 			}
 		}
