@@ -25,11 +25,11 @@ namespace Player
 			{
 			case "click":
 				GameObject go = Find(h, Unquote(rest));
-				if (go != null) Click(h, go); else h.Frame();
+				if (go != null && Touchable(h, go)) Click(h, go); else h.Frame();
 				break;
 			case "drag":
 				List<GameObject> path = args.Select(a => Find(h, a)).ToList();
-				if (path.Count >= 2 && path.All(g => g != null)) Drag(h, path); else { if (path.Count < 2) h.Err.WriteLine("drag NAME TARGET"); h.Frame(); }
+				if (path.Count >= 2 && path.All(g => g != null) && Touchable(h, path[0])) Drag(h, path); else { if (path.Count < 2) h.Err.WriteLine("drag NAME TARGET"); h.Frame(); }
 				break;
 			case "type":
 				GameObject field = args.Count > 0 ? Find(h, args[0]) : null;
@@ -74,6 +74,15 @@ namespace Player
 			GameObject go = GameObject.Find(name);
 			if (go == null) h.Err.WriteLine("no active object " + name);
 			return go;
+		}
+
+		/// <summary>NGUI's UICamera (and Unity's OnMouseDown) reach only an object whose own collider is enabled.</summary>
+		static bool Touchable(Host h, GameObject go)
+		{
+			Collider c = go.GetComponent<Collider>();
+			if (c != null && c.enabled) return true;
+			h.Err.WriteLine("no enabled collider on " + PathOf(go));
+			return false;
 		}
 
 		static void Point(GameObject go)

@@ -82,6 +82,8 @@ namespace Player
 			ballon.GetComponent<ErrandBoyBallon>().ballonSprite = ballon.AddComponent<UISprite>();
 			ballon.SetActive(false);
 			GameObject discount = Go("DiscountBallon", boy, null, typeof(UISprite), typeof(BoxCollider), typeof(TweenRotation), typeof(DiscountBallonView));
+			// Clickable only once it floats off (ErrandBoyAnimation.PlayBallonAnimation enables its collider).
+			discount.GetComponent<BoxCollider>().enabled = false;
 			discount.SetActive(false);
 			Set(animation, "errandBoyBallon", ballon.GetComponent<ErrandBoyBallon>());
 			Set(animation, "discountBallon", discount);

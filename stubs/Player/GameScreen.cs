@@ -138,6 +138,8 @@ namespace Player
 			Set(tutorial, "customerSprite", customerA.GetComponent<UISprite>());
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 			AchievementScenes.Farm(farm, GameObject.Find("UI - HUD"));
+			// Locked during the tutorial too: the menu buttons of the HUD.
+			Set(tutorial, "menusCollider", new[] { "Button Store", "Button BuyDiamonds", "Button Settings", "Button Friends", "Button Leaderboard", "Button Star" }.Select(b => GameObject.Find("UI - HUD/" + b).GetComponent<BoxCollider>()).ToArray());
 			Go("FacebookInitManager", null, "FacebookSceneOpen", typeof(FacebookInitManager));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));

@@ -31,7 +31,7 @@ namespace Game.Tests
 				friend.Run("wait 16", "quit");
 				string friendId = friend.UserId;
 
-				using (TestGame me = TestGame.OnServerOf(friend))
+				using (TestGame me = TestGame.SavedAt(1, 0, friend))
 				{
 					LBHandler.Instance.postUserScore(10, me.UserId, me.User.UserName, me.User.Level);
 					me.User.GoalXp = 1000;
@@ -75,7 +75,7 @@ namespace Game.Tests
 				owner.Run("quit");
 				string ownerId = owner.UserId, helperId;
 
-				using (TestGame me = TestGame.OnServerOf(owner))
+				using (TestGame me = TestGame.SavedAt(1, 0, owner))
 				{
 					LBHandler.Instance.postUserScore(10, me.UserId, me.User.UserName, me.User.Level);
 					me.User.GoalXp = 1000;
@@ -104,13 +104,12 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookConnectMovesTheFarmThenASecondDeviceLoadsIt()
 		{
-			using (TestGame first = TestGame.Start())
+			using (TestGame first = TestGame.SavedAt(1, 250))
 			{
-				GameController.AddData("cash", 250);
 				// No account of that Facebook id yet: this farm moves to it (transfer_gamestate).
 				first.Run("wait 16", "click \"Button Friends\"", "wait 1", "click \"Button Connect\"", "wait 5", "quit");
 				Assert.Equal("fb-local-user", first.UserId);
-				using (TestGame second = TestGame.OnServerOf(first))
+				using (TestGame second = TestGame.SavedAt(1, 0, first))
 				{
 					Assert.Equal(1500, second.User.Coins);
 					// The account has a farm: the game asks, then starts again with it.

@@ -11,7 +11,7 @@ namespace Game.Tests
 		[Fact]
 		public void UnpaidPurchaseGivesNoDiamonds()
 		{
-			using (TestGame game = TestGame.Start())
+			using (TestGame game = TestGame.SavedAt(1))
 			{
 				game.Run("click \"Button BuyDiamonds\"");
 				Assert.Contains("Button diamond001/quantity = \"50\"", game.Run("show Purchasements"));
@@ -26,7 +26,7 @@ namespace Game.Tests
 		[Fact]
 		public void PaidPurchaseGrantsThePacksDiamonds()
 		{
-			using (TestGame game = TestGame.Start())
+			using (TestGame game = TestGame.SavedAt(1))
 			{
 				try
 				{

@@ -1,5 +1,6 @@
 // The roadside shop and the newspaper: two items put on sale, one bought by another user on the
 // seller's farm (reached from the newspaper), the coins collected; the newspaper lists the other.
+// The farm name that the shop asks for first: its save button takes no click under three letters.
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -61,6 +62,20 @@ namespace Game.Tests
 					Assert.Equal(1540, again.User.Coins);
 					Assert.Equal("spacecake", OnSale(seller).Single()["item_id"].ToString());
 				}
+			}
+		}
+
+		[Fact]
+		public void SaveNameRefusedWhileItsColliderIsOff()
+		{
+			// NamePrefabView turns the button's collider off under three letters: a click there reaches nothing.
+			using (TestGame game = TestGame.SavedAt(6))
+			{
+				string name = game.User.UserName;
+				game.Run("click RSS", "wait 1", "click \"Button NotNow\"", "wait 2", "type \"Input Name\" ab", "click \"Button SaveName\"");
+				Assert.Equal(name, game.User.UserName);
+				game.Run("type \"Input Name\" abc", "click \"Button SaveName\"");
+				Assert.Equal("abc", game.User.UserName);
 			}
 		}
 	}

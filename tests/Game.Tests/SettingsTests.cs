@@ -12,7 +12,7 @@ namespace Game.Tests
 		[Fact]
 		public void ToggleKeptAcrossARestart()
 		{
-			TestGame first = TestGame.Start();
+			TestGame first = TestGame.SavedAt(1);
 			try
 			{
 				string shown = first.Run("click \"Button Settings\"", "click \"Button Music\"", "click \"Toggle Crop\"", "show \"UI - Settings\"");
@@ -39,7 +39,7 @@ namespace Game.Tests
 		[Fact]
 		public void FarmNameSaved()
 		{
-			TestGame first = TestGame.Start();
+			TestGame first = TestGame.SavedAt(1);
 			try
 			{
 				first.Run("click \"Button Settings\"", "type \"Input FarmName\" Greenacre", "click \"Button SaveName\"", "wait 1");
@@ -63,7 +63,7 @@ namespace Game.Tests
 		[Fact]
 		public void GoogleConnectAndDisconnect()
 		{
-			using (TestGame game = TestGame.Start())
+			using (TestGame game = TestGame.SavedAt(1))
 			{
 				string device = game.UserId;
 				// Not signed in: the button signs in and the farm moves to the Google id.
@@ -84,7 +84,7 @@ namespace Game.Tests
 		[Fact]
 		public void FacebookConnectAndDisconnect()
 		{
-			using (TestGame game = TestGame.Start())
+			using (TestGame game = TestGame.SavedAt(1))
 			{
 				string device = game.UserId;
 				// The button hands on to the friends screen, whose connect signs in and moves the farm.

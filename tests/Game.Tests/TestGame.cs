@@ -45,16 +45,17 @@ namespace Game.Tests
 		/// <summary>
 		/// A user saved at a level (with the experience goal of ExpForLevel.xml) and extra coins through the game's
 		/// own autosave and quit, then started again: past the tutorial by then. The folder is deleted on Dispose.
+		/// With server set, a new user on the server stand-in of that run.
 		/// </summary>
-		public static TestGame SavedAt(int level, int extraCash = 0)
+		public static TestGame SavedAt(int level, int extraCash = 0, TestGame server = null)
 		{
-			TestGame first = Start();
+			TestGame first = server == null ? Start() : OnServerOf(server);
 			first.User.Level = level;
 			first.User.GoalXp = LevelForExpManager.GetExp(level);
 			if (extraCash != 0) GameController.AddData("cash", extraCash);
 			first.Run("wait 16", "quit");
 			first.Host.Dispose();
-			return new TestGame(first.Folder, true);
+			return new TestGame(first.Folder, true, server?.Host.Server.Url);
 		}
 
 		/// <summary>Starts the game again in the folder of an earlier run (which keeps the folder).</summary>

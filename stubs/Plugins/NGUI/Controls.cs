@@ -11,7 +11,7 @@ public class UIButtonColor : MonoBehaviour
 	public Color hover = Color.white;
 	public Color pressed = Color.white;
 	public Color disabledColor = Color.white;
-	public bool isEnabled = true;
+	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 }
 
 public class UIButton : UIButtonColor
@@ -20,6 +20,13 @@ public class UIButton : UIButtonColor
 	public string hoverSprite;
 	public string pressedSprite;
 	public string disabledSprite;
+
+	// As NGUI: a button with a collider is enabled while its collider is, so UICamera does not reach it otherwise.
+	public override bool isEnabled
+	{
+		get { Collider c = GetComponent<Collider>(); return enabled && c != null && c.enabled; }
+		set { Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; else enabled = value; }
+	}
 }
 
 public class UIButtonScale : MonoBehaviour
