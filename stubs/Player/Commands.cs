@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Player
@@ -68,10 +69,13 @@ namespace Player
 			return true;
 		}
 
-		/// <summary>An active object by name or "Parent/Child" path, as GameObject.Find finds it.</summary>
+		/// <summary>An active object by name or "Parent/Child" path, as GameObject.Find finds it; "NAME#N" is the N-th match in hierarchy order.</summary>
 		static GameObject Find(Host h, string name)
 		{
-			GameObject go = GameObject.Find(name);
+			Match m = Regex.Match(name, @"^(.+)#(\d{1,9})$");
+			GameObject go = !m.Success ? GameObject.Find(name) : Engine.AllObjects.Where(g => g.transform.parent == null && g.activeInHierarchy)
+				.SelectMany(r => r.GetComponentsInChildren<Transform>(false)).Select(t => t.gameObject)
+				.Where(g => PathOf(g) == m.Groups[1].Value || PathOf(g).EndsWith("/" + m.Groups[1].Value)).ElementAtOrDefault(int.Parse(m.Groups[2].Value) - 1);
 			if (go == null) h.Err.WriteLine("no active object " + name);
 			return go;
 		}
