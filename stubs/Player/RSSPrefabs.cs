@@ -56,10 +56,10 @@ namespace Player
 				GameObject sale = Button("Button PutOnSale", root, view, "PutOnSaleButtonClicked");
 				Set(view, "buttonBg", sale.GetComponent<UISprite>());
 				Set(view, "buttonCollider", sale.GetComponent<BoxCollider>());
-				Button("Button QuantityUp", root, view, "PressIncreaseQuantity");
-				Button("Button QuantityDown", root, view, "PressDecreaseQuantity");
-				Button("Button PriceUp", root, view, "PressIncreasePrice");
-				Button("Button PriceDown", root, view, "PressDecresePrice");
+				Hold("Button QuantityUp", root, view, "PressIncreaseQuantity");
+				Hold("Button QuantityDown", root, view, "PressDecreaseQuantity");
+				Hold("Button PriceUp", root, view, "PressIncreasePrice");
+				Hold("Button PriceDown", root, view, "PressDecresePrice");
 				Button("Button Feature", root, view, "FeatureButtonOnClick");
 				Button("Button SpeedUp", root, view, "SpeedUpButtonOnClick");
 				return root;
@@ -127,6 +127,17 @@ namespace Player
 				Set(view, "items", items);
 				return root;
 			});
+		}
+
+		/// <summary>A held button: its press sends method to the view, its release OnRelease (two button messages).</summary>
+		static void Hold(string name, GameObject root, RSSItemSelectionView view, string method)
+		{
+			GameObject button = Button(name, root, view, method);
+			button.GetComponent<ButtonMessage>().trigger = ButtonMessage.Trigger.OnPress;
+			var release = button.AddComponent<ButtonMessage>();
+			release.target = view.gameObject;
+			release.functionName = "OnRelease";
+			release.trigger = ButtonMessage.Trigger.OnRelease;
 		}
 	}
 }
