@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Player
@@ -25,11 +26,11 @@ namespace Player
 			{
 			case "click":
 				GameObject go = Find(h, Unquote(rest));
-				if (go != null) Click(h, go); else h.Frame();
+				if (go != null && Touchable(h, go)) Click(h, go); else h.Frame();
 				break;
 			case "drag":
 				List<GameObject> path = args.Select(a => Find(h, a)).ToList();
-				if (path.Count >= 2 && path.All(g => g != null)) Drag(h, path); else { if (path.Count < 2) h.Err.WriteLine("drag NAME TARGET"); h.Frame(); }
+				if (path.Count >= 2 && path.All(g => g != null) && Touchable(h, path[0])) Drag(h, path); else { if (path.Count < 2) h.Err.WriteLine("drag NAME TARGET"); h.Frame(); }
 				break;
 			case "type":
 				GameObject field = args.Count > 0 ? Find(h, args[0]) : null;
@@ -68,12 +69,24 @@ namespace Player
 			return true;
 		}
 
-		/// <summary>An active object by name or "Parent/Child" path, as GameObject.Find finds it.</summary>
+		/// <summary>An active object by name or "Parent/Child" path, as GameObject.Find finds it; "NAME#N" is the N-th match in hierarchy order.</summary>
 		static GameObject Find(Host h, string name)
 		{
-			GameObject go = GameObject.Find(name);
+			Match m = Regex.Match(name, @"^(.+)#(\d{1,9})$");
+			GameObject go = !m.Success ? GameObject.Find(name) : Engine.AllObjects.Where(g => g.transform.parent == null && g.activeInHierarchy)
+				.SelectMany(r => r.GetComponentsInChildren<Transform>(false)).Select(t => t.gameObject)
+				.Where(g => PathOf(g) == m.Groups[1].Value || PathOf(g).EndsWith("/" + m.Groups[1].Value)).ElementAtOrDefault(int.Parse(m.Groups[2].Value) - 1);
 			if (go == null) h.Err.WriteLine("no active object " + name);
 			return go;
+		}
+
+		/// <summary>NGUI's UICamera (and Unity's OnMouseDown) reach only an object whose own collider is enabled.</summary>
+		static bool Touchable(Host h, GameObject go)
+		{
+			Collider c = go.GetComponent<Collider>();
+			if (c != null && c.enabled) return true;
+			h.Err.WriteLine("no enabled collider on " + PathOf(go));
+			return false;
 		}
 
 		static void Point(GameObject go)
