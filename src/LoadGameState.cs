@@ -354,8 +354,9 @@ public class LoadGameState : MonoBehaviour
 		void LoadUser (ELMap data)
 		{
 				// The same user data goes to User or Neighbour depending on which farm is being
-				// loaded.
-				if (ServerConstants.gameType == GameType.Normal) {
+				// loaded. Back from a friend's farm the player's own user and stash stay as the visit
+				// left them: saving was off there, and the delta posts them once home.
+				if (ServerConstants.gameType == GameType.Normal && !GameController.GetGameDataController ().IsOnFriend) {
 						GameStateManager.Instance ().User.populateModelFromServer (data);
 				} else if (ServerConstants.gameType == GameType.Neighbour) {
 						GameStateManager.Instance ().Neighbour.populateModelFromServer (data);
@@ -428,7 +429,7 @@ public class LoadGameState : MonoBehaviour
 	
 		void LoadStash (ELMap data)
 		{
-				if (ServerConstants.gameType == GameType.Normal) {
+				if (ServerConstants.gameType == GameType.Normal && !GameController.GetGameDataController ().IsOnFriend) {
 						StashManager.getInstance ().LoadStashItemFromServer (data);
 				}
 		}

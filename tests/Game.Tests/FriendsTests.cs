@@ -1,6 +1,7 @@
 // Friends: the leaderboard lists both users; one visits the other's farm from it, follows, helps a
 // tree there and comes back home to an unchanged farm; the friends list then shows the one followed.
 // A crate of a boat put on help is filled by a visitor, and the owner's next save brings it.
+// What a visitor buys in a friend's roadside shop is his at home and on the server, once.
 using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -54,10 +55,36 @@ namespace Game.Tests
 					Assert.Equal(1500, me.User.Coins);
 					JsonObject mine = JsonNode.Parse(File.ReadAllText(Path.Combine(friend.Folder, "server", "users", me.UserId + ".json"))).AsObject();
 					Assert.Null(mine["trees"]);
+					Assert.Equal("Bob", me.User.UserName);
 					Assert.Equal(friendId, Shared(friend)["social"][me.UserId]["follows"][0]["friendId"].ToString());
 
 					shown = me.Run("click \"Button Friends\"", "wait 2", "show friendgrid");
 					Assert.Contains("friendName = \"Ann Friend\"", shown);
+				}
+			}
+		}
+
+		[Fact]
+		public void BuyOnAFriendsFarmAndGoHome()
+		{
+			// The friend's roadside shop sells 90 weed for 180 coins, featured in the newspaper.
+			using (TestGame friend = TestGame.SavedAt(7))
+			{
+				GameController.AddData("weed", 90);
+				friend.Run("click RSS", "wait 1", "click \"Button NotNow\"", "wait 2", "type \"Input Name\" Ann Seller", "click \"Button SaveName\"", "click Slots/0", "wait 1",
+					"click RSSSelectionItemCell(Clone)", "click \"Button Feature\"", "click \"Button PutOnSale\"", "wait 2", "click \"RoadsidePrefab(Clone)/Button Close\"", "wait 16", "quit");
+
+				using (TestGame me = TestGame.OnServerOf(friend))
+				{
+					me.User.Level = 7;
+					LevelUpManager.getInstance().PopulateInventoryItemsHashtable();
+					me.Run("click Newspaper", "wait 2", "type \"Input Name\" Bob Buyer", "click \"Button SaveName\"", "click Newspaper", "wait 2", "click Ad1", "wait 5",
+						"click Slots/0", "wait 2", "click \"RoadsidePrefab(Clone)/Button Close\"", "click \"Button Home\"", "wait 16");
+					Assert.Equal(1320, me.User.Coins);
+					Assert.Equal(90, StashManager.getInstance().getItemCount("weed"));
+					JsonObject mine = JsonNode.Parse(File.ReadAllText(Path.Combine(friend.Folder, "server", "users", me.UserId + ".json"))).AsObject();
+					Assert.Equal(1320, (int)mine["gameUser"]["cash"]);
+					Assert.Equal(90, (int)mine["inventories"]["weed"]);
 				}
 			}
 		}
