@@ -141,7 +141,8 @@ namespace Player
 			Go("FacebookEventsController", null, null, typeof(FacebookEventsController));
 			AchievementScenes.Farm(farm, GameObject.Find("UI - HUD"));
 			// Locked during the tutorial too: the menu buttons of the HUD.
-			Set(tutorial, "menusCollider", new[] { "Button Store", "Button BuyDiamonds", "Button Settings", "Button Friends", "Button Leaderboard", "Button Star" }.Select(b => GameObject.Find("UI - HUD/" + b).GetComponent<BoxCollider>()).ToArray());
+			GameObject[] menus = new[] { "Button Store", "Button BuyDiamonds", "Button Settings", "Button Friends", "Button Leaderboard", "Button Star" }.Select(b => GameObject.Find("UI - HUD/" + b)).ToArray();
+			Set(tutorial, "menusCollider", menus.Select(b => b.GetComponent<BoxCollider>()).ToArray());
 			Go("FacebookInitManager", null, "FacebookSceneOpen", typeof(FacebookInitManager));
 
 			Go("BackButtonListener", null, null, typeof(BackButtonListener));
@@ -156,6 +157,9 @@ namespace Player
 			Set(loader.GetComponent<FriendTransitionController>(), "TilesParent", tiles.transform);
 			Set(loader.GetComponent<FriendTransitionController>(), "errandBoy", errandBoy.transform);
 			Set(loader.GetComponent<FriendTransitionController>(), "customers", customers.transform);
+			// Hidden on a friend's farm: the HUD's menu buttons and the gift box.
+			Set(loader.GetComponent<FriendTransitionController>(), "menusButton", menus);
+			Set(loader.GetComponent<FriendTransitionController>(), "giftBox", GameObject.Find("Farm/OnGridBox"));
 			// Shown on a friend's farm: back home.
 			GameObject home = Button("Button Home", loader, loader.GetComponent<FriendTransitionController>(), "LoadMyFarmButtonClicked");
 			Set(loader.GetComponent<FriendTransitionController>(), "homeButton", home);

@@ -1,9 +1,11 @@
-// Friends: the leaderboard lists both users; one visits the other's farm from it, follows, helps a
-// tree there and comes back home to an unchanged farm; the friends list then shows the one followed.
+// Friends: the leaderboard lists both users; one visits the other's farm from it (where the home
+// menus and gift box are hidden), follows, helps a tree there and comes back home to an unchanged
+// farm; the friends list then shows the one followed.
 // A crate of a boat put on help is filled by a visitor, and the owner's next save brings it.
 // What a visitor buys in a friend's roadside shop is his at home and on the server, once.
 using System.IO;
 using System.Text.Json.Nodes;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -45,6 +47,9 @@ namespace Game.Tests
 					Assert.Contains("FriendDetails/friendname = \"Ann Friend\"", shown);
 					Assert.Contains("Farm/StoreTrees/TreePrefab1", shown);
 					Assert.Equal(1750, GameStateManager.Instance().Neighbour.Coins);
+					// The home farm's menus and gift box are hidden there.
+					string[] home = { "Button Store", "Button BuyDiamonds", "Button Settings", "Button Friends", "Button Leaderboard", "Button Star", "Farm/OnGridBox" };
+					Assert.All(home, name => Assert.Null(GameObject.Find(name)));
 
 					me.Run("click \"Button Follow\"", "type \"Input Name\" Bob", "click \"Button SaveName\"", "click TreePrefab1", "wait 2");
 					Assert.Equal(me.UserId, Shared(friend)["helped"][friendId]["trees"][0]["friendId"].ToString());
@@ -52,6 +57,7 @@ namespace Game.Tests
 					shown = me.Run("click \"Button Home\"", "wait 5", "show");
 					Assert.DoesNotContain("TreePrefab1", shown);
 					Assert.DoesNotContain("friendname", shown);
+					Assert.All(home, name => Assert.NotNull(GameObject.Find(name)));
 					Assert.Equal(1500, me.User.Coins);
 					JsonObject mine = JsonNode.Parse(File.ReadAllText(Path.Combine(friend.Folder, "server", "users", me.UserId + ".json"))).AsObject();
 					Assert.Null(mine["trees"]);
@@ -60,6 +66,7 @@ namespace Game.Tests
 
 					shown = me.Run("click \"Button Friends\"", "wait 2", "show friendgrid");
 					Assert.Contains("friendName = \"Ann Friend\"", shown);
+					Assert.Contains("Store Weed", me.Run("click \"UI Facebook Friends/Button Close\"", "wait 1", "click \"Button Store\"", "wait 1", "show \"UI - Item Store\""));
 				}
 			}
 		}
