@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Text;
+using System.Globalization;
 
 #region AppLovinController
 public class AppLovinController : MonoBehaviour
@@ -139,7 +140,7 @@ public class AppLovinController : MonoBehaviour
         // setup ad
         StartCoroutine(ShowBannerCoroutine());
 
-        DontDestroyOnLoad(this);
+        if (UseForAllLevels && _instance == this) { DontDestroyOnLoad(gameObject); }
     }
     #endregion
 
@@ -302,7 +303,7 @@ public class AppLovinController : MonoBehaviour
         {
             Log("GOT REWARDAPPROVEDINFO");
             var dataParts = eventName.Split(new char[]{'|'});
-            var amount = float.Parse(dataParts[1]);
+            var amount = float.Parse(dataParts[1], CultureInfo.InvariantCulture);
             Log ("Amount:" + amount);
             var currency = dataParts[2];
             Log ("Currency:" + currency);
