@@ -83,7 +83,8 @@ public class AudioBox : MonoBehaviour
 		
 		// Runs after the play-on-awake pass, so a looping music clip is stopped again if music was
 		// saved as off.
-		PlayStopSound();
+		if(!audioBoxInstance.playbackSettings.backgroundMusicEnabled)
+			PlayStopSound();
 	}
 	
 	/// <summary>
