@@ -101,10 +101,10 @@ public class BoatOrderManager
 
 				for (int i= 0; i < totalOrders; i++) {
 						var boatorderModel = GetProductOrder (boatOprions);
-						// Returns before saving if products run out, so a partly built list stays
-						// in memory without being persisted.
+						// Stops early if products run out; the shorter list is still saved and its
+						// experience set below.
 						if (boatorderModel == null)
-								return;
+								break;
 
 						var temp = boatorderModel;
 
