@@ -92,6 +92,8 @@ namespace CommonDialogsNs
 			Hashtable hashtable = new Hashtable();
 			hashtable = (Hashtable)parameters;
 			dialogParameters = hashtable;
+			isDeductCoin = false;
+			upgradeButton.GetComponent<BoxCollider>().enabled = true;
 			// Offsets the panel to center the row of items; counts above six keep the last
 			// position.
 			if (hashtable.Count == 1)
