@@ -133,8 +133,7 @@ namespace CommonDialogsNs
 					component.imageSprite.spriteName = "icon_upgradeitem_" + text;
 					component.amountRequired = num;
 					upgradingViewObjects.Add(component);
-					// Only bolt, plank and tape get counts and types here; a "nail" entry keeps
-					// the item type set on the prefab and an available amount of zero.
+					// Bolt, plank, tape and nail entries get their counts and types here.
 					if (text.Equals("bolt"))
 					{
 	                    component.availableAmount = boltsHave;
@@ -155,6 +154,13 @@ namespace CommonDialogsNs
 						component.itemType = CompleteUpgradeItemButton.UpgradeItem.tapes;
 
 						component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.tapes;
+					}
+					else if (text.Equals("nail"))
+					{
+						component.availableAmount = nailsHave;
+						component.itemType = CompleteUpgradeItemButton.UpgradeItem.nails;
+
+						component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.nails;
 					}
 
 					component.completeUpgradeItemButton.upgradeDialog = this;
