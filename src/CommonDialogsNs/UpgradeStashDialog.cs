@@ -135,7 +135,7 @@ namespace CommonDialogsNs
 					component.imageSprite.spriteName = "icon_upgradeitem_" + text;
 					component.amountRequired = num;
 					upgradingViewObjects.Add(component);
-					// A "nail" entry gets no type or count here and keeps the prefab defaults.
+					// Bolt, plank, nail and tape entries get their counts and types here.
 					if (text.Equals("bolt"))
 					{
 	                    component.availableAmount = boltsHave;
@@ -147,6 +147,12 @@ namespace CommonDialogsNs
 	                    component.availableAmount = planksHave;
 	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.planks;
 	                    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.planks;
+					}
+					else if (text.Equals("nail"))
+					{
+	                    component.availableAmount = nailsHave;
+	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.nails;
+	                    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.nails;
 					}
 					if (text.Equals("tape"))
 					{
