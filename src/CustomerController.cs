@@ -54,9 +54,8 @@ public class CustomerController : MonoBehaviour
 
         GameController.GlobalCustomerData.isCustomerAtGameStart = false;
         waitBeforeLeaveTimer = 0;
-        // The coroutine is invoked directly, not through StartCoroutine, so only the code before
-        // its first yield runs here: the slot becomes nonactive, offers are read and the sprite is
-        // hidden. The state is then set to leaving.
+        // The coroutine is invoked directly, not through StartCoroutine, so none of it runs here.
+        // The state is set to leaving, and the leave schedules the next arrival.
         StartWalking(1f);
         GameController.GlobalCustomerData.customerStateA = GameController.GlobalCustomerData.CustomerState.leaving;
     }
