@@ -105,9 +105,9 @@ public class DecorationManager : StoreManager
 			}
 			num++;
 		}
-		// An empty page falls back to the previous one. Page 0 or lower also yields nothing, so an
-		// empty XML recurses without end.
-		if (num3 < 1)
+		// An empty page falls back to the previous one. Page 1 and lower do not fall back any
+		// further.
+		if (num3 < 1 && num2 > 1)
 		{
 			GetDecorationItems(num2 - 1);
 		}
