@@ -79,9 +79,8 @@ public class DeductionAnimation : MonoBehaviour {
 		h1.Add("speed",speed);
 		h1.Add("delay", delay);
 		h1.Add("easetype", "linear");
-		// This passes h, not h1, so the label tween uses the icon's table. The two tables hold the
-		// same values.
-		iTween.MoveTo(OnScreenIconText,h);
+		// The label tween uses its own table, h1, with the same values as the icon's.
+		iTween.MoveTo(OnScreenIconText,h1);
 	}
 	
 	public void UpdateNewspaperDataOutside()
