@@ -32,9 +32,9 @@ public class DiamondsManager
             return diamond;
         }
 
-        // Above 5000 coins the excess is priced twice: once at 1 gem per 10 coins here, then again
-        // at 1 per 50 or 1 per 100 below. For example, 8000 coins gives 300 + 60 = 360 gems.
-        diamond = (coins - 5000) / 10;
+        // Above 5000 coins the first 5000 cost a flat 500 gems, and the excess is priced at
+        // 1 per 50 or 1 per 100 below. For example, 8000 coins gives 500 + 60 = 560 gems.
+        diamond = 5000 / 10;
         coins = coins - 5000;
 
         if (coins <= 10000)
@@ -42,9 +42,9 @@ public class DiamondsManager
             diamond += coins / 50;
             return diamond;
         }
-        // Past 15000 coins the second rate drops to 1 per 100. So 15000 coins gives 1000 + 200 =
-        // 1200 gems, and 15100 gives 1010 + 101 = 1111.
-        diamond += coins / 100;
+        // Past 15000 coins only the part beyond 15000 is priced at 1 per 100. So 15000 coins gives
+        // 500 + 200 = 700 gems, and 15100 gives 500 + 200 + 1 = 701.
+        diamond += 10000 / 50 + (coins - 10000) / 100;
         return diamond;
     }
 
