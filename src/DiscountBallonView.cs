@@ -6,8 +6,15 @@ using UnityEngine;
 /// </summary>
 public class DiscountBallonView : MonoBehaviour
 {
+	private bool rewardGiven;
+
 	private void OnClick()
 	{
+		if (rewardGiven)
+		{
+			return;
+		}
+		rewardGiven = true;
 		AssignRandomReward();
 		StartCoroutine(FadeOutAndDestroy());
 	}
