@@ -50,7 +50,7 @@ public class FadeAnimation : MonoBehaviour
 
         }
 
-        void tweenOnUpdateCallBack (int newValue)
+        void tweenOnUpdateCallBack (float newValue)
         {
 
                 // Example: 500 gives alpha 0.5.
