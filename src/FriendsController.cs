@@ -232,9 +232,9 @@ public class FriendsController : GlobalNotificationListener
 	}
 	
 	/// <summary>
-	/// This runs after a fresh login. The NPC cell is added here again, and addedFriendFollowersId
-	/// dedupes social-network friends against entries already listed. The NPC id is never put into
-	/// that list.
+	/// This runs after a fresh login. The NPC cell is added here unless already listed, and
+	/// addedFriendFollowersId dedupes social-network friends against entries already listed. The NPC
+	/// id is also kept in that list.
 	/// </summary>
 	private void PopulateFriendsList(FacebookFriendsResult friends)
 	{
@@ -455,6 +455,11 @@ public class FriendsController : GlobalNotificationListener
 	
 	public void AddNPC()
 	{
+		if(addedFriendFollowersId.Contains("NPC_FACEBOOK_USER_ID"))
+		{
+			return;
+		}
+		addedFriendFollowersId.Add("NPC_FACEBOOK_USER_ID");
 		
 		GameObject cell = Instantiate(Resources.Load( "Prefabs/FacebookFriendCell" )) as GameObject;
 		if(cell!=null && friendgrid!=null)
@@ -467,7 +472,7 @@ public class FriendsController : GlobalNotificationListener
 			FriendItem friendItem=cell.GetComponent<FriendItem>();
 			if(friendItem!=null)
 			{
-				// The NPC uses a fixed id. It is added on every call and is not deduplicated.
+				// The NPC uses a fixed id. It is listed at most once.
 				friendItem.facebookId = "NPC_FACEBOOK_USER_ID";
 				string name = "Tobin Marlow";
 				if (name.Contains(" "))
