@@ -100,6 +100,7 @@ public class GameManager
     {
         if(response.Equals("error") || response.Equals("exception"))
         {
+            GFUtil.ShowLoadingIndicator(false, false);
             GameController.PopupMessage(response, "Error on Getting Facebook/Google Level", "Okay");
             return;
         }
@@ -109,7 +110,14 @@ public class GameManager
         ELMap responseArray = new ELMap(Utils.JsonSerializer.Decode(response) as System.Collections.Hashtable);
         ELMap error = responseArray.GetProperty("Required") as ELMap;
         responseArray = responseArray.GetProperty("Response") as ELMap;
-        responseArray = responseArray.GetProperty("data") as ELMap;
+        if (responseArray != null)
+            responseArray = responseArray.GetProperty("data") as ELMap;
+        if (responseArray == null)
+        {
+            GFUtil.ShowLoadingIndicator(false, false);
+            GameController.PopupMessage("error", "Error on Getting Facebook/Google Level", "Okay");
+            return;
+        }
 
         Int32 fb_levelID = responseArray.GetIntValueForKey("facebook_level", -1);
         string userName = responseArray.GetStringValueForKey("user_name", string.Empty);
