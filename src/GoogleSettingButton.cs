@@ -54,7 +54,13 @@ public class GoogleSettingButton : MonoBehaviour {
 	public void OnAuthenticateButtonClick()
 	{
 		Prime31.PlayGameServices.authenticate();
+		Prime31.GPGManager.authenticationSucceededEvent -= OnGoogleAuthenticateSuccess;
 		Prime31.GPGManager.authenticationSucceededEvent += OnGoogleAuthenticateSuccess;
+	}
+
+	void OnDestroy()
+	{
+		Prime31.GPGManager.authenticationSucceededEvent -= OnGoogleAuthenticateSuccess;
 	}
 
 	void OnClick() {
