@@ -49,6 +49,7 @@ public class InterfaceDataLabel : GlobalNotificationListener
 		case GlobalNotifier.NotificationId.DoResumeGame:
 			StopUpdater();
 			StartUpdater();
+			canCheck = true;
 			break;
 		}
 	}
