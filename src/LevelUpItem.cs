@@ -13,13 +13,14 @@ public class LevelUpItem : MonoBehaviour {
 	private LevelUpDescription description;
 	
 	/// <summary>
-	/// This also grants a default stock for a few named items, so calling it more than once grants
-	/// that stock again.
+	/// On the level-up screen this also grants a default stock for a few named items; the
+	/// user-stats screen grants nothing.
 	/// </summary>
 	public void SetLevelUpItemModel(LevelUpItemModel itemModel, bool isUserStats = false)
 	{
 		levelUpItemModel = itemModel;
-		AssignDefaultQuantity(itemModel.name);
+		if (!isUserStats)
+			AssignDefaultQuantity(itemModel.name);
 		SetValues(isUserStats);
 	}
 
@@ -118,7 +119,7 @@ public class LevelUpItem : MonoBehaviour {
 		   || itemName.Equals("steviewonder") 
 		   || itemName.Equals("dutchpassion"))
 		{
-			// Each of these items grants 150 units every time the reward is shown.
+			// Each of these items grants 150 units every time the level-up reward is shown.
 			GameController.AddData(itemName,150);
 		}
 	}
