@@ -412,11 +412,10 @@ public class MachineController : MonoBehaviour
 	private void SetSlotsInformation()
 	{
 		// Assumes machine.Slots holds at least maximumSlots (6) entries; every slot reads the
-		// "output" of the nest tag chosen from slot 0's item.
+		// "output" of the nest tag chosen from its own item.
 		if (machineSlots != null && machineSlots.Length > 1)
 		{
 			XmlFire.SetTextAsset("MachinesInput");
-			XmlFire.SetXmlNestTag(machine.Slots[0].itemName);
 			for (int i = 0; i < maximumSlots; i++)
 			{
 				machineSlots[i].making = false;
@@ -430,6 +429,7 @@ public class MachineController : MonoBehaviour
 					machineSlots[i].iconName = string.Empty;
 					machine.Slots[i].iconName = string.Empty;
 				}
+				XmlFire.SetXmlNestTag(machine.Slots[i].itemName);
 				machine.Slots[i].itemAmount = XmlFire.GetNestElementToInt("output");
 				machineSlots[i].timeSpan = string.Empty;
 				machineSlots[i].secondsLeft = 0;
