@@ -87,9 +87,8 @@ public class MachineModel
 
     public string getJsonString()
     {
-        // Name and mId are not escaped; doubles use the current culture, so a comma decimal
-        // separator produces invalid JSON.
-        return "{\"name\":\"" + this.Name + "\",\"mId\":\"" + mId + "\",\"positionX\":" + this.PositionX + ",\"positionY\":" + this.PositionY + ",\"isFlip\":" + (this.IsFlip ? 1 : 0) + ",\"depth\":" + this.Depth + ",\"machineState\":" + this.MachineState + ",\"cid\":" + this.cId + ",\"machineRank\":" + this.MachineRank + ",\"currentRank\":" + this.CurrentRank + ",\"timeToComplete\":" + this.timeToComplete + ",\"timeCompleted\":" + this.TimeCompleted +",\"slots\":"+ this.slotsJson() +"}";
+        // Name and mId are not escaped; doubles use the invariant culture.
+        return "{\"name\":\"" + this.Name + "\",\"mId\":\"" + mId + "\",\"positionX\":" + this.PositionX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"positionY\":" + this.PositionY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"isFlip\":" + (this.IsFlip ? 1 : 0) + ",\"depth\":" + this.Depth + ",\"machineState\":" + this.MachineState + ",\"cid\":" + this.cId + ",\"machineRank\":" + this.MachineRank + ",\"currentRank\":" + this.CurrentRank + ",\"timeToComplete\":" + this.timeToComplete + ",\"timeCompleted\":" + this.TimeCompleted +",\"slots\":"+ this.slotsJson() +"}";
     }
 	
 	private string slotsJson(){
