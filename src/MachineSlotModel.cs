@@ -28,7 +28,7 @@ public class MachineSlotModel
     public string getJsonString()
     {
         // Write order differs from read order, but the keys match, so order does not matter.
-        return "{\"itemName\":\"" + this.itemName + "\",\"iconName\":\"" + this.iconName + "\",\"itemAmount\":" + this.itemAmount + ",\"timeComplete\":" + this.timeComplete + ",\"cid\":" + this.cid +",\"timeToComplete\":"+ this.timeTocomplete +"}";
+        return "{\"itemName\":\"" + this.itemName + "\",\"iconName\":\"" + this.iconName + "\",\"itemAmount\":" + this.itemAmount + ",\"timeComplete\":" + this.timeComplete.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"cid\":" + this.cid +",\"timeToComplete\":"+ this.timeTocomplete.ToString(System.Globalization.CultureInfo.InvariantCulture) +"}";
     }
 
 	
