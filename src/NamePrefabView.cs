@@ -47,7 +47,7 @@ public class NamePrefabView : MonoBehaviour
 		GameStateManager.Instance().User.UserName = label.text;
 		DeltaManager.sharedDeltaManager().UserChanged();
 		PlayerPrefs.SetString("name", GameStateManager.Instance().User.UserName);
-		if (label.text == "qatest1234")
+		if (Debug.isDebugBuild && label.text == "qatest1234")
 		{
 			GameController.debugMode = true;
 		}
