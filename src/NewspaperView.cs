@@ -153,7 +153,10 @@ public class NewspaperView : MonoBehaviour
 		Debug.LogError("PostItemOnSaleComplete :" + response);
 		
 		if (response.Equals("error") || response.Equals("exception"))
+		{
+			GFUtil.ShowLoadingIndicator(false, false);
 			return;
+		}
 		
 		
 		StartCoroutine(LoadNewsData(response));
