@@ -33,7 +33,7 @@ public class NextBoatOrdersView : MonoBehaviour
 		diamondsLabel.text = "5";
 	}
 
-	void Destroy ()
+	void OnDestroy ()
 	{
 		GameController.GridMovement.EnableTouches();
 	}
