@@ -45,18 +45,23 @@ public class OffersManager
 	private static int CheckForProhibitedCrops (int offerId)
 	{
 		OffersModel offerModel=null;
+		int startId = offerId;
+		bool moveUp = false;
 		GameController.GlobalCustomerData.offerList.TryGetValue (offerId, out offerModel);
 		if (offerModel != null) {
 			while (isDrugCrop (offerModel.name)) {
 			
-				if (offerId > 0) {
-					offerId--;
-				} else {
-					offerId++;
+				int nextId = moveUp ? offerId + 1 : offerId - 1;
+				if (!moveUp && !GameController.GlobalCustomerData.offerList.ContainsKey (nextId)) {
+					moveUp = true;
+					nextId = startId + 1;
 				}
-				// The indexer throws if a stepped-to id has no entry, so ids must be contiguous
-				// around the banned crops.
-				offerModel = GameController.GlobalCustomerData.offerList [offerId];
+				// Walks down to the lowest id with an entry, then up from the starting id; stops
+				// when no higher entry exists.
+				if (!GameController.GlobalCustomerData.offerList.TryGetValue (nextId, out offerModel) || offerModel == null) {
+					break;
+				}
+				offerId = nextId;
 
 			}
 		}
@@ -323,14 +328,14 @@ public class OffersManager
 		offersModel = GameController.GlobalCustomerData.offerList [offerIdNo];
 		while ((!offersModel.type.ToLower ().Contains ("crop")) || isDrugCrop (offersModel.name)) {
 		
+			offerIdNo = isMoveUp ? offerIdNo + 1 : offerIdNo - 1;
 			if (offerIdNo <= 0) {
-				offerIdNo = offerId;
+				offerIdNo = offerId + 1;
 				isMoveUp = true;
 			}
-			if (offerIdNo >= offerCount) {
+			if (offerIdNo > offerCount) {
 				break;
 			}
-			offerIdNo = isMoveUp ? offerIdNo + 1 : offerIdNo - 1;
 			offersModel = GameController.GlobalCustomerData.offerList [offerIdNo];
 		}
 		return offersModel;
