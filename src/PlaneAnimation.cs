@@ -202,10 +202,11 @@ public class PlaneAnimation : MonoBehaviour
 			break;
 			case PlaneAnimation.StateId.FlyDown:
 			this.place += this.speed * deltaTime;
-			// The state stays FlyDown until the grounding pause ends, so place keeps growing past
-			// 1 and SetGrounded starts a new coroutine each fixed step in that time.
+			// The state moves to Grounded before the grounding pause starts, so SetGrounded
+			// starts only one coroutine per flight.
 			if (this.place > 1f)
 			{
+				this.state = PlaneAnimation.StateId.Grounded;
 				this.SetGrounded();
 			}
 			else
