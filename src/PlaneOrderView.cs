@@ -227,7 +227,7 @@ public class PlaneOrderView : MonoBehaviour {
     private void SetRemainingTimeText()
     {
         // The count goes down to -1 first, so 0 is shown for one tick before the items come back.
-        // The repeating invoke keeps running after that and refreshes the items every second.
+        // The repeating invoke is then cancelled after refreshing the items once.
         if (remaingTimeInSeconds >= 0)
         {
             discardTimer.text = MathUtil.getFormattedTimeErrandBoy(remaingTimeInSeconds);
@@ -237,6 +237,7 @@ public class PlaneOrderView : MonoBehaviour {
         {
             List<PlaneOrderModel> orderList = PlaneOrderManager.getInstance().GetPlaneOrderList();
             PlaneOrderModel orderModel = orderList[selectedNoteIndx];
+            CancelInvoke("SetRemainingTimeText");
             EnableTimerGameobject(false);
             RefreshItems(orderModel);
         }
@@ -399,6 +400,7 @@ public class PlaneOrderView : MonoBehaviour {
         {
             GameController.AddData("diamonds", -3);
             AudioBox.PlayAudio("speedup");
+            CancelInvoke("SetRemainingTimeText");
             PlaneOrderManager.getInstance().RemoveDiscardTime(selectedNoteIndx);
             List<PlaneOrderModel> orderList = PlaneOrderManager.getInstance().GetPlaneOrderList();
             PlaneOrderModel orderModel = orderList[selectedNoteIndx];
