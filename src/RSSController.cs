@@ -184,9 +184,10 @@ public class RSSController : MonoBehaviour {
 
     void OnCompleteRSSData(string response)
     {
-        // On these markers the loading indicator shown in ShowRSSUI is not hidden here.
+        // On these markers the loading indicator shown in ShowRSSUI is hidden here.
         if(response.Equals("error") || response.Equals("exception"))
         {
+            GFUtil.ShowLoadingIndicator(false, false);
             GameController.PopupMessage(response,"Please check your internet connection and try again. ","Okay");
         }
         else
