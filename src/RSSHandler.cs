@@ -51,13 +51,16 @@ public class RSSHandler : Singleton <RSSHandler>
 	public void PostItemOnSaleComplete( string response )
 	{
 		Debug.LogError( "PostItemOnSaleComplete :" + response );
-		// The literal strings "error" and "exception" mark failure. On failure the method returns
-		// before the loading indicator is hidden, and it shows no popup.
+		// The literal strings "error" and "exception" mark failure. On failure the method hides
+		// the loading indicator and shows a popup.
 		if( response.Equals("error") || response.Equals("exception") )
 		{
+			GFUtil.ShowLoadingIndicator( false, false );
+			//show error
+			GameController.PopupMessage( response, "Error POSTING Item on sale", "Okay" );
 			return;
 		}
-		// The loading indicator is hidden only when the request succeeds.
+		// The loading indicator is hidden when the request succeeds.
 		GFUtil.ShowLoadingIndicator( false, false );
 	}
 
@@ -92,6 +95,7 @@ public class RSSHandler : Singleton <RSSHandler>
 		Debug.LogError( "PurchaseItemOnComplete :" + response );
 		if( response.Equals("error") || response.Equals("exception") )
 		{
+			GFUtil.ShowLoadingIndicator( false, false );
 			//show error
 			GameController.PopupMessage( response, "Error Purchasing Item", "Okay" );
 			return ;
