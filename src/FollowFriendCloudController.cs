@@ -225,7 +225,7 @@ public class FollowFriendCloudController : Singleton<FollowFriendCloudController
 				facebookdata += 
 					"{"+
 					"\"user_id\":\"" + fbFriend.id + "\""+ ","+ 
-					"\"user_name\":\"" + fbFriend.name + "\""+
+					"\"user_name\":\"" + Utils.JsonSerializer.Escape(fbFriend.name) + "\""+
 					"},";
 				
 				facebookFriends.Add (new FollowFriendModel(fbFriend.id,fbFriend.name,false));
@@ -298,7 +298,7 @@ public class FollowFriendModel {
 	{
 		string model =  "{" +
 			"\"friendId\":\"" + userId + "\"" + "," +
-				"\"friendName\":\"" + userName + "\"" + "," +
+				"\"friendName\":\"" + Utils.JsonSerializer.Escape(userName) + "\"" + "," +
 				"\"isNeedHelp\":" + (isNeedHelp ? 1 : 0) + 
 				"}";
 		return model;

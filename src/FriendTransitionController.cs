@@ -239,7 +239,7 @@ public class FriendTransitionController : MonoBehaviour
                 {
                     friendName = GameStateManager.Instance().Neighbour.UserName;
                 }
-                string friends = "{\"friends\":[{\"user_id\":\"" + GameController.FRIEND_FACEBOOK_ID + "\",\"user_name\":\"" + GameController.FRIEND_FACEBOOK_NAME + "\"}]}";
+                string friends = "{\"friends\":[{\"user_id\":\"" + GameController.FRIEND_FACEBOOK_ID + "\",\"user_name\":\"" + Utils.JsonSerializer.Escape(GameController.FRIEND_FACEBOOK_NAME) + "\"}]}";
                 Singleton<FollowFriendCloudController>.Instance.FollowFriend(GameController.GetUserId(), friends);
                 // The local list is updated right away, so later IsFriendExistsInFollowList checks
                 // match the request just sent.

@@ -96,18 +96,17 @@ public class RSSItemModel
 
     public string getAsJson()
     {
-        // Built by hand without escaping, so a quote in a name or id breaks the JSON; booleans are
-        // written as 1 or 0.
-        return "{\"" + USER_ID + "\":\"" + userId + 
-            "\",\"" + USERNAME + "\":\"" + userName + 
-            "\",\"" + ITEM_ID + "\":\"" + itemId +
+        // Built by hand with string values escaped; booleans are written as 1 or 0.
+        return "{\"" + USER_ID + "\":\"" + Utils.JsonSerializer.Escape(userId) + 
+            "\",\"" + USERNAME + "\":\"" + Utils.JsonSerializer.Escape(userName) + 
+            "\",\"" + ITEM_ID + "\":\"" + Utils.JsonSerializer.Escape(itemId) +
             "\",\"" + STATUS + "\":" + status + 
             ",\"" + QUANTITY +"\":" + quantity + 
             ",\"" + PRICE + "\":" + price +
             ",\"" + "cid" + "\":" + cid +
             ",\"" + IS_FEATURED + "\":" + (isFeatured?1:0) + 
-            ",\"" + BUYER_ID + "\":\"" + buyerId + 
-            "\",\"" + BUYER_NAME + "\":\"" + buyerName + 
+            ",\"" + BUYER_ID + "\":\"" + Utils.JsonSerializer.Escape(buyerId) + 
+            "\",\"" + BUYER_NAME + "\":\"" + Utils.JsonSerializer.Escape(buyerName) + 
             "\",\"" + INDEX + "\":" + index + 
             ",\"" + IS_NEED_HELP + "\":" + (isNeedHelp?1:0) + 
             "}";

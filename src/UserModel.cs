@@ -367,7 +367,7 @@ public class UserModel
     /// <returns>The as json.</returns>
     public string getAsJson()
     {
-        return "{\"name\":\""+ userName +"\",\"diamonds\":"+ diamonds +",\""+ 
+        return "{\"name\":\""+ Utils.JsonSerializer.Escape(userName) +"\",\"diamonds\":"+ diamonds +",\""+ 
             "cash\":"+ coins +",\"level\":"+ level +",\"currentExp\":"+ currentExp +",\""+ 
             "goalExp\":" + goalExp + ",\"planeState\":" + planeState + ",\"" + 
             "user_next_cid\":" + max_cid + ",\"tutorialState\":" + tutorialStage + ",\"" + 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace Utils
@@ -29,6 +30,15 @@ namespace Utils
 			{
 				return null;
 			}
+		}
+
+		/// <summary>
+		/// Escapes text for a string value of hand-built JSON (quotes, backslashes, control
+		/// characters); null gives an empty string.
+		/// </summary>
+		public static string Escape(string text)
+		{
+			return text == null ? string.Empty : JsonEncodedText.Encode(text, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString();
 		}
 
 		private static object ToObject(JsonElement element)
