@@ -101,7 +101,7 @@ namespace RemotingServicesNs
                 {
                     foreach (KeyValuePair<string, object> parsedPair in parsed) 
                     {
-                        this.Set (parsedPair.Key, parsedPair.Value.ToString ());
+                        this.Set (parsedPair.Key, parsedPair.Value == null ? null : parsedPair.Value.ToString ());
                     }
                 }
             }
