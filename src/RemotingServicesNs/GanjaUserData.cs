@@ -33,7 +33,7 @@ namespace RemotingServicesNs
 
             foreach (var CurrentKey in authInfoData)
             {
-                _LOG.Info(CurrentKey.Key + "-" + CurrentKey.Value);
+                _LOG.Info(CurrentKey.Key);
             }
         }
         public static void LogCurrentUser()
