@@ -305,26 +305,30 @@ public class ServerGameManager {
 				ELMap decoration_ = (ELMap)decorationsIList[i];
 				int decoId = decoration_.GetIntValueForKey("decorationId", -1);
 				if( decoId == decoration.DecorationId) {
-					Debug.LogError (@"DECO UPDATTED");
-					decorationsIList[i] = decoration.getMap();
+					if (isRemove) {
+						decorationsIList.RemoveAt(i);
+					} else {
+						Debug.LogError (@"DECO UPDATTED");
+						decorationsIList[i] = decoration.getMap();
+					}
 					decorationExists = true;
 					break;
 				}
 			}
 			
-			if( !decorationExists ) {
+			if( !decorationExists && !isRemove ) {
 				decorationsIList.Add(decoration.getMap());
 			}
 		}
-		else {
+		else if (!isRemove) {
 			decorationsIList = new ArrayList();
 			decorationsIList.Add(decoration.getMap());
 			Debug.LogError (@"DECO ADDED");
 			decorationMap.SetProperty<IList>("decorations",decorationsIList);
 		}
 		// Every save is also recorded as a decoration delta so the next timed post sends it. The
-		// isRemove flag is not used here.
-		DeltaManager.sharedDeltaManager().UpdateObject (decoration.getMap (), objectType.decoration, false);
+		// isRemove flag is passed on with it.
+		DeltaManager.sharedDeltaManager().UpdateObject (decoration.getMap (), objectType.decoration, isRemove);
 	}
 
 	/// <summary>
@@ -430,7 +434,7 @@ public class ServerGameManager {
 	/// </summary>
 	public void saveAlreadyPlacedMachine(MachineModel machine) {
 		IList machinesIList = null;
-		if( storeMachinesMap != null ) {
+		if( machinesMap != null ) {
 			machinesIList = machinesMap.GetIList("alreadyPlacedMachines");
 		}
 		if( machinesIList != null ) {
@@ -509,9 +513,8 @@ public class ServerGameManager {
 				int treeId_ = tree_.GetIntValueForKey("treeId", -1);
 				if( treeId_ == tree.treeId ) {
 					if (isRemove) {
-						// This passes a new TreeModel, not the stored ELMap. Removal depends on
-						// how that compares to the list entries.
-						treesIList.Remove (new TreeModel(tree_));
+						// Removes the stored ELMap at the matching index.
+						treesIList.RemoveAt (i);
 					} else {
 						treesIList[i] = tree.getMap() ;
 					}
