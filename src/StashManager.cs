@@ -110,8 +110,8 @@ public class StashManager
 
     /// <summary>
     /// Adds or subtracts val from the stored count, never storing below zero. For example, 3 minus
-    /// 5 stores 0. When the key is missing, val is stored as given, so subtracting from an absent
-    /// item stores 0 and adding stores val.
+    /// 5 stores 0. When the key is missing, subtracting from the absent item stores 0 and adding
+    /// stores val.
     /// </summary>
     public void updateItem(String key, int val, arithMatic operation)
     {
@@ -145,6 +145,9 @@ public class StashManager
         {
             switch (operation)
             {
+                case arithMatic.subtract:
+                    val = 0;
+                    break;
                 case arithMatic.add:
                     if (key.Equals("beer"))
                     {
