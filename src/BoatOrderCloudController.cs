@@ -39,10 +39,11 @@ public class BoatOrderCloudController
     public void CompleteFriendOrderOnComplete(string response)
     {
         Debug.LogError("CompleteFriendOrderOnComplete :" + response);
-        // The server reports failure with the literal bodies "error" or "exception". On those, the
-        // loading indicator is left as it is.
+        // The server reports failure with the literal bodies "error" or "exception". The loading
+        // indicator is hidden on those as well as on success.
         if (response.Equals("error") || response.Equals("exception"))
         {
+            GFUtil.ShowLoadingIndicator(false);
             return;
         }
         GFUtil.ShowLoadingIndicator(false);

@@ -44,9 +44,9 @@ public class TreeCloudController {
   {
       Debug.LogError("CompleteFriendOrderOnComplete :" + response);
 
-      // Error and exception responses leave the loading indicator showing; it is hidden only on
-      // success.
+      // The loading indicator is hidden for error and exception responses as well as on success.
       if (response.Equals("error") || response.Equals("exception")) {
+           GFUtil.ShowLoadingIndicator(false, false);
            return;
         }
     
