@@ -129,7 +129,7 @@ public class TreeManager : StoreManager {
             index++;
         }
         //If the count is 0, its out of bounds, this doesn't work with big indexes.
-        if (iscount < 1) {
+        if (iscount < 1 && targetPage > 1) {
             GetShopItems(targetPage - 1);
         }
     }
