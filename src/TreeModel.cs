@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 
 //model class for Tree
 public class TreeModel
@@ -51,7 +52,7 @@ public class TreeModel
 	public string getJsonString(){
 		// positionX and isPutOnHelp are written as quoted strings, unlike the other numbers;
 		// GetDoubleValueForKey and GetIntValueForKey have to read them back from text.
-		return "{\"name\":\"" + name + "\",\"positionX\":\"" + this.positionX + "\",\"positionY\":" + this.positionY + ",\"treeState\":"+ this.treeState+",\"treeId\":" + this.treeId + ",\"isRevived\":" + (this.isRevived?1:0) + ",\"isPutOnHelp\":\"" + this.isPutOnHelp + "\",\"friendId\":\"" + friendId + "\",\"startTime\":" + this.startTime + ",\"isFlip\":" + (this.isFlip?1:0) + ",\"depth\":" + this.depth + ",\"cid\":" + this.cid + ",\"timeToComplete\":" + this.timeToComplete + "}";
+		return "{\"name\":\"" + name + "\",\"positionX\":\"" + this.positionX.ToString(CultureInfo.InvariantCulture) + "\",\"positionY\":" + this.positionY.ToString(CultureInfo.InvariantCulture) + ",\"treeState\":"+ this.treeState+",\"treeId\":" + this.treeId + ",\"isRevived\":" + (this.isRevived?1:0) + ",\"isPutOnHelp\":\"" + this.isPutOnHelp + "\",\"friendId\":\"" + friendId + "\",\"startTime\":" + this.startTime.ToString(CultureInfo.InvariantCulture) + ",\"isFlip\":" + (this.isFlip?1:0) + ",\"depth\":" + this.depth + ",\"cid\":" + this.cid + ",\"timeToComplete\":" + this.timeToComplete.ToString(CultureInfo.InvariantCulture) + "}";
 	}
 	
 	public ELMap getMap(){
