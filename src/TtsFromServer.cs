@@ -37,6 +37,6 @@ public class TTSfromServer : MonoBehaviour
         GameObject speechObject = new GameObject( "TTSfromServer" );
         TTSfromServer speechScript = speechObject.AddComponent<TTSfromServer>();
         // Spaces become '+' in the request URL; Start runs later, so text is set in time.
-        speechScript.text = message.Replace( " ", "+" );
+        speechScript.text = System.Uri.EscapeDataString( message ).Replace( "%20", "+" );
     }
 }
