@@ -90,8 +90,8 @@ public class WheelManager
         List<WheelItemModel> listUnlockItems = GetUnlockedItems();
         List<WheelItemModel> listSpecialItems = GetSpecialPrizeItems();
 
-        // Only logs. With fewer than 5 special prizes the indexing below throws.
-        if (listSpecialItems.Count < 5) { Debug.LogError("Check Special Prizes in XML"); }
+        // With fewer than 5 special prizes it logs and builds the regular wheel instead.
+        if (listSpecialItems.Count < 5) { Debug.LogError("Check Special Prizes in XML"); PopulateFortuneWheelMetaData(); return; }
 
         int specialItemCounter = 0;
         int unlockItemCounter = 0;
@@ -190,16 +190,19 @@ public class WheelManager
         
         listUnlockedItemWheelModels = ShuffleList(listUnlockedItemWheelModels);
 
-        // Padding reads special prizes by index. If there are too few to reach 10, this throws.
+        // Padding reads special prizes by index, repeating them, or the unlocked items when there
+        // are no special prizes.
         if (listUnlockedItemWheelModels.Count < 10)
         {
             int counter = 0;
             List<WheelItemModel> wheelItemModels = new List<WheelItemModel>();
             wheelItemModels = GetSpecialPrizeItems();
             wheelItemModels = ShuffleList(wheelItemModels);
+            if (wheelItemModels.Count == 0)
+                wheelItemModels = new List<WheelItemModel>(listUnlockedItemWheelModels);
 
-            while (listUnlockedItemWheelModels.Count < 10)            {
-                listUnlockedItemWheelModels.Add(wheelItemModels[counter]);
+            while (listUnlockedItemWheelModels.Count < 10 && wheelItemModels.Count > 0)            {
+                listUnlockedItemWheelModels.Add(wheelItemModels[counter % wheelItemModels.Count]);
                 counter++;
             }
         }
