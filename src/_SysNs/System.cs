@@ -5,7 +5,7 @@ namespace _SysNs
 {
     /// <summary>
     /// Keeps the running version marker in PlayerPrefs and records, under its own key, the version
-    /// the last upgrade moved to.
+    /// the last upgrade moved from.
     /// </summary>
     public static class VersionManager
     {
@@ -45,8 +45,8 @@ namespace _SysNs
             {
                 if (Upgrade(oldVersionMarker, VersionMarker))
                 {
-                    // Stores the version just moved to, not the one left behind.
-                    LastVersionBeforeGameUpgrade = VersionMarker;
+                    // Stores the version left behind, not the one just moved to.
+                    LastVersionBeforeGameUpgrade = oldVersionMarker;
                     SaveVersionData();
                 }
             }
