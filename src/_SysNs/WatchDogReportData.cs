@@ -60,9 +60,8 @@ namespace _SysNs
         }
 
         /// <summary>
-        /// The FileInfo is cached on first use with the FilePath of that moment; Exists is
-        /// evaluated when the FileInfo is created or refreshed, so it may not show a file written
-        /// after the first check.
+        /// The FileInfo is cached on first use with the FilePath of that moment; it is
+        /// refreshed on every check, so Exists shows a file written after the first check.
         /// </summary>
         public bool IsFileExists
         {
@@ -72,6 +71,7 @@ namespace _SysNs
                 {
                     fileInfo = new FileInfo(FilePath);
                 }
+                fileInfo.Refresh();
                 return fileInfo.Exists;
             }
         }
