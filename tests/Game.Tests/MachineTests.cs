@@ -1,4 +1,6 @@
-// Machines: repair the oven, queue a product, wait, collect it into the barn; the slots after a restart; the screen after the machine tutorial.
+// Machines: repair the oven, queue a product, wait, collect it into the barn; the slots after a restart (saved on a
+// device whose locale writes a decimal comma); the screen after the machine tutorial.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -58,6 +60,8 @@ namespace Game.Tests
 		[Fact]
 		public void SlotsComeBackAfterRestart()
 		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			TestGame first = TestGame.SavedAt(2);
 			try
 			{
@@ -77,6 +81,7 @@ namespace Game.Tests
 			finally
 			{
 				first.Dispose();
+				CultureInfo.CurrentCulture = culture;
 			}
 		}
 	}
