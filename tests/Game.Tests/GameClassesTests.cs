@@ -1,5 +1,6 @@
 // The game's own helpers that the jobs rest on: server data through ELMap and the JSON decoder,
-// the server clock, the time and amount formatters, the request checksum.
+// the server clock, the time and amount formatters, the request checksum, the diamond price of
+// missing coins.
 using System;
 using System.Collections;
 using System.Security.Cryptography;
@@ -76,6 +77,16 @@ namespace Game.Tests
 			Assert.Equal("1,500,000", MathUtil.GetDisplayableAmount("1500000"));
 			Assert.Equal("999", MathUtil.GetDisplayableAmount("999"));
 			Assert.Equal("n/a", MathUtil.GetDisplayableAmount("n/a"));
+		}
+
+		[Fact]
+		public void DiamondPriceOfMissingCoinsRisesWithTheAmount()
+		{
+			// 1 gem per 10 coins up to 5000 (at least 1), then 1 per 50 up to 15000, then 1 per 100.
+			Assert.Equal(1, DiamondsManager.GetDiamondsAgainstCoins(5));
+			Assert.Equal(500, DiamondsManager.GetDiamondsAgainstCoins(5000));
+			Assert.Equal(520, DiamondsManager.GetDiamondsAgainstCoins(6000));
+			Assert.Equal(701, DiamondsManager.GetDiamondsAgainstCoins(15100));
 		}
 
 		[Fact]
