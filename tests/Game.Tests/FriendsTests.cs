@@ -3,6 +3,7 @@
 // farm; the friends list then shows the one followed.
 // A crate of a boat put on help is filled by a visitor, and the owner's next save brings it.
 // What a visitor buys in a friend's roadside shop is his at home and on the server, once.
+// A Facebook login from the friends list lists the NPC once and moves the farm to the account.
 using System.IO;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -141,7 +142,10 @@ namespace Game.Tests
 			using (TestGame first = TestGame.SavedAt(1, 250))
 			{
 				// No account of that Facebook id yet: this farm moves to it (transfer_gamestate).
-				first.Run("wait 16", "click \"Button Friends\"", "wait 1", "click \"Button Connect\"", "wait 5", "quit");
+				first.Run("wait 16", "click \"Button Friends\"", "wait 1", "click \"Button Connect\"", "wait 5");
+				// The friends list, filled again after the login, shows its NPC once.
+				Assert.Single(Object.FindObjectsOfType<FriendItem>(), f => f.facebookId == "NPC_FACEBOOK_USER_ID");
+				first.Run("quit");
 				Assert.Equal("fb-local-user", first.UserId);
 				using (TestGame second = TestGame.SavedAt(1, 0, first))
 				{
