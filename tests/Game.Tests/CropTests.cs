@@ -1,5 +1,5 @@
-// Issue 8: plant two crops from the store, wait, harvest them into the barn; a seed refused for
-// too few coins; a growing crop finished with diamonds. Issue 30: a crop waited for is ripe after a restart.
+// Plant two crops from the store, wait, harvest them into the barn; a seed refused for too few
+// coins; a growing crop finished with diamonds; a crop waited for is ripe after a restart.
 using Xunit;
 
 namespace Game.Tests

@@ -1,4 +1,4 @@
-// Issue 11: buy a decoration, a machine and a tree in the store and place them; move and flip one;
+// Buy a decoration, a machine and a tree in the store and place them; move and flip one;
 // a purchase short of coins paid in diamonds; all back after a restart.
 using System.Linq;
 using UnityEngine;

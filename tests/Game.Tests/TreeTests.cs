@@ -1,5 +1,5 @@
-// Issue 12: a tree from the store grows and is harvested into the barn until it dies, is put on
-// help, helped by a friend, and removed for shovels; its state comes back after a restart.
+// A tree from the store grows and is harvested into the barn until it dies, is put on help,
+// helped by a friend, and removed for shovels; its state comes back after a restart.
 using UnityEngine;
 using Xunit;
 
