@@ -217,9 +217,8 @@ public class BoatOrderManager
 		{
 				BoatOrderModel boatorderModel = new BoatOrderModel ();
 
-				OffersModel offermodel = new OffersModel () ;
 				var offername = OffersManager.ReadForUseableOffers (false);
-			offermodel = OffersManager.GetCropOfferModel(offername);
+			OffersModel offermodel = OffersManager.GetCropOfferModel(offername);
 			boatorderModel.offerId = offermodel.offerChance;
 			boatorderModel.itemName = offermodel.name;
 			boatorderModel.cid = GameStateManager.Instance().getClientId();

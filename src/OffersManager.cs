@@ -154,8 +154,7 @@ public class OffersManager
 
 	public static string GetIconImageName (int offerId)
 	{
-		OffersModel offersModel = new OffersModel ();
-		offersModel = GameController.GlobalCustomerData.offerList [offerId];
+		OffersModel offersModel = GameController.GlobalCustomerData.offerList [offerId];
 		if (offersModel != null) {
 			return offersModel.iconname;
 		} else {
@@ -167,8 +166,7 @@ public class OffersManager
 
 	public static string GetOfferType (int offerId)
 	{
-		OffersModel offersModel = new OffersModel ();
-		offersModel = GameController.GlobalCustomerData.offerList [offerId];
+		OffersModel offersModel = GameController.GlobalCustomerData.offerList [offerId];
 		if (offersModel != null) {
 			return offersModel.type;
 		} else {
@@ -179,8 +177,7 @@ public class OffersManager
 	}
 	public static string GetItemName (int offerId)
 	{
-		OffersModel offersModel = new OffersModel ();
-		offersModel = GameController.GlobalCustomerData.offerList [offerId];
+		OffersModel offersModel = GameController.GlobalCustomerData.offerList [offerId];
 		if (offersModel != null) {
 			return offersModel.name;
 		} else {
@@ -280,8 +277,7 @@ public class OffersManager
 	{
 		int offerIdNo = offerId;
 		bool prospectValue = true;
-		OffersModel offersModel = new OffersModel ();
-		offersModel = GameController.GlobalCustomerData.offerList [offerIdNo];
+		OffersModel offersModel = GameController.GlobalCustomerData.offerList [offerIdNo];
 		while (!offersModel.type.ToLower ().Contains ("product")) {
 		
 			offerIdNo = offerIdNo - 1;//go down to get the product 
@@ -324,8 +320,7 @@ public class OffersManager
 		bool prospectValue = true;
 		bool isMoveUp = false;
 		int offerCount = GameController.GlobalCustomerData.offerList.Count;
-		OffersModel offersModel = new OffersModel ();
-		offersModel = GameController.GlobalCustomerData.offerList [offerIdNo];
+		OffersModel offersModel = GameController.GlobalCustomerData.offerList [offerIdNo];
 		while ((!offersModel.type.ToLower ().Contains ("crop")) || isDrugCrop (offersModel.name)) {
 		
 			offerIdNo = isMoveUp ? offerIdNo + 1 : offerIdNo - 1;

@@ -68,8 +68,7 @@ public class TicketController : MonoBehaviour
 	private void Update()
 	{
 		this.timePlanted = GFUtil.GetServerTime();
-		TimeSpan timeLeft = new TimeSpan();
-		timeLeft = TicketController.timeCompleted - this.timePlanted;
+		TimeSpan timeLeft = TicketController.timeCompleted - this.timePlanted;
 		this.totalSecondsToComplete = Mathf.Clamp((int)timeLeft.TotalSeconds, 0, (int)timeLeft.TotalSeconds);
 		if (this.totalSecondsToComplete <= 0)
 		{

@@ -195,8 +195,7 @@ public class WheelManager
         if (listUnlockedItemWheelModels.Count < 10)
         {
             int counter = 0;
-            List<WheelItemModel> wheelItemModels = new List<WheelItemModel>();
-            wheelItemModels = GetSpecialPrizeItems();
+            List<WheelItemModel> wheelItemModels = GetSpecialPrizeItems();
             wheelItemModels = ShuffleList(wheelItemModels);
             if (wheelItemModels.Count == 0)
                 wheelItemModels = new List<WheelItemModel>(listUnlockedItemWheelModels);

@@ -89,8 +89,7 @@ namespace CommonDialogsNs
 		/// </summary>
 		public void UpdateItems(object parameters)
 		{
-			Hashtable hashtable = new Hashtable();
-			hashtable = (Hashtable)parameters;
+			Hashtable hashtable = (Hashtable)parameters;
 			dialogParameters = hashtable;
 			isDeductCoin = false;
 			upgradeButton.GetComponent<BoxCollider>().enabled = true;

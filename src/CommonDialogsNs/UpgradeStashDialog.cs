@@ -117,8 +117,7 @@ namespace CommonDialogsNs
 		/// </summary>
 		public void UpdateItems(object parameters)
 		{
-			Hashtable hashtable = new Hashtable();
-			hashtable = (Hashtable)parameters;
+			Hashtable hashtable = (Hashtable)parameters;
 			dialogParameters = hashtable;
 			foreach (DictionaryEntry item in hashtable)
 			{
