@@ -227,39 +227,39 @@ public class MachineController : MonoBehaviour
 				continue;
 			}
 			XmlNodeList childNodes = item.ChildNodes;
-			foreach (XmlNode item2 in childNodes)
+			foreach (XmlNode node in childNodes)
 			{
-				if (item2.Name == "level")
+				if (node.Name == "level")
 				{
 					machineLocal.Level = 1;
 				}
-				if (item2.Name == "spriteName")
+				if (node.Name == "spriteName")
 				{
-					machineLocal.SpriteName = item2.InnerXml;
+					machineLocal.SpriteName = node.InnerXml;
 				}
-				if (item2.Name == "iconSpriteName")
+				if (node.Name == "iconSpriteName")
 				{
-					machineLocal.IconSpriteName = item2.InnerXml;
+					machineLocal.IconSpriteName = node.InnerXml;
 				}
-				if (item2.Name == "cashCost")
+				if (node.Name == "cashCost")
 				{
-					machineLocal.CashCost = int.Parse(item2.InnerXml);
+					machineLocal.CashCost = int.Parse(node.InnerXml);
 				}
-				if (item2.Name == "unlockingHours")
+				if (node.Name == "unlockingHours")
 				{
-					machineLocal.UnlockingHoursToComplete = int.Parse(item2.InnerXml);
+					machineLocal.UnlockingHoursToComplete = int.Parse(node.InnerXml);
 				}
-				if (item2.Name == "unlockingMinutes")
+				if (node.Name == "unlockingMinutes")
 				{
-					machineLocal.UnlockingMinutesToComplete = int.Parse(item2.InnerXml);
+					machineLocal.UnlockingMinutesToComplete = int.Parse(node.InnerXml);
 				}
-				if (item2.Name == "upgradingHours")
+				if (node.Name == "upgradingHours")
 				{
-					machineLocal.UpgradingHoursToComplete = int.Parse(item2.InnerXml);
+					machineLocal.UpgradingHoursToComplete = int.Parse(node.InnerXml);
 				}
-				if (item2.Name == "upgradingMinutes")
+				if (node.Name == "upgradingMinutes")
 				{
-					machineLocal.UpgradingMinutesToComplete = int.Parse(item2.InnerXml);
+					machineLocal.UpgradingMinutesToComplete = int.Parse(node.InnerXml);
 				}
 			}
 		}
@@ -292,9 +292,8 @@ public class MachineController : MonoBehaviour
 		machineLocal.UnlockingHoursToComplete = MachinePlacing.Current.unlockingHours;
 		machineLocal.UnlockingMinutesToComplete = MachinePlacing.Current.unlockingMinutes;
 		LevelUpManager.getInstance().UpdateMachineList(machine.Name);
-		int num = 6;
-		machine.Slots = new MachineSlotModel[num];
-		for (int i = 0; i < num; i++)
+		machine.Slots = new MachineSlotModel[maximumSlots];
+		for (int i = 0; i < maximumSlots; i++)
 		{
 			machine.Slots[i] = new MachineSlotModel();
 			machine.Slots[i].itemName = string.Empty;
@@ -337,9 +336,8 @@ public class MachineController : MonoBehaviour
 
 	private void InitializeSlots()
 	{
-		int num = 6;
-		machineSlots = new MachineSlotsLocal[num];
-		for (int i = 0; i < num; i++)
+		machineSlots = new MachineSlotsLocal[maximumSlots];
+		for (int i = 0; i < maximumSlots; i++)
 		{
 			machineSlots[i] = new MachineSlotsLocal();
 		}
@@ -535,26 +533,26 @@ public class MachineController : MonoBehaviour
 
 	private void UpdateSlots()
 	{
-		bool flag = false;
+		bool isSlotDone = false;
 		for (int i = 0; i < machineSlots.Length; i++)
 		{
 			long serverTimeInSeconds = GFUtil.getServerTimeInSeconds();
 			// Slot times are compared in seconds and clamped to 0, so a finished slot shows 0 and
 			// not a negative count.
-			long num = (long)machine.Slots[i].timeTocomplete - serverTimeInSeconds;
-			if (num < 0)
+			long secondsLeft = (long)machine.Slots[i].timeTocomplete - serverTimeInSeconds;
+			if (secondsLeft < 0)
 			{
-				num = 0L;
+				secondsLeft = 0L;
 			}
-			machineSlots[i].secondsLeft = (int)num;
-			if (num < 1 && machineSlots[i].iconName != string.Empty)
+			machineSlots[i].secondsLeft = (int)secondsLeft;
+			if (secondsLeft < 1 && machineSlots[i].iconName != string.Empty)
 			{
-				flag = true;
+				isSlotDone = true;
 			}
 		}
 		// The done icon shows when a filled slot has finished, or when a locked machine can now be
 		// repaired at the player's level.
-		if (flag || (GameStateManager.Instance().User.Level >= machineLocal.Level && machine.MachineState == 1))
+		if (isSlotDone || (GameStateManager.Instance().User.Level >= machineLocal.Level && machine.MachineState == 1))
 		{
 			doneIcon.alpha = 1f;
 			if (machine.MachineState == 3)
@@ -624,21 +622,21 @@ public class MachineController : MonoBehaviour
 		// otherwise a change made in this frame would not be detected and no save would be queued.
 		lastEvData.Read(this);
 		UpdateSlots();
-		int num = 0;
+		int playerLevel = 0;
 		if (GameController.GetGameDataController().IsOnFriend)
 		{
-			num = GameStateManager.Instance().Neighbour.Level;
+			playerLevel = GameStateManager.Instance().Neighbour.Level;
 			doneIcon.enabled = false;
 		}
 		else
 		{
 			doneIcon.enabled = true;
-			num = GameStateManager.Instance().User.Level;
+			playerLevel = GameStateManager.Instance().User.Level;
 		}
 		// States 3, 99 and -99 all draw the built machine, and only once the viewed player's level
 		// reaches the machine's unlocking level. 99 is the upgrade-in-progress state and -99 is
 		// set below once that upgrade timer has run out.
-		if (num >= machineLocal.Level && (machine.MachineState == 3 || machine.MachineState == 99 || machine.MachineState == -99))
+		if (playerLevel >= machineLocal.Level && (machine.MachineState == 3 || machine.MachineState == 99 || machine.MachineState == -99))
 		{
 			if (machine.MachineState == 99)
 			{
@@ -970,9 +968,7 @@ public class MachineController : MonoBehaviour
 		int counter = 10;
 		while (isSaveOnMachineChangedRoutineInProgress)
 		{
-			int num = counter;
-			counter = num - 1;
-			if (num <= 0)
+			if (counter-- <= 0)
 			{
 				break;
 			}
