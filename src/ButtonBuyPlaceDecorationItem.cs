@@ -128,20 +128,20 @@ public class ButtonBuyPlaceDecorationItem : MonoBehaviour
     {
         coinIcon.enabled = true;
         diamondIcon.enabled = false;
-        UILabel component = objectLinks.discLabel.transform.GetComponent<UILabel>();
-        float num = objectLinks.discLabel.transform.localPosition.x + component.width + 10f;
-        // Places the icon left of the price text; with x 20 and width 80, num is 110 and the icon
-        // sits at -55.
-        coinIcon.transform.localPosition = new Vector3(-(num / 2f), coinIcon.transform.localPosition.y, 1f);
+        UILabel priceLabel = objectLinks.discLabel.transform.GetComponent<UILabel>();
+        float labelRight = objectLinks.discLabel.transform.localPosition.x + priceLabel.width + 10f;
+        // Places the icon left of the price text; with x 20 and width 80, labelRight is 110 and
+        // the icon sits at -55.
+        coinIcon.transform.localPosition = new Vector3(-(labelRight / 2f), coinIcon.transform.localPosition.y, 1f);
     }
 
     private void ShowDiamond()
     {
         diamondIcon.enabled = true;
         coinIcon.enabled = false;
-        UILabel component = objectLinks.discLabel.transform.GetComponent<UILabel>();
-        float num = objectLinks.discLabel.transform.localPosition.x + component.width + 10f;
-        diamondIcon.transform.localPosition = new Vector3(-(num / 2f), diamondIcon.transform.localPosition.y, 1f);
+        UILabel priceLabel = objectLinks.discLabel.transform.GetComponent<UILabel>();
+        float labelRight = objectLinks.discLabel.transform.localPosition.x + priceLabel.width + 10f;
+        diamondIcon.transform.localPosition = new Vector3(-(labelRight / 2f), diamondIcon.transform.localPosition.y, 1f);
     }
 
     private int GetAvailableCountToCurrentLevel()
@@ -152,27 +152,27 @@ public class ButtonBuyPlaceDecorationItem : MonoBehaviour
         // this path.
         if (level.Length > 1)
         {
-            string[] array = level.Split(new char[]
+            string[] levels = level.Split(new char[]
             {
                 '-'
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < levels.Length; i++)
             {
-                int unlockLevel = Convert.ToInt32(array[i]);
+                int unlockLevel = Convert.ToInt32(levels[i]);
                 if (GameStateManager.Instance().User.Level >= unlockLevel)
                 {
                     unlockedCount++;
                 }
             }
             int total = 0;
-            string[] array2 = amount.Split(new char[]
+            string[] amounts = amount.Split(new char[]
             {
                 '-'
             });
             for (int j = 0; j < unlockedCount; j++)
             {
                 // amount must have at least as many entries as unlocked levels or indexing throws.
-                total += Convert.ToInt32(array2[j]);
+                total += Convert.ToInt32(amounts[j]);
             }
             return total;
         }
@@ -206,13 +206,13 @@ public class ButtonBuyPlaceDecorationItem : MonoBehaviour
     {
         if (level.Length > 1)
         {
-            string[] array = level.Split(new char[]
+            string[] levels = level.Split(new char[]
             {
                 '-'
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < levels.Length; i++)
             {
-                int unlockLevel = Convert.ToInt32(array[i]);
+                int unlockLevel = Convert.ToInt32(levels[i]);
                 if (unlockLevel > GameStateManager.Instance().User.Level)
                 {
                     return unlockLevel;

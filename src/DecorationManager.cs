@@ -33,10 +33,9 @@ public class DecorationManager : StoreManager
 		// No resolver, so external entities and DTDs in the XML are not fetched.
 		xmlDocument.XmlResolver = null;
 		xmlDocument.LoadXml(decorationItems.text);
-		int num = 0;
-		int num2 = pageId;
-		int num3 = 0;
-		currentPage = num2;
+		int index = 0;
+		int nodeCount = 0;
+		currentPage = pageId;
 		for (int i = 0; i < decorationContainerList.Count; i++)
 		{
 			Destroy(decorationContainerList[i].gameObject);
@@ -47,53 +46,53 @@ public class DecorationManager : StoreManager
 		{
 			// Four items per page. For page 2, items 4 to 7 are placed at x = -150, -50, 50 and
 			// 150.
-			if (num < num2 * 4 && num >= (num2 - 1) * 4)
+			if (index < pageId * 4 && index >= (pageId - 1) * 4)
 			{
 				GameObject gameObject = Object.Instantiate(emptyDecorationContainer) as GameObject;
 				gameObject.transform.parent = emptyDecorationContainer.transform.parent;
-				gameObject.transform.localPosition = new Vector3(-150f + 100f * (num - (num2 - 1) * 4), 79f, 5f);
+				gameObject.transform.localPosition = new Vector3(-150f + 100f * (index - (pageId - 1) * 4), 79f, 5f);
 				gameObject.transform.localScale = emptyDecorationContainer.transform.localScale;
 				ButtonBuyPlaceDecorationItem component = gameObject.GetComponent<ButtonBuyPlaceDecorationItem>();
 				decorationContainerList.Add(gameObject);
 				XmlNodeList childNodes = item.ChildNodes;
-				foreach (XmlNode item2 in childNodes)
+				foreach (XmlNode node in childNodes)
 				{
 					// Counts child nodes of items placed on this page; zero means the page was
 					// empty.
-					num3++;
-					if (item2.Name == "level")
+					nodeCount++;
+					if (node.Name == "level")
 					{
-						component.level = item2.InnerXml;
+						component.level = node.InnerXml;
 					}
-					if (item2.Name == "decorationName")
+					if (node.Name == "decorationName")
 					{
-						component.storeName = item2.InnerXml;
+						component.storeName = node.InnerXml;
 					}
-					if (item2.Name == "spriteName")
+					if (node.Name == "spriteName")
 					{
-						component.spriteName = item2.InnerXml;
+						component.spriteName = node.InnerXml;
 					}
-					if (item2.Name == "iconSpriteName")
+					if (node.Name == "iconSpriteName")
 					{
-						component.iconSpriteName = item2.InnerXml;
+						component.iconSpriteName = node.InnerXml;
 					}
-					if (item2.Name == "cashCost")
+					if (node.Name == "cashCost")
 					{
 						// int.Parse throws FormatException on non-numeric costs or experience,
 						// leaving this page half built.
-						component.cashCost = int.Parse(item2.InnerXml);
+						component.cashCost = int.Parse(node.InnerXml);
 					}
-					if (item2.Name == "diamondCost")
+					if (node.Name == "diamondCost")
 					{
-						component.diamondCost = int.Parse(item2.InnerXml);
+						component.diamondCost = int.Parse(node.InnerXml);
 					}
-					if (item2.Name == "expOnPlace")
+					if (node.Name == "expOnPlace")
 					{
-						component.expOnPlace = int.Parse(item2.InnerXml);
+						component.expOnPlace = int.Parse(node.InnerXml);
 					}
-					if (item2.Name == "amount")
+					if (node.Name == "amount")
 					{
-						component.amount = item2.InnerXml;
+						component.amount = node.InnerXml;
 					}
 					// Matches "animated" anywhere in the item's XML, including inside other
 					// values.
@@ -103,13 +102,13 @@ public class DecorationManager : StoreManager
 					}
 				}
 			}
-			num++;
+			index++;
 		}
 		// An empty page falls back to the previous one. Page 1 and lower do not fall back any
 		// further.
-		if (num3 < 1 && num2 > 1)
+		if (nodeCount < 1 && pageId > 1)
 		{
-			GetDecorationItems(num2 - 1);
+			GetDecorationItems(pageId - 1);
 		}
 	}
 

@@ -52,9 +52,9 @@ public class SkipContainerController : MonoBehaviour
 			// Example: 5400 s gives 12 + ceil(1800/600) = 15 gems; 1800 s gives 6.
 			if (SkipContainerController.targetTile.timeLeftToComplete > 3600L)
 			{
-				long num = SkipContainerController.targetTile.timeLeftToComplete - 3600L;
+				long extraSeconds = SkipContainerController.targetTile.timeLeftToComplete - 3600L;
 				this.diamondsToComplete = Mathf.CeilToInt(12f);
-				this.diamondsToComplete += Mathf.CeilToInt((float)num / 600f);
+				this.diamondsToComplete += Mathf.CeilToInt((float)extraSeconds / 600f);
 			}
 			else
 			{
@@ -72,9 +72,9 @@ public class SkipContainerController : MonoBehaviour
 		{
 			if (SkipContainerController.machineController.timeLeftToComplete > 3600L)
 			{
-				long num2 = SkipContainerController.machineController.timeLeftToComplete - 3600L;
+				long extraSeconds = SkipContainerController.machineController.timeLeftToComplete - 3600L;
 				this.diamondsToComplete = Mathf.CeilToInt(12f);
-				this.diamondsToComplete += Mathf.CeilToInt((float)num2 / 600f);
+				this.diamondsToComplete += Mathf.CeilToInt((float)extraSeconds / 600f);
 			}
 			else
 			{
@@ -91,9 +91,9 @@ public class SkipContainerController : MonoBehaviour
 		{
 			if (SkipContainerController.treeController.timeLeftToComplete > 3600L)
 			{
-				long num3 = SkipContainerController.treeController.timeLeftToComplete - 3600L;
+				long extraSeconds = SkipContainerController.treeController.timeLeftToComplete - 3600L;
 				this.diamondsToComplete = Mathf.CeilToInt(12f);
-				this.diamondsToComplete += Mathf.CeilToInt((float)num3 / 600f);
+				this.diamondsToComplete += Mathf.CeilToInt((float)extraSeconds / 600f);
 			}
 			else
 			{
@@ -237,10 +237,10 @@ public class SkipContainerController : MonoBehaviour
 	private void DisplayOnScreenMessage(string message, float x, float y)
 	{
 		GameObject gameObject = GameObject.Find("Label DoubleTap");
-		UILabel component = gameObject.GetComponent<UILabel>();
-		OnScreenMessageController component2 = gameObject.GetComponent<OnScreenMessageController>();
+		UILabel messageLabel = gameObject.GetComponent<UILabel>();
+		OnScreenMessageController messageController = gameObject.GetComponent<OnScreenMessageController>();
 		gameObject.transform.position = new Vector3(x, y, 0f);
-		component.text = message;
-		component2.MakeActive();
+		messageLabel.text = message;
+		messageController.MakeActive();
 	}
 }

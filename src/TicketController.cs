@@ -197,26 +197,26 @@ public class TicketController : MonoBehaviour
     public void LoadTileData()
     {
         DateTime dateTime = DateTime.Today;
-        int int32 = PlayerPrefs.GetInt("Ticket_timePlanted_year");
-        int32 = ((int32 >= dateTime.Year - 1) ? int32 : dateTime.Year);
-        int num = PlayerPrefs.GetInt("Ticket_timePlanted_month");
-        num = ((num >= 1) ? num : dateTime.Month);
+        int plantedYear = PlayerPrefs.GetInt("Ticket_timePlanted_year");
+        plantedYear = ((plantedYear >= dateTime.Year - 1) ? plantedYear : dateTime.Year);
+        int plantedMonth = PlayerPrefs.GetInt("Ticket_timePlanted_month");
+        plantedMonth = ((plantedMonth >= 1) ? plantedMonth : dateTime.Month);
         int day = PlayerPrefs.GetInt("Ticket_timePlanted_day");
         day = ((day >= 1) ? day : dateTime.Day);
         int hour = PlayerPrefs.GetInt("Ticket_timePlanted_hour");
         int minute = PlayerPrefs.GetInt("Ticket_timePlanted_minute");
         int second = PlayerPrefs.GetInt("Ticket_timePlanted_second");
-        this.timePlanted = new DateTime(int32, num, day, hour, minute, second);
-        int int2 = PlayerPrefs.GetInt("Ticket_timeCompleted_year");
-        int2 = ((int2 >= dateTime.Year - 1) ? int2 : int32);
-        int num2 = PlayerPrefs.GetInt("Ticket_timeCompleted_month");
-        num2 = ((num2 >= 1) ? num2 : num);
-        int num3 = PlayerPrefs.GetInt("Ticket_timeCompleted_day");
-        num3 = ((num3 >= 1) ? num3 : day);
+        this.timePlanted = new DateTime(plantedYear, plantedMonth, day, hour, minute, second);
+        int completedYear = PlayerPrefs.GetInt("Ticket_timeCompleted_year");
+        completedYear = ((completedYear >= dateTime.Year - 1) ? completedYear : plantedYear);
+        int completedMonth = PlayerPrefs.GetInt("Ticket_timeCompleted_month");
+        completedMonth = ((completedMonth >= 1) ? completedMonth : plantedMonth);
+        int completedDay = PlayerPrefs.GetInt("Ticket_timeCompleted_day");
+        completedDay = ((completedDay >= 1) ? completedDay : day);
         int hour2 = PlayerPrefs.GetInt("Ticket_timeCompleted_hour");
         int minute2 = PlayerPrefs.GetInt("Ticket_timeCompleted_minute");
         int second2 = PlayerPrefs.GetInt("Ticket_timeCompleted_second");
-        TicketController.timeCompleted = new DateTime(int2, num2, num3, hour2, minute2, second2);
+        TicketController.timeCompleted = new DateTime(completedYear, completedMonth, completedDay, hour2, minute2, second2);
         this.totalSecondsToComplete = PlayerPrefs.GetInt("Ticket_totalSecondsToComplete");
     }
 }
