@@ -144,19 +144,19 @@ public class ButtonBuyPlaceItem : MonoBehaviour
     {
         coinIcon.enabled = true;
         diamondIcon.enabled = false;
-        UILabel component = objectLinks.discLabel.transform.GetComponent<UILabel>();
+        UILabel priceLabel = objectLinks.discLabel.transform.GetComponent<UILabel>();
         // Offsets the icon by half the label's right edge plus a 10 unit gap to sit beside the
         // price.
-        float num = objectLinks.discLabel.transform.localPosition.x + component.width + 10f;
-        coinIcon.transform.localPosition = new Vector3(-(num / 2f), coinIcon.transform.localPosition.y, 1f);
+        float labelRight = objectLinks.discLabel.transform.localPosition.x + priceLabel.width + 10f;
+        coinIcon.transform.localPosition = new Vector3(-(labelRight / 2f), coinIcon.transform.localPosition.y, 1f);
     }
 
     private void ShowDiamond()
     {
         diamondIcon.enabled = true;
         coinIcon.enabled = false;
-        UILabel component = objectLinks.discLabel.transform.GetComponent<UILabel>();
-        float num = objectLinks.discLabel.transform.localPosition.x + component.width + 10f;
-        diamondIcon.transform.localPosition = new Vector3(-(num / 2f), diamondIcon.transform.localPosition.y, 1f);
+        UILabel priceLabel = objectLinks.discLabel.transform.GetComponent<UILabel>();
+        float labelRight = objectLinks.discLabel.transform.localPosition.x + priceLabel.width + 10f;
+        diamondIcon.transform.localPosition = new Vector3(-(labelRight / 2f), diamondIcon.transform.localPosition.y, 1f);
     }
 }

@@ -41,8 +41,8 @@ public class DiscountBallonView : MonoBehaviour
 	{
 		// The integer Range excludes its upper bound, so this gives 1 to 4 with equal odds: 100
 		// coins, 500 coins, 150 exp or 500 exp.
-		int num = UnityEngine.Random.Range(1, 5);
-		switch (num)
+		int reward = UnityEngine.Random.Range(1, 5);
+		switch (reward)
 		{
 		case 1:
 			GameController.MoveOnScreenIcon(base.transform.position, new Vector2(0f, 2.5f), 8f, 0f, "icon_gold", "+ " + 100 + " ", null);

@@ -79,14 +79,14 @@ public class ErrandBoyAnimation : MonoBehaviour, IGlobalRefreshReceiver
 	/// </summary>
 	private void SetInvokeForAvailableErrandBoy()
 	{
-		long num = errandBoyController.GetSavedUnavailableTime();
+		long unavailableTicks = errandBoyController.GetSavedUnavailableTime();
 		long ticks = GFUtil.GetServerTime().Ticks;
-		if (ticks < num)
+		if (ticks < unavailableTicks)
 		{
-			num -= ticks;
-			long num2 = num / 10000000;
-			Invoke("ArriveErrandBoy", num2);
-			Debug.Log("errand boy time set is" + num2);
+			unavailableTicks -= ticks;
+			long secondsLeft = unavailableTicks / 10000000;
+			Invoke("ArriveErrandBoy", secondsLeft);
+			Debug.Log("errand boy time set is" + secondsLeft);
 		}
 	}
 

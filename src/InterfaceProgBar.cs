@@ -23,7 +23,7 @@ public class InterfaceProgBar : MonoBehaviour
 	{
 		// GoalXp of zero gives infinity or NaN. Example: Xp 37 of GoalXp 120 is 0.3083, shown as
 		// 0.31.
-		float num = (float)GameStateManager.Instance().User.Xp / (float)GameStateManager.Instance().User.GoalXp;
-		uislider.sliderValue = Mathf.Round(num * 100f) / 100f;
+		float progress = (float)GameStateManager.Instance().User.Xp / (float)GameStateManager.Instance().User.GoalXp;
+		uislider.sliderValue = Mathf.Round(progress * 100f) / 100f;
 	}
 }

@@ -184,7 +184,7 @@ public class MachineSlotController : MonoBehaviour
 			// Cost is one diamond per started ten minutes, plus one: 0 to 599 seconds costs 1, 600
 			// costs 2, 1250 costs 3. Integer division already floors, so the rounding has no
 			// effect.
-			int num = Mathf.RoundToInt((float)(this.machineScreenController.targetMachineController.machineSlots[this.slotId].secondsLeft / 60 / 10 + 1));
+			int diamondsCost = Mathf.RoundToInt((float)(this.machineScreenController.targetMachineController.machineSlots[this.slotId].secondsLeft / 60 / 10 + 1));
 			AudioBox.PlayAudio("speedup");
 		    bool confirmationStatus = DiamondsConfirmationSetting.GetDiamondConfirmation();
 		    // With confirmation on, the first tap only arms the purchase for 3 seconds; a second
@@ -201,10 +201,10 @@ public class MachineSlotController : MonoBehaviour
 		        CancelInvoke("CancelDoubleClickAction");
 		        isFirstClick = false;
                 AddZoomInOutAnimation(false, this.sprite.transform.parent.gameObject);
-		        // Same as Diamonds >= num.
-		        if (GameStateManager.Instance().User.Diamonds > num - 1)
+		        // Same as Diamonds >= diamondsCost.
+		        if (GameStateManager.Instance().User.Diamonds > diamondsCost - 1)
 		        {
-		            GameController.AddData("diamonds", -num);
+		            GameController.AddData("diamonds", -diamondsCost);
 		            // Completion time is set to now on the model so the save records the slot as
 		            // finished.
 		            this.machineScreenController.targetMachineController.GetMachineModel().Slots[this.slotId].timeComplete =

@@ -33,10 +33,10 @@ public class StoreNotificationController : MonoBehaviour, IGlobalRefreshReceiver
 
     private void CalculateNewItemsCount()
     {
-        int num = LevelUpManager.getInstance().unlockedCrops.Count + LevelUpManager.getInstance().unlockedDecorations.Count + LevelUpManager.getInstance().unlockedMachines.Count + LevelUpManager.getInstance().unlockedTrees.Count;
-        if (num > 0)
+        int unlockedCount = LevelUpManager.getInstance().unlockedCrops.Count + LevelUpManager.getInstance().unlockedDecorations.Count + LevelUpManager.getInstance().unlockedMachines.Count + LevelUpManager.getInstance().unlockedTrees.Count;
+        if (unlockedCount > 0)
         {
-            this.notificationLabel.text = num + string.Empty;
+            this.notificationLabel.text = unlockedCount + string.Empty;
             this.notificationObject.SetActive(true);
         }
         else

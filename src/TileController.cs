@@ -136,9 +136,9 @@ public class TileController : MonoBehaviour
 			long remaining = GFUtil.getRemainingTime(this.tileModel.startTime, this.tileModel.timeToComplete);
 			int currentSpriteToSet = Mathf.CeilToInt((float)remaining/(float)spriteChangeTime);
 			
-			int num = tileModel.numberOfSprites - currentSpriteToSet;
+			int spriteNumber = tileModel.numberOfSprites - currentSpriteToSet;
 			
-			sprite.spriteName = tileModel.spriteName + "_" + Mathf.Clamp(num, 1, tileModel.numberOfSprites);
+			sprite.spriteName = tileModel.spriteName + "_" + Mathf.Clamp(spriteNumber, 1, tileModel.numberOfSprites);
 		}
 		else
 		{

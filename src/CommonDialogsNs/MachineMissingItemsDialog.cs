@@ -121,14 +121,14 @@ namespace CommonDialogsNs
 			}
 			foreach (DictionaryEntry item in hashtable)
 			{
-				string text = (string)item.Key;
-				string text2 = (string)item.Value;
+				string itemName = (string)item.Key;
+				string amountText = (string)item.Value;
 				if (itemPrefab != null)
 				{
 					GameObject gameObject = UnityEngine.Object.Instantiate(itemPrefab);
 					if (gameObject != null)
 					{
-						gameObject.name = text;
+						gameObject.name = itemName;
 						gameObject.transform.parent = itemPrefab.transform.parent;
 						gameObject.transform.position = Vector3.zero;
 						gameObject.transform.localScale = Vector3.one;
@@ -139,7 +139,7 @@ namespace CommonDialogsNs
 						{
 							SetLabelAndDescriptionForCoins();
 						}
-						component.amountRequired.text = text2;
+						component.amountRequired.text = amountText;
 						component.itemName.text = GFUtil.GetPresentableName(gameObject.name);
 						upgradingViewObjects.Add(component);
 					}

@@ -119,42 +119,42 @@ namespace CommonDialogsNs
 			dialogParameters = hashtable;
 			foreach (DictionaryEntry item in hashtable)
 			{
-				string text = (string)item.Key;
-				int num = (int)item.Value;
+				string itemName = (string)item.Key;
+				int amountRequired = (int)item.Value;
 				GameObject gameObject = UnityEngine.Object.Instantiate(itemPrefab);
 				if (gameObject != null)
 				{
-					gameObject.name = text;
+					gameObject.name = itemName;
 					gameObject.transform.parent = itemPrefab.transform.parent;
 					gameObject.transform.position = Vector3.zero;
 					gameObject.transform.localScale = Vector3.one;
 					UpgradingView component = gameObject.GetComponent<UpgradingView>();
-					component.imageSprite.spriteName = "icon_upgradeitem_" + text;
-					component.amountRequired = num;
+					component.imageSprite.spriteName = "icon_upgradeitem_" + itemName;
+					component.amountRequired = amountRequired;
 					upgradingViewObjects.Add(component);
 					// Bolt, plank, tape and nail entries get their counts and types here.
-					if (text.Equals("bolt"))
+					if (itemName.Equals("bolt"))
 					{
 	                    component.availableAmount = boltsHave;
 	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.bolts;
 
 	                    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.bolts;
 					}
-					else if (text.Equals("plank"))
+					else if (itemName.Equals("plank"))
 					{
 	                    component.availableAmount = planksHave;
 	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.planks;
 
 	                    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.planks;
 					}
-					if (text.Equals("tape"))
+					if (itemName.Equals("tape"))
 					{
 						component.availableAmount = tapesHave;
 						component.itemType = CompleteUpgradeItemButton.UpgradeItem.tapes;
 
 						component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.tapes;
 					}
-					else if (text.Equals("nail"))
+					else if (itemName.Equals("nail"))
 					{
 						component.availableAmount = nailsHave;
 						component.itemType = CompleteUpgradeItemButton.UpgradeItem.nails;
@@ -165,7 +165,7 @@ namespace CommonDialogsNs
 					component.completeUpgradeItemButton.upgradeDialog = this;
 					// The per-item button shows the diamond price for the shortfall between
 					// required and held.
-					component.completeUpgradeItemButton.UpdateDiamondsCount(num, component.availableAmount);
+					component.completeUpgradeItemButton.UpdateDiamondsCount(amountRequired, component.availableAmount);
 				}
 			}
 			// Runs before the template is destroyed so labels and canUpgrade are valid on first

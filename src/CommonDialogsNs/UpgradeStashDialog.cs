@@ -121,39 +121,39 @@ namespace CommonDialogsNs
 			dialogParameters = hashtable;
 			foreach (DictionaryEntry item in hashtable)
 			{
-				string text = (string)item.Key;
-				int num = (int)item.Value;
+				string itemName = (string)item.Key;
+				int amountRequired = (int)item.Value;
 				GameObject gameObject = UnityEngine.Object.Instantiate(itemPrefab) as GameObject;
 				if (gameObject != null)
 				{
-					gameObject.name = text;
+					gameObject.name = itemName;
 					gameObject.transform.parent = itemPrefab.transform.parent;
 					gameObject.transform.position = Vector3.zero;
 					gameObject.transform.localScale = Vector3.one;
 					UpgradingView component = gameObject.GetComponent<UpgradingView>();
-					component.imageSprite.spriteName = "icon_upgradeitem_" + text;
-					component.amountRequired = num;
+					component.imageSprite.spriteName = "icon_upgradeitem_" + itemName;
+					component.amountRequired = amountRequired;
 					upgradingViewObjects.Add(component);
 					// Bolt, plank, nail and tape entries get their counts and types here.
-					if (text.Equals("bolt"))
+					if (itemName.Equals("bolt"))
 					{
 	                    component.availableAmount = boltsHave;
 	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.bolts;
 					    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.bolts;
 					}
-					else if (text.Equals("plank"))
+					else if (itemName.Equals("plank"))
 					{
 	                    component.availableAmount = planksHave;
 	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.planks;
 	                    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.planks;
 					}
-					else if (text.Equals("nail"))
+					else if (itemName.Equals("nail"))
 					{
 	                    component.availableAmount = nailsHave;
 	                    component.itemType = CompleteUpgradeItemButton.UpgradeItem.nails;
 	                    component.completeUpgradeItemButton.itemType = CompleteUpgradeItemButtonCommon.UpgradeItem.nails;
 					}
-					if (text.Equals("tape"))
+					if (itemName.Equals("tape"))
 					{
 						component.availableAmount = tapesHave;
 						component.itemType = CompleteUpgradeItemButton.UpgradeItem.tapes;
@@ -161,7 +161,7 @@ namespace CommonDialogsNs
 					}
 					// Lets the item's buy button call back into this dialog after a purchase.
 					component.completeUpgradeItemButton.upgradeStashDialog = this;
-					component.completeUpgradeItemButton.UpdateDiamondsCount(num, component.availableAmount);
+					component.completeUpgradeItemButton.UpdateDiamondsCount(amountRequired, component.availableAmount);
 				}
 			}
 			RefreshDialogValues();

@@ -116,9 +116,9 @@ namespace _SysNs
             sb.AppendLine("--------------- Standart crash reports  ------------------------");
 
             // Index of the newest report; -1 when the engine has no stored crash reports.
-            int num = CrashReport.reports.Length - 1;
+            int reportIndex = CrashReport.reports.Length - 1;
 
-            if (num < 0)
+            if (reportIndex < 0)
             {
                 sb.AppendLine(" No UnityEngine crash reports found");
                 return sb.ToString();
@@ -127,18 +127,18 @@ namespace _SysNs
             // lastReport is the newest entry; the following blocks add at most two older reports.
             sb.AppendLine(CrashReport.lastReport.text);
 
-            num--;
+            reportIndex--;
 
-            if (num >= 0)
+            if (reportIndex >= 0)
             {
                 sb.AppendLine("---------------  Other UnityEngine reports  ------------------------");
-                sb.AppendLine(CrashReport.reports[num].text);
+                sb.AppendLine(CrashReport.reports[reportIndex].text);
 
-                num--;
-                if (num >= 0)
+                reportIndex--;
+                if (reportIndex >= 0)
                 {
                     sb.AppendLine("---------------  Prev UnityEngine report  ------------------------");
-                    sb.AppendLine(CrashReport.reports[num].text);
+                    sb.AppendLine(CrashReport.reports[reportIndex].text);
                 }
             }
             return sb.ToString();
