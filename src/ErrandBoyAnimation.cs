@@ -84,7 +84,7 @@ public class ErrandBoyAnimation : MonoBehaviour, IGlobalRefreshReceiver
 		if (ticks < unavailableTicks)
 		{
 			unavailableTicks -= ticks;
-			long secondsLeft = unavailableTicks / 10000000;
+			long secondsLeft = unavailableTicks / System.TimeSpan.TicksPerSecond;
 			Invoke("ArriveErrandBoy", secondsLeft);
 			Debug.Log("errand boy time set is" + secondsLeft);
 		}

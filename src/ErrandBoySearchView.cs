@@ -204,7 +204,7 @@ public class ErrandBoySearchView : MonoBehaviour
         timeSaved = timeSaved - currentTime;
         
         // 10,000,000 ticks make one second; the remainder is truncated.
-        long remaingSeconds = timeSaved / 10000000;
+        long remaingSeconds = timeSaved / TimeSpan.TicksPerSecond;
         remaingTimeInSeconds = remaingSeconds;
         
         // Counts down once per second; with no time left, the label is left unchanged.

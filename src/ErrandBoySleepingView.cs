@@ -37,7 +37,7 @@ public class ErrandBoySleepingView : MonoBehaviour {
 
 			lockedTillTime = lockedTillTime - currentTime;
 
-			long remaingSeconds = lockedTillTime / 10000000;
+			long remaingSeconds = lockedTillTime / System.TimeSpan.TicksPerSecond;
 
 			remaingTimeInSeconds = remaingSeconds;
 			

@@ -142,7 +142,7 @@ public class ErrandBoyView : MonoBehaviour
         if (currentTime < timeSaved) {
             timeSaved = timeSaved - currentTime;
 
-            long remaingSeconds = timeSaved / 10000000;
+            long remaingSeconds = timeSaved / System.TimeSpan.TicksPerSecond;
             remaingTimeInSeconds = remaingSeconds;
 
             InvokeRepeating ("SetRemainingTimeText", 0, 1.0f);

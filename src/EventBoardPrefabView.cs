@@ -42,7 +42,7 @@ public class EventBoardPrefabView : MonoBehaviour {
 			
 			savedTime = savedTime - currentTime ;   // in ticks (100 ns each)
 			// get seconds from ticks
-			remaingTimeInSeconds = savedTime / 10000000;
+			remaingTimeInSeconds = savedTime / TimeSpan.TicksPerSecond;
 			// Cancelled first so repeated calls never stack several one-second timers.
 			CancelInvoke("SetRemainingTimeText");
 
@@ -62,7 +62,7 @@ public class EventBoardPrefabView : MonoBehaviour {
 		{
 			savedTime = savedTime - currentTime ;   // in ticks (100 ns each)
 			// get seconds from ticks
-			remaingTimeInSeconds = savedTime / 10000000;
+			remaingTimeInSeconds = savedTime / TimeSpan.TicksPerSecond;
 			CancelInvoke("SetRemainingTimeText");
 			
 			InvokeRepeating("SetRemainingTimeText",0f,1f);

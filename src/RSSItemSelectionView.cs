@@ -630,7 +630,7 @@ public class RSSItemSelectionView : MonoBehaviour
 			adsGameobject.SetActive (true);
 			adsFeatureGameobject.SetActive (false);
 			long ticksdiff = savedTime - serverdateTime;
-			remaingTimeInSeconds = ticksdiff / 10000000;
+			remaingTimeInSeconds = ticksdiff / TimeSpan.TicksPerSecond;
 			InvokeRepeating ("SetRemainingTimeText", 0, 1);
 		}
 		else 
