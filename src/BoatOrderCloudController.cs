@@ -39,13 +39,8 @@ public class BoatOrderCloudController
     public void CompleteFriendOrderOnComplete(string response)
     {
         Debug.LogError("CompleteFriendOrderOnComplete :" + response);
-        // The server reports failure with the literal bodies "error" or "exception". The loading
-        // indicator is hidden on those as well as on success.
-        if (response.Equals("error") || response.Equals("exception"))
-        {
-            GFUtil.ShowLoadingIndicator(false);
-            return;
-        }
+        // The loading indicator is hidden on success and on the failure bodies "error" and
+        // "exception" alike.
         GFUtil.ShowLoadingIndicator(false);
     }
 

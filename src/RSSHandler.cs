@@ -51,17 +51,14 @@ public class RSSHandler : Singleton <RSSHandler>
 	public void PostItemOnSaleComplete( string response )
 	{
 		Debug.LogError( "PostItemOnSaleComplete :" + response );
-		// The literal strings "error" and "exception" mark failure. On failure the method hides
-		// the loading indicator and shows a popup.
+		// The loading indicator is hidden whatever the reply. The literal strings "error" and
+		// "exception" mark failure, which a popup shows.
+		GFUtil.ShowLoadingIndicator( false, false );
 		if( response.Equals("error") || response.Equals("exception") )
 		{
-			GFUtil.ShowLoadingIndicator( false, false );
 			//show error
 			GameController.PopupMessage( response, "Error POSTING Item on sale", "Okay" );
-			return;
 		}
-		// The loading indicator is hidden when the request succeeds.
-		GFUtil.ShowLoadingIndicator( false, false );
 	}
 
 	public void DeleteItemOnComplete( string response )
@@ -93,13 +90,11 @@ public class RSSHandler : Singleton <RSSHandler>
 	public void PurchaseItemOnComplete( string response )
 	{
 		Debug.LogError( "PurchaseItemOnComplete :" + response );
+		GFUtil.ShowLoadingIndicator( false, false );
 		if( response.Equals("error") || response.Equals("exception") )
 		{
-			GFUtil.ShowLoadingIndicator( false, false );
 			//show error
 			GameController.PopupMessage( response, "Error Purchasing Item", "Okay" );
-			return ;
 		}
-		GFUtil.ShowLoadingIndicator( false, false );	
 	}
 }

@@ -45,11 +45,6 @@ public class TreeCloudController {
       Debug.LogError("CompleteFriendOrderOnComplete :" + response);
 
       // The loading indicator is hidden for error and exception responses as well as on success.
-      if (response.Equals("error") || response.Equals("exception")) {
-           GFUtil.ShowLoadingIndicator(false, false);
-           return;
-        }
-    
       GFUtil.ShowLoadingIndicator(false, false);
   }
    
