@@ -118,16 +118,12 @@ public class LoadGameState : MonoBehaviour
 		{
 				
 				while (!www.isDone) {
-						// Milliseconds is only the millisecond part (0–999) of the elapsed time,
-						// not the total.
-						if (DateTime.Now.Subtract (time).Milliseconds <= 1000) {
+						if (DateTime.Now.Subtract (time).TotalMilliseconds <= 1000) {
 								yield return new WaitForEndOfFrame ();
 						} else {
-								// Done is called with a timeout error and the loop ends; if the
-								// request has finished by then, the check below calls Done a
-								// second time.
+								// Done is called once with the timeout error, and the wait ends.
 								Done (false, null, new System.Exception ("Request Timeout"), string.Empty, post);
-								break;
+								yield break;
 						}
 				}
 				if (www.isDone) {
@@ -186,8 +182,7 @@ public class LoadGameState : MonoBehaviour
 								loader.GetComponent<DisplayGame> ().RefeshFarm (true);
 						}
 				} else {
-						// Any parse error is only printed, so a malformed reply leaves the scene
-						// unchanged and shows no popup.
+						// A malformed reply is printed and offers a retry, like a failed request.
 						try {
 								ELMap jsonMap_ = new ELMap (Utils.JsonSerializer.Decode (jsonString_) as Hashtable);
 						
@@ -205,6 +200,7 @@ public class LoadGameState : MonoBehaviour
 		
 						} catch (Exception e) {
 								print ("Exception: " + e);
+								GFUtil.ShowInternetConnectionPopup (true, OnInternetConnectionResume, "Unable to establish connection with the server. Check your internet connection and try again.");
 						}
 				}
 				yield return null;

@@ -87,14 +87,12 @@ public class SCGameStateRequest : Singleton<SCGameStateRequest> {
 
 		while (!www.isDone)  {
 
-			// Milliseconds is only the 0-999 component of the elapsed time, not the total. At 1.5
-			// s elapsed it reads 500, so this check does not bound total wait time.
-			if(System.DateTime.Now.Subtract(time).Milliseconds<=1000)
+			if(System.DateTime.Now.Subtract(time).TotalMilliseconds<=1000)
 				yield return new WaitForEndOfFrame();
 			else {
-				// After a timeout, the request can still finish later and call Done again.
+				// Done is called once with the timeout error, and the wait ends.
 				Done(false, null, new Exception("Request Timeout"), string.Empty, post, myMethodName);
-				break;
+				yield break;
 			}
 		}
 
