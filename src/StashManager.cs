@@ -68,8 +68,8 @@ public class StashManager
     }
 
     /// <summary>
-    /// Copies every entry whose key is not a user attribute into the stash under its raw key, so
-    /// prefixed server keys are stored as they came. A null dictionary leaves the stash unchanged.
+    /// Copies every entry whose key is not a user attribute into the stash, with the harvest and
+    /// random-item prefixes dropped and the name lowered. A null dictionary leaves the stash unchanged.
     /// </summary>
     public void populateFromDict(Dictionary<string, object> data)
     {
@@ -82,7 +82,7 @@ public class StashManager
                     // Throws when the value cannot convert to an int, which stops the loop partway
                     // with earlier keys already written.
                     int value = Convert.ToInt32(v.Value);
-                    string item = string.Empty;
+                    string item = v.Key;
 
                     if (v.Key.Contains("GanjaFarm_Inventory_Harvest_"))
                         item = v.Key.Replace("GanjaFarm_Inventory_Harvest_", string.Empty).ToLower();
@@ -90,7 +90,7 @@ public class StashManager
                     if (v.Key.Contains("GanjaFarm_RandomItem_"))
                         item = v.Key.Replace("GanjaFarm_RandomItem_", string.Empty).ToLower();
 
-                    stashItems.SetProperty<int>(v.Key, value);
+                    stashItems.SetProperty<int>(item, value);
                 }
 
             }
