@@ -155,9 +155,8 @@ public class TreeController : MonoBehaviour
 		isReadyToHarv = false;
 		tree.depth = GameController.GetMaximumDepth();
 		DisplayTree(position);
-		// The id comes from the Unity instance id, so it is only unique among the objects of this
-		// run.
-		tree.treeId = GetInstanceID();
+		// The id is the model's client id, which the user's counter keeps unique across sessions.
+		tree.treeId = tree.cid;
 		gameObject.name = "TreePrefab" + tree.treeId;
 		tree.positionX = Convert.ToInt32(transform.localPosition.x);
 		tree.positionY = Convert.ToInt32(transform.localPosition.y);
@@ -500,16 +499,15 @@ public class TreeController : MonoBehaviour
 		switch((GFConstants.TreeHarvestStages)tree.treeState) {
 			case GFConstants.TreeHarvestStages.First:
 			AddTreeItems(treeLocal.HarvestValue1);
-			ResetTimeAndHarvestAgain();
-			// Set after ResetTimeAndHarvestAgain has already saved, so the new stage is only
-			// persisted by a later save.
+			// Set before ResetTimeAndHarvestAgain, whose save then holds the new stage.
 			tree.treeState = (int)GFConstants.TreeHarvestStages.Second;
+			ResetTimeAndHarvestAgain();
 			break;
 			
 			case GFConstants.TreeHarvestStages.Second:
 			AddTreeItems(treeLocal.HarvestValue2);
-			ResetTimeAndHarvestAgain();
 			tree.treeState = (int)GFConstants.TreeHarvestStages.Third;
+			ResetTimeAndHarvestAgain();
 			break;
 			
 			case GFConstants.TreeHarvestStages.Third:
@@ -650,6 +648,8 @@ public class TreeController : MonoBehaviour
 		
 		ResetDragValues();
 		RemoveTreeFromList();
+		// Takes the shovels held; after a diamond payment for the shortfall, that leaves none.
+		GameController.AddData("deeds", -SHOVEL_AMOUNT_FOR_REMOVE_TREE);
 		AudioBox.PlayAudio("harv_1");
 		// Saves with the removal flag before the fade; the object is destroyed after it.
 		SaveTreeData(true);
@@ -661,7 +661,6 @@ public class TreeController : MonoBehaviour
 	
 	public void RemoveTree() {
 		if (IsShovelsAvailable()) {
-			GameController.AddData("deeds", -SHOVEL_AMOUNT_FOR_REMOVE_TREE);
 			RemoveTreeInternally();
 		} else {
 			Hashtable map = new Hashtable();

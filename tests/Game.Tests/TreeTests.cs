@@ -1,5 +1,5 @@
 // A tree from the store grows and is harvested into the barn until it dies, is put on help,
-// helped by a friend, and removed for shovels; its state comes back after a restart.
+// helped by a friend, and removed for shovels (one paid in diamonds); its state comes back after a restart.
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +22,9 @@ namespace Game.Tests
 				{
 					game.Run("wait 181", "click " + tree, "wait 1", "drag TreeHarvest " + tree, "wait 1");
 					Assert.Equal(3 * harvest, StashManager.getInstance().getItemCount("apple"));
+					// The save holds the next stage (Second is 1), so a restart cannot harvest this one again.
+					game.Run("wait 16");
+					Assert.Equal(harvest, (int)game.ServerState["trees"][0]["treeState"]);
 				}
 				Assert.Contains("[tree_apple_dead]", game.Run("show StoreTrees"));
 				game.Run("click " + tree, "wait 1", "click \"Button TreeHelp\"", "wait 16", "quit");
@@ -38,11 +41,13 @@ namespace Game.Tests
 					again.Run("wait 600", "click " + tree, "wait 181", "click " + tree, "wait 1", "drag TreeHarvest " + tree, "wait 1");
 					Assert.Equal(11, StashManager.getInstance().getItemCount("apple"));
 
-					// The tree is dead for good: removing it takes 2 shovels (deeds).
-					GameController.AddData("deeds", 2);
-					again.Run("click " + tree, "wait 1", "click \"Button TreeRemove\"", "wait 5");
+					// The tree is dead for good: removing it takes 2 shovels (deeds), here the one held and one paid in diamonds.
+					GameController.AddData("deeds", 1);
+					long diamonds = again.User.Diamonds;
+					again.Run("click " + tree, "wait 1", "click \"Button TreeRemove\"", "wait 1", "click \"MachineMissingItemsDialog(Clone)/Button Diamonds\"", "wait 5");
 					Assert.Equal(0, GameObject.Find("StoreTrees").transform.childCount);
 					Assert.Equal(0, StashManager.getInstance().getItemCount("deeds"));
+					Assert.Equal(diamonds - DiamondsManager.GetDiamondsAgainstDeeds(1), again.User.Diamonds);
 					again.Run("wait 16");
 					Assert.Empty(again.ServerState["trees"].AsArray());
 					Assert.Empty(TestGame.Exceptions);
