@@ -85,10 +85,10 @@ public class DecorationController : MonoBehaviour {
         decoration.Depth = GameController.GetMaximumDepth();
         LevelUpManager.getInstance().UpdateDecorationList(decoration.Name);
         DisplayDecoration(position);
-        // The name uses DecorationId before it is set from GetInstanceID, so it holds the default
-        // id, not the instance id.
+        // The name uses DecorationId before it is set from the client id, so it holds the default
+        // id.
         name = "Decoration" + DecorationPlacing.Current.decorationName + decoration.DecorationId;
-        decoration.DecorationId = GetInstanceID();
+        decoration.DecorationId = decoration.cid;
         // Position is read after DisplayDecoration so the saved values match the placed object.
         decoration.PositionX = Convert.ToInt32(transform.localPosition.x);
         decoration.PositionY = Convert.ToInt32(transform.localPosition.y);

@@ -364,8 +364,8 @@ public class WheelController : MonoBehaviour
        Decoration dec = new Decoration();
        dec.Name = decoName;
        dec.IsInventoryItem = true;	
-       // Uses this wheel's instance ID as the decoration's ID.
-       dec.DecorationId = GetInstanceID();
+       // The id is the model's client id, unique for each prize and across sessions.
+       dec.DecorationId = dec.cid;
        ServerGameManager.getInstance().SaveDecoration(dec,false);	
     }
 

@@ -1,5 +1,5 @@
 // The wheel of fortune: the day's free spin pays the prize it stops on; another spin that day
-// costs diamonds.
+// costs diamonds. Two decorations won in a row are both kept.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -34,6 +34,25 @@ namespace Game.Tests
 				game.Run("click WheelAnimation", "click \"Button SpinForDiamonds\"");
 				Assert.Equal(diamonds - 2, game.User.Diamonds);
 				Assert.Equal("", PlayerPrefs.GetString("date"));
+				Assert.Empty(TestGame.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void TwoDecorationsWonInARowAreBothKept()
+		{
+			using (TestGame game = TestGame.Start())
+			{
+				game.Run("click \"Button Wheel\"", "wait 2");
+				// The free spin, then a spin for diamonds (which fills the wheel anew), each on a wheel of one decoration.
+				for (int spin = 1; spin <= 2; spin++)
+				{
+					if (spin == 2) game.Run("click WheelAnimation", "click \"Button SpinForDiamonds\"");
+					foreach (WheelItemView view in Object.FindObjectsOfType<WheelItemView>())
+						view.wheelItemModel = new WheelItemModel { name = "Wooden Fence", image = "", itemType = "Decoration" };
+					game.Run("click Wheel", "wait 30");
+				}
+				Assert.Equal(2, ServerGameManager.getInstance().DecorationsMap.GetIList("decorations").Cast<ELMap>().Count(m => new Decoration(m).Name == "Wooden Fence"));
 				Assert.Empty(TestGame.Exceptions);
 			}
 		}
