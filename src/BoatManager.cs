@@ -51,8 +51,8 @@ public class BoatManager {
 		if(boatModel != null)
 		{
 			boatModel.experienceEarn = experience;
-		}	
-		SaveBoatModel();	
+			SaveBoatModel();
+		}
 	}
 
 	public static BoatManager getInstance()

@@ -71,6 +71,7 @@ public class CustomerAnimation : MonoBehaviour
 			SetWalkSprites (); 
 		} else 
 		{
+			sprite.atlas = idleAtlas;
 			if (customer == GameController.GlobalCustomerData.Customer.CustomerA) {
 				sprite.spriteName = "customer_" + GameController.GlobalCustomerData.spriteImages [GameController.GlobalCustomerData.currentCharA] + "_mini_idle";
 			} else 

@@ -16,7 +16,7 @@ public class UserMessagePopupController : MonoBehaviour {
 	{
 		GameController.GridMovement.EnableTouches ();
 		OnGridBox.Instance.removeFromGrid ();
-		GameController.AddData ("cash", coinsCount);
+		GameController.AddData ("diamonds", coinsCount);
 		Destroy (this.gameObject);
 	}
 
