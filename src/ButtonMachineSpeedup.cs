@@ -37,13 +37,12 @@ public class ButtonMachineSpeedup : MonoBehaviour
     private void OnClick()
     {
         // The one-time flag adds the pending CompleteForDiamonds.cost to the speed-up price and is
-        // cleared before the balance check.
+        // cleared once that price is paid.
         if (GameController.IsDeductCoinAndDiamondsForMachine)
         {
-            GameController.IsDeductCoinAndDiamondsForMachine = false;
-
             if (GameStateManager.Instance().User.Diamonds >= diamondsToComplete + GameController.CompleteForDiamonds.cost)
             {
+                GameController.IsDeductCoinAndDiamondsForMachine = false;
                 GameController.AddData("diamonds", -(GameController.CompleteForDiamonds.cost + diamondsToComplete));
 
                 // This path also sets the coin balance to zero.
@@ -89,6 +88,14 @@ public class ButtonMachineSpeedup : MonoBehaviour
                 GameController.OpenPurchasementScreen();
             }
         }
+    }
+
+    /// <summary>
+    /// A pending cost that was not paid goes with the popup.
+    /// </summary>
+    private void OnDestroy()
+    {
+        GameController.IsDeductCoinAndDiamondsForMachine = false;
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 // Machines: repair the oven, queue a product, wait, collect it into the barn; the slots after a restart (saved on a
-// device whose locale writes a decimal comma); the screen after the machine tutorial.
+// device whose locale writes a decimal comma); the screen after the machine tutorial; a second repair paid with the
+// first one's speed-up.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -82,6 +83,27 @@ namespace Game.Tests
 			{
 				first.Dispose();
 				CultureInfo.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
+		public void SpeedUpPaysTheSecondRepairAfterDiamondsAreBought()
+		{
+			using (TestGame game = TestGame.SavedAt(4))
+			{
+				// The oven repairs; the moonshine maker's 400 coins are all missing, and their diamonds go on the oven's speed-up.
+				game.Run("click Machineoven", "click \"Button Confirm\"", "wait 1");
+				GameController.AddData("cash", -(int)game.User.Coins);
+				GameController.AddData("diamonds", 100);
+				game.Run("click Machinemoonshine", "wait 1", "click \"Button Confirm\"", "wait 1", "click \"MachineMissingItemsDialog(Clone)/Button Diamonds\"", "wait 1");
+				// Too few diamonds for the speed-up at first; with diamonds bought, it pays the coins' 40 and its own 1.
+				GameController.AddData("diamonds", -(int)game.User.Diamonds);
+				game.Run("click \"Button Speedup\"", "wait 1");
+				GameController.AddData("diamonds", 200);
+				game.Run("click \"Button Speedup\"", "wait 2");
+				Assert.Equal(200 - DiamondsManager.GetDiamondsAgainstCoins(400) - 1, game.User.Diamonds);
+				Assert.Equal(2, GameObject.Find("Machinemoonshine").GetComponent<MachineController>().machine.MachineState);
+				Assert.Empty(TestGame.Exceptions);
 			}
 		}
 	}
